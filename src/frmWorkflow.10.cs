@@ -1,0 +1,547 @@
+using System;
+using System.Windows.Forms;
+using System.Data;
+using System.Drawing;
+using System.Workflow.Activities;
+using System.Workflow.Runtime;
+using PurchaseApply; 
+using SourceGrid;
+using TellSecret;
+using PurchaseApplyObject;
+using BoyuFTP;
+using CommonlyMode;
+using FourWorkFlow;
+
+namespace Workflow
+{
+    public partial class frmWorkflow : System.Windows.Forms.Form, PurchaseApply.IWfCommunication, TellSecret.TellCommunication, CommonlyMode.CommonlyCommunication, FourWorkFlow.FourInterface
+    {
+        private void 修改UToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (dataAccessories.SelectedRows.Count > 0)
+            {
+                int accIndex = dataAccessories.SelectedRows[0].Index;
+                if (accIndex >= 0)
+                {
+                    int r = dataAccessories.SelectedCells[0].RowIndex;
+                    if ("BUS_PurchaseOrders" == dataAccessories.Rows[r].Cells[7].Value.ToString())
+                    {
+                        try
+                        {
+                            bool blExists1 = false;
+                            this.bp("cgsqd.btnSubmit", ref blExists1, true);
+                            if (!blExists1)
+                            {
+                                return;
+                            }
+                            if (OnlyInstantiated._OnlyList["frmPurchaseOrsers"] != null)
+                            {
+                                return;
+                            }
+                            string accId = dataAccessories.Rows[r].Cells[4].Value.ToString();
+                            frmPurchaseOrsers fps = new frmPurchaseOrsers(cfrmWorkflow_LoginID, _CompanyID, accId, true);
+                            fps.ValidatedRights += this.bp;
+                            fps.GetProductRighsts += this.bq;
+                            fps.Show();
+                            OnlyInstantiated._OnlyList["frmPurchaseOrsers"] = "true";
+
+                        }
+                        catch (Exception ex)
+                        {
+                            WFMonitoringLog log = new WFMonitoringLog { Methods = "修改采购单时发生，函数名:修改UToolStripMenuItem_Click,类名：frmWorkflow,登录人:" + cfrmWorkflow_LoginID + "流程编号:" + cfrmWorkflow_WorkflowID.ToString() };
+                            log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                            log.Field = ex.Source;
+                            log.Save();
+                        }
+                    }
+                    else if ("BUS_PayBill" == dataAccessories.Rows[r].Cells[7].Value.ToString())
+                    {
+                        try
+                        {
+                            if (OnlyInstantiated._OnlyList["frmCheque"] != null)
+                            {
+                                return;
+                            }
+                            string accId = dataAccessories.Rows[r].Cells[4].Value.ToString();
+                            PayBill pb = PayBill.GetPayBill(new Guid(accId));
+                            if (pb.IsEncrypt)
+                            {
+                                MessageBox.Show("对不起，该单已被批准，不能进行修改!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                return;
+                            }
+                            frmCheque fps = new frmCheque(pb, true, cfrmWorkflow_LoginID);
+                            fps.GetProductRighsts += this.bq;
+                            fps.ValidatedRights += this.bp;
+                            fps.Getinfo += delegate(object o)
+                            {
+                                PayBill bills = (PayBill)o;
+
+                                for (int i = 0; i < _PayBillList.Count; i++)
+                                {
+                                    if (bills.Signid.ToString() == _PayBillList[i].Signid.ToString())
+                                    {
+                                        _PayBillList[i].MoneyCount = bills.MoneyCount;
+                                        return;
+                                    }
+                                }
+                            };
+                            fps.Show();
+                            OnlyInstantiated._OnlyList["frmCheque"] = "true";
+                        }
+                        catch (Exception ex)
+                        {
+                            WFMonitoringLog log = new WFMonitoringLog { Methods = "修改支据时发生，函数名:修改UToolStripMenuItem_Click,类名：frmWorkflow,登录人:" + cfrmWorkflow_LoginID + "流程编号:" + cfrmWorkflow_WorkflowID.ToString() };
+                            log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                            log.Field = ex.Source;
+                            log.Save();
+                        }
+                    }
+                    else
+                    {
+                        if ("nothing" == dataAccessories.Rows[r].Cells[7].Value.ToString())
+                        {
+                            MessageBox.Show("文件不能被修改!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                            return;
+                        }
+                        bn(dataAccessories.Rows[r].Cells[7].Value.ToString(), dataAccessories.Rows[r].Cells[4].Value.ToString());
+                    }
+                }
+            }
+        }
+
+        private void PurchaseMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (OnlyInstantiated._OnlyList["frmWarehouseList"] != null)
+                {
+                    return;
+                }
+                frmWarehouseList attr = new frmWarehouseList(_CompanyID, this.cfrmWorkflow_LoginID, false);
+                attr.IsShort = 1;
+                attr.GetProductRighsts += this.bq;
+                attr.ValidatedRights += this.bp;
+                attr.GetInfo += new Del_OneParam(SetPurchaseApply);
+                attr.Show();
+                OnlyInstantiated._OnlyList["frmWarehouseList"] = "true";
+            }
+            catch (Exception ex)
+            {
+                WFMonitoringLog log = new WFMonitoringLog { Methods = "函数名:btncaigou_Click(object sender, EventArgs e),类名：frmCheque,登陆人：" + this.cfrmWorkflow_LoginID + ")。" };
+                log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                log.Field = ex.Source;
+                log.Save();
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+        }
+        /// <summary>
+        /// 把选取的采购单放到附件列表中去
+        /// </summary>
+        /// <param name="o"></param>
+        private void SetPurchaseApply(object o)
+        {
+            ProductsList Ol = (ProductsList)o;
+            _AccessoriesInfo = new DataTable();
+            _AccessoriesInfo.Columns.Add("ID");
+            _AccessoriesInfo.Columns.Add("WFID");
+            _AccessoriesInfo.Columns.Add("类型");
+            _AccessoriesInfo.Columns.Add("名称");
+            _AccessoriesInfo.Columns.Add("业务ID");
+            _AccessoriesInfo.Columns.Add("操作时间");
+            _AccessoriesInfo.Columns.Add("ftp");
+            _AccessoriesInfo.Columns.Add("MappingTable");
+            _AccessoriesInfo.Columns.Add("IsUpload");
+            _AccessoriesInfo.Columns.Add("相关信息");
+            string[] add = { "0", "", "业务单据", "采购申请单", Ol[0].Ordersid, DateTime.Now.ToString(), "0", "BUS_PurchaseOrders", "0", "" };
+            _AccessoriesInfo.Rows.Add(add);
+            picRight2.Visible = true;
+        }
+
+        private void PayBillMenuItem_Click(object sender, EventArgs e)
+        {
+            if (OnlyInstantiated._OnlyList["frmCommonLog"] != null)
+            {
+                return;
+            }
+            frmCommonLog fcl = new frmCommonLog("支据列表", cfrmWorkflow_LoginID, this._CompanyID, "PayBillList", "");
+            fcl.GetProductRighsts += this.bq;   // 获取权限
+            fcl.ValidatedRights += this.bp;	// 验证
+            fcl.Getinfo += new Del_OneParam(SetPayBill);
+            fcl.Show();
+            OnlyInstantiated._OnlyList["frmCommonLog"] = "true";
+        }
+        private void SetPayBill(object o)
+        {
+            PayBill lf = (PayBill)o;
+            _AccessoriesInfo = new DataTable();
+            _AccessoriesInfo.Columns.Add("ID");
+            _AccessoriesInfo.Columns.Add("WFID");
+            _AccessoriesInfo.Columns.Add("类型");
+            _AccessoriesInfo.Columns.Add("名称");
+            _AccessoriesInfo.Columns.Add("业务ID");
+            _AccessoriesInfo.Columns.Add("操作时间");
+            _AccessoriesInfo.Columns.Add("ftp");
+            _AccessoriesInfo.Columns.Add("MappingTable");
+            _AccessoriesInfo.Columns.Add("IsUpload");
+            _AccessoriesInfo.Columns.Add("相关信息");
+            if (lf != null)
+            {
+                string[] add = { "0", "", "业务单据", "借款单", lf.Signid.ToString(), DateTime.Now.ToString(), "0", lf.TableName, "0", "无" };
+                _AccessoriesInfo.Rows.Add(add);
+                this._PayBillList.Add(lf);
+                picRight2.Visible = true;
+            }
+        }
+
+        private void dataAccessories_CellMouseUp(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            if ((e.RowIndex >= 0) && (e.Button == System.Windows.Forms.MouseButtons.Right))
+            {
+                dataAccessories.ClearSelection();
+                dataAccessories.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+            }
+        }
+        /// <summary>
+        /// 加密支据
+        /// </summary>
+        /// <param name="paramIsApply"></param>
+        private void EncrptyPayBill(int paramIsApply)
+        {
+            string uploadIds = "";
+            for (int i = 0; i < dataAccessories.Rows.Count; i++)
+            {
+                if (dataAccessories.Rows[i].Cells[7].Value.ToString() == "BUS_PayBill")
+                {
+                    uploadIds = uploadIds + dataAccessories.Rows[i].Cells[4].Value.ToString() + "$";
+                }
+            }
+            PayBill.ApplyPayBill(uploadIds, cfrmWorkflow_LoginID, paramIsApply);
+        }
+
+        /// <summary>
+        /// 向采购单归档
+        /// </summary>
+        private void ApplyPurchaseOrders(int paramIsReject)
+        {
+            bool Isexec = false;
+            string PurchaseApplyXml = "<?xml version=\"1.0\" encoding=\"gb2312\" ?>";
+            PurchaseApplyXml += "<data>";
+            PurchaseApplyXml += "<type type=\"" + paramIsReject + "\" />"; // 0审批，1 为驳回
+            for (int i = 0; i < dataAccessories.Rows.Count; i++)
+            {
+                if (dataAccessories.Rows[i].Cells[7].Value.ToString() == "BUS_PurchaseOrders")
+                {
+                    Isexec = true;
+                    PurchaseApplyXml += "<params ordersid=\"" + dataAccessories.Rows[i].Cells[4].Value.ToString() + "\" jid=\"" + cfrmWorkflow_LoginID + "\" companyid=\"" + _CompanyID + "\" />";
+                }
+            }
+            PurchaseApplyXml += "</data>";
+            if (Isexec)
+            {
+                PurchaseApplyObject.PurchaseApply.ApplyFlow(PurchaseApplyXml);
+                this.bo(PurchaseApplyXml);
+            }
+        }
+        #region 鼠标事件
+        private void pictureBox2_MouseEnter(object sender, EventArgs e)
+        {
+            picComboBox.Image = imageList1.Images[5];
+        }
+
+        private void pictureBox2_MouseLeave(object sender, EventArgs e)
+        {
+            picComboBox.Image = imageList1.Images[4];
+        }
+
+        private void picComboBox_Click(object sender, EventArgs e)
+        {
+            if (palComboBox.Visible)
+            {
+                palComboBox.Visible = false;
+                return;
+            }
+            AnimateWindow(palComboBox.Handle, 100, 4);
+            palComboBox.Visible = true;
+        }
+        #endregion
+
+        private void frmWorkflow_Click(object sender, EventArgs e)
+        {
+            palComboBox.Visible = false;
+        }
+
+        private void dataAccessories_Click(object sender, EventArgs e)
+        {
+            palComboBox.Visible = false;
+        }
+
+        private void textRemark_Enter(object sender, EventArgs e)
+        {
+            palComboBox.Visible = false;
+        }
+
+        public string StartFlow(string paramNextPerson, string paramRemark, System.Collections.ArrayList paramContent, DateTime paramEndTime, string paramFKID)
+        {
+            try
+            {
+                if (_WFInitExecption.Length > 0)
+                {
+                    throw new Exception(_WFInitExecption);
+                }
+                if (_NotFormExecption.Length > 0)
+                {
+                    throw new Exception(_NotFormExecption);
+                }
+                if (_admins == null)
+                {
+                    return "请稍候，系统正在加载工作流组件!";
+                }
+                if (_NotFormObject == null)
+                {
+                    return "请稍候，系统正在加载工作流组件!";
+                }
+                if (SendAdminInfo == null)
+                {
+                    throw new Exception("没有预定 SendAdminInfo 委托");
+                }
+
+                if ((paramEndTime - DateTime.Now).TotalMinutes < 1)
+                {
+                    throw new Exception("结束时间小于当前时间");
+                }
+                if (paramNextPerson == null || paramNextPerson.Length < 1)
+                {
+                    throw new Exception("送达人不能为空");
+                }
+                if (paramNextPerson.IndexOf(cfrmWorkflow_LoginID) >= 0)
+                {
+                    throw new Exception("送达人中含有登录人");
+                }
+                WorkflowObject wkj = new WorkflowObject();
+                wkj.CurrentlyPerson = paramNextPerson; // 表示传递下一个
+                wkj.FromPerson = cfrmWorkflow_LoginID;
+                wkj.StartPerson = cfrmWorkflow_LoginID;  // 表示启动流程人 
+                wkj.StartWorkPerson = _NotFormObject.StartWorkPerson;  // 表示启动流程人 
+                wkj.SourcePerson = cfrmWorkflow_LoginID;  // 表示启动流程原始人 
+                wkj.AccessoryTableNmae = paramFKID == null ? "$" : paramFKID + "$";  // 附件相关表名字
+                // 附件列表
+                if (paramContent != null)
+                {
+                    AccessoriesList alList = new AccessoriesList();
+                    for (int i = 0; i < paramContent.Count; i++)
+                    {
+                        string[] strCont = (string[])paramContent[i];
+                        Accessories temp = new Accessories();
+                        temp.Type = strCont[0];
+                        temp.Name = strCont[1];
+                        temp.Foreignkey = strCont[2];
+                        temp.Worktime = DateTime.Now;
+                        temp.Ftpid = 0;
+                        temp.MappingTable = strCont[3];
+                        temp.IsUpload = "0";
+                        temp.Reason = strCont[4];
+                        alList.Add(temp);
+                    }
+                    wkj.AccessoriesLists = alList;
+                }
+                wkj.Remark = paramRemark == null ? "" : paramRemark; // 内容
+                wkj.ApplyDatetime = DateTime.Now.ToString(); // 申请起点时间
+                wkj.ApplyUpdatedatetime = DateTime.Now.ToString(); // 申请修改时间时间
+                wkj.Enddatetime = paramEndTime.ToString(); // 结束时间
+                // 根据业务来判断各级审批时间
+                if (_NotFormObject.BusinessObject.FolwType == "0")
+                {
+                    // 每个节点的持续时间
+                    double dbTotalTime = (paramEndTime - DateTime.Now).TotalMinutes / 4;
+                    // 第一级审批时间
+                    wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
+                    // 第二级审批时间
+                    wkj.GeneralManagerdatetime = DateTime.Parse(cfrmWorkflow_ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    // 第三级审批时间
+                    wkj.Financingdatetime = DateTime.Parse(cfrmWorkflow_GeneralManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                }
+                else if (_NotFormObject.BusinessObject.FolwType == "2")
+                {
+                    // 每个节点的持续时间
+                    double dbTotalTime = (paramEndTime - DateTime.Now).TotalMinutes / 2;
+                    wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
+                    wkj.GeneralManagerdatetime = DateTime.Now.ToString();
+                    wkj.Financingdatetime = DateTime.Now.ToString();
+                }
+                else if (_NotFormObject.BusinessObject.FolwType == "3")
+                {
+                    // 每个节点的持续时间
+                    double dbTotalTime = (paramEndTime - DateTime.Now).TotalMinutes / 3;
+                    wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
+                    wkj.GeneralManagerdatetime = DateTime.Parse(cfrmWorkflow_ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    wkj.Financingdatetime = DateTime.Now.ToString();
+                }
+                else if (_NotFormObject.BusinessObject.FolwType == "1")
+                {
+                    wkj.Enddatetime = paramEndTime.ToString(); // 结束时间
+                    // 第一级审批时间
+                    wkj.ProductManagerdatetime = paramEndTime.ToString();
+                    // 第二级审批时间
+                    wkj.GeneralManagerdatetime = DateTime.Now.ToString();
+                    // 第三级审批时间
+                    wkj.Financingdatetime = DateTime.Now.ToString();
+                }
+                wkj.BusinessID = cfrmWorkflow_BusinessID;
+                wkj.CompanyID = this._CompanyID;
+                wkj.NextPersion = paramNextPerson;
+                wkj.LoginID = cfrmWorkflow_LoginID;
+                wkj.WFSign = _NotFormObject.WFSign;
+                wkj.State = 0;
+                wkj.WorkflowType = int.Parse(_NotFormObject.BusinessObject.FolwType);
+                if (_NotFormObject.BusinessObject.FolwType == "0")
+                {
+                    // 初始化工作流参数
+                    Type wtKPI = typeof(WFPurchaseApply);
+                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    // 初始化工作流参数
+                    WfPurchaseDocumentArgs pargs = new WfPurchaseDocumentArgs(workflowinstance.InstanceId);
+                    wkj.WorkflowID = workflowinstance.InstanceId;
+                    pargs.CommonObject = wkj;
+                    workflowinstance.Start();
+                    pargs.WaitForIdle = true;
+                    // 开始工作流
+                    try
+                    {
+                        bt(null, pargs);
+                    }
+                    catch (Exception ex)
+                    {
+                        WFMonitoringLog log = new WFMonitoringLog { Methods = "启动采购流程时发生，函数名:StartFlow,类名：frmWorkflow,登录人:" + cfrmWorkflow_LoginID + "流程编号:" + _NotFormObject.WFSign };
+                        log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                        log.Field = ex.Source;
+                        log.Save();
+                        throw new Exception("启动五节点流程时出现错误: " + ex.Message);
+                    }
+                }
+                else if (_NotFormObject.BusinessObject.FolwType == "1")
+                {
+                    // 初始化工作流参数
+                    Type wtKPI = typeof(WFTellSecret);
+                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    // 初始化工作流参数
+                    TellScretDocument children = new TellScretDocument(workflowinstance.InstanceId);
+                    wkj.WorkflowID = workflowinstance.InstanceId;
+                    children.CommonObject = wkj;
+                    workflowinstance.Start();
+                    children.WaitForIdle = true;
+                    // 开始工作流
+                    try
+                    {
+                        cn(null, children);
+                    }
+                    catch (Exception ex)
+                    {
+                        WFMonitoringLog log = new WFMonitoringLog { Methods = "启动两节点流程时发生，函数名:StartFlow,类名：frmWorkflow,登录人:" + cfrmWorkflow_LoginID + "流程编号:" + _NotFormObject.WFSign };
+                        log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                        log.Field = ex.Source;
+                        log.Save();
+                        throw new Exception("启动两节点流程时出现错误: " + ex.Message);
+                    }
+                }
+                else if (_NotFormObject.BusinessObject.FolwType == "2")
+                {
+                    // 初始化工作流参数
+                    Type wtKPI = typeof(CommonlyMode.WFCommonly);
+                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    // 初始化工作流参数
+                    CommonlyMode.CommonlyDocument children = new CommonlyDocument(workflowinstance.InstanceId);
+                    wkj.WorkflowID = workflowinstance.InstanceId;
+                    children.CommonObject = wkj;
+                    wkj.GeneralManagerdatetime = wkj.Enddatetime;
+                    workflowinstance.Start();
+                    children.WaitForIdle = true;
+                    // 开始工作流
+                    try
+                    {
+                        ct(null, children);
+                    }
+                    catch (Exception ex)
+                    {
+                        WFMonitoringLog log = new WFMonitoringLog { Methods = "启动三节点流程时发生，函数名:StartFlow,类名：frmWorkflow,登录人:" + cfrmWorkflow_LoginID + "流程编号:" + _NotFormObject.WFSign };
+                        log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                        log.Field = ex.Source;
+                        log.Save();
+                        throw new Exception("启动三节点流程时出现错误: " + ex.Message);
+                    }
+                }
+                else if (_NotFormObject.BusinessObject.FolwType == "3")
+                {
+                    // 初始化工作流参数
+                    Type wtKPI = typeof(FourWorkFlow.WFFour);
+                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    // 初始化工作流参数
+                    FourWorkFlow.FourDocument children = new FourDocument(workflowinstance.InstanceId);
+                    wkj.WorkflowID = workflowinstance.InstanceId;
+                    children.CommonObject = wkj;
+                    workflowinstance.Start();
+                    children.WaitForIdle = true;
+                    // 开始工作流
+                    try
+                    {
+                        dl(null, children);
+                    }
+                    catch (Exception ex)
+                    {
+                        WFMonitoringLog log = new WFMonitoringLog { Methods = "启动四节点流程时发生，函数名:StartFlow,类名：frmWorkflow,登录人:" + cfrmWorkflow_LoginID + "流程编号:" + _NotFormObject.WFSign };
+                        log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                        log.Field = ex.Source;
+                        log.Save();
+                        throw new Exception("启动四节点流程时出现错误: " + ex.Message);
+                    }
+                }
+                try
+                {
+                    SubscriberList sl = SubscriberList.GetSubscriberList(wkj.BusinessID, wkj.StartPerson, _CompanyID, wkj.WFSign);
+                    string toAdmin = "";
+                    // 发送短信通知所有管理自己
+                    foreach (Subscriber so in sl)
+                    {
+                        toAdmin = toAdmin + so.Jid + "$";
+                    }
+                    foreach (Admins kc in _admins)
+                    {
+                        toAdmin = toAdmin + kc.JID + "$";
+                    }
+
+                    SendAdminInfo(toAdmin, _startWorkName + "于" + wkj.ApplyDatetime + "启动了一条编号为：" + wkj.WFSign + "，名为：" + this.Text + "的流程");
+
+                    string NotTime = wkj.WorkflowType == 1 ? wkj.Enddatetime : wkj.ProductManagerdatetime;
+
+                    if (IsMonitoring)
+                    {
+                        WorkflowMonitoringStatic.SetWorkflowList(wkj.WorkflowID.ToString(), wkj.CurrentlyPerson, NotTime, false, toAdmin);
+                    }
+                    Close();
+                }
+                catch (Exception ex)
+                {
+                    WFMonitoringLog log = new WFMonitoringLog { Methods = "通知其他相关人时发生，函数名:StartFlow,类名：frmWorkflow,登录人:" + cfrmWorkflow_LoginID + "流程编号:" + _NotFormObject.WFSign };
+                    log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
+                    log.Field = ex.Source;
+                    log.Save();
+                    throw new Exception("发送即时通讯时出现错误: " + ex.Message);
+                }
+
+                return "";
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        private void frmWorkflow_Load(object sender, EventArgs e)
+        {
+            if (_WFInitExecption.Length > 0)
+            {
+                SetButtonEnabled(false);
+                MessageBox.Show(_WFInitExecption, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+        }
+    }
+}
