@@ -123,7 +123,6 @@ namespace Workflow
             rowsStyle.SelectionBackColor = System.Drawing.Color.Tan;
             rowsStyle.SelectionForeColor = System.Drawing.Color.Black;
             this.dataAllClient.RowsDefaultCellStyle = rowsStyle;
-            this.dataAllClient.RowTemplate.Height = 18;
             this.dataAllClient.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataAllClient.Size = new System.Drawing.Size(690, 267);
             this.dataAllClient.TabIndex = 14;

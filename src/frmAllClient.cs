@@ -40,6 +40,14 @@ namespace Workflow
                 dataAllClient.Columns[9].DataPropertyName = "client3";
                 dataAllClient.Columns[10].DataPropertyName = "client3name";
                 dataAllClient.Columns[11].DataPropertyName = "weituo";
+                // Mono's check box cell draws only bool values; islive is 1/0
+                dataAllClient.CellPainting += delegate(object s, DataGridViewCellPaintingEventArgs e)
+                {
+                    if (e.ColumnIndex != 4 || e.RowIndex < 0) return;
+                    e.Paint(e.CellBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+                    ControlPaint.DrawCheckBox(e.Graphics, e.CellBounds.X + (e.CellBounds.Width - 13) / 2, e.CellBounds.Y + (e.CellBounds.Height - 13) / 2, 13, 13, e.Value + "" == "1" ? ButtonState.Checked | ButtonState.Flat : ButtonState.Flat);
+                    e.Handled = true;
+                };
             }
             catch (Exception er)
             {
@@ -174,7 +182,7 @@ namespace Workflow
                 {
                     DataTable table = (DataTable)o;
                     // This assumes the returned table has at least one row. Column 3 of that row
-                    // becomes the search text matched against grid column 2.
+                    // becomes the search text matched against grid column 1 (姓名).
                     Finddata(table.Rows[0][3].ToString().Trim());
                 };
                 frmQueryPersion.Show();
@@ -204,7 +212,7 @@ namespace Workflow
                 if (e.ColumnIndex == 11 && e.RowIndex >= 0)
                 {
 
-                    frmSetOneObjectClient frmSetOneObjectClient = new frmSetOneObjectClient(dataAllClient.Rows[e.RowIndex].Cells[0].Value.ToString(), dataAllClient.Rows[e.RowIndex].Cells[2].Value.ToString());
+                    frmSetOneObjectClient frmSetOneObjectClient = new frmSetOneObjectClient(dataAllClient.Rows[e.RowIndex].Cells[0].Value.ToString(), dataAllClient.Rows[e.RowIndex].Cells[1].Value.ToString());
                     // The callback keeps e.RowIndex from the click. It writes to whatever row sits
                     // at that index when the dialog returns.
                     frmSetOneObjectClient.Getinfo += delegate(object o)
@@ -236,7 +244,7 @@ namespace Workflow
                 }
                 if (e.ColumnIndex == 4 && e.RowIndex >= 0)
                 {
-                    System.Windows.Forms.DialogResult r = MessageBox.Show("是否确定更改" + dataAllClient.Rows[e.RowIndex].Cells[2].Value + "的状态？", "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    System.Windows.Forms.DialogResult r = MessageBox.Show("是否确定更改" + dataAllClient.Rows[e.RowIndex].Cells[1].Value + "的状态？", "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     if (r == DialogResult.No)
                     {
                         return;
@@ -247,10 +255,10 @@ namespace Workflow
                     // "1" here means the person was present and has just been set away.
                     if (dataAllClient.Rows[e.RowIndex].Cells[4].Value.ToString() == "1")
                     {
-                        if (MessageBox.Show("你已将" + dataAllClient.Rows[e.RowIndex].Cells[2].Value + "设为离开状态，但他并未指定委托人.\n如未设置委托人，离开的这段时间，属于" + dataAllClient.Rows[e.RowIndex].Cells[2].Value + "处理的流程，将处于停滞状态。\n请问是否为他指定委托人?"
+                        if (MessageBox.Show("你已将" + dataAllClient.Rows[e.RowIndex].Cells[1].Value + "设为离开状态，但他并未指定委托人.\n如未设置委托人，离开的这段时间，属于" + dataAllClient.Rows[e.RowIndex].Cells[1].Value + "处理的流程，将处于停滞状态。\n请问是否为他指定委托人?"
                            , "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                         {
-                            frmSetOneObjectClient frmSetOneObjectClient = new frmSetOneObjectClient(dataAllClient.Rows[e.RowIndex].Cells[0].Value.ToString(), dataAllClient.Rows[e.RowIndex].Cells[2].Value.ToString());
+                            frmSetOneObjectClient frmSetOneObjectClient = new frmSetOneObjectClient(dataAllClient.Rows[e.RowIndex].Cells[0].Value.ToString(), dataAllClient.Rows[e.RowIndex].Cells[1].Value.ToString());
                             frmSetOneObjectClient.Getinfo += delegate(object o)
                             {
                                 DataTable table = (DataTable)o;
@@ -303,7 +311,7 @@ namespace Workflow
                 {
                     // The search is a substring match and stops at the first hit. An empty search
                     // text matches the first row, because IndexOf returns 0 for an empty string.
-                    if (dataAllClient.Rows[i].Cells[2].Value.ToString().IndexOf(name) >= 0)
+                    if (dataAllClient.Rows[i].Cells[1].Value.ToString().IndexOf(name) >= 0)
                     {
                         dataAllClient.FirstDisplayedScrollingRowIndex = i;
                         dataAllClient.Rows[i].Selected = true;

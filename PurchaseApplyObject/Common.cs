@@ -1,0 +1,60 @@
+using System;
+using System.Configuration;
+using System.Data;
+using Npgsql;
+
+namespace PurchaseApplyObject
+{
+    public class Common
+    {
+        /// <summary>数据库连接串：环境变量 WORKFLOW_DB，否则配置项 ConnectString</summary>
+        public static string GetConnectString()
+        {
+            return Environment.GetEnvironmentVariable("WORKFLOW_DB")
+                ?? ConfigurationManager.AppSettings["ConnectString"]
+                ?? "Host=127.0.0.1;Port=5432;Database=workflow;Username=workflow;Password=workflow";
+        }
+    }
+
+    /// <summary>SQL helpers over one connection per call; values always go as parameters.</summary>
+    internal static class Db
+    {
+        static NpgsqlCommand Command(NpgsqlConnection cn, string sql, object[] args)
+        {
+            NpgsqlCommand cmd = new NpgsqlCommand(sql, cn);
+            for (int i = 0; i < args.Length; i++)
+                cmd.Parameters.AddWithValue("p" + i, args[i] ?? DBNull.Value);
+            return cmd;
+        }
+
+        public static DataTable Table(string sql, params object[] args)
+        {
+            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
+            {
+                cn.Open();
+                DataTable table = new DataTable();
+                new NpgsqlDataAdapter(Command(cn, sql, args)).Fill(table);
+                return table;
+            }
+        }
+
+        public static object Scalar(string sql, params object[] args)
+        {
+            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
+            {
+                cn.Open();
+                object o = Command(cn, sql, args).ExecuteScalar();
+                return o == DBNull.Value ? null : o;
+            }
+        }
+
+        public static int Execute(string sql, params object[] args)
+        {
+            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
+            {
+                cn.Open();
+                return Command(cn, sql, args).ExecuteNonQuery();
+            }
+        }
+    }
+}

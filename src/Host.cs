@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using Npgsql;
+using PurchaseApplyObject;
+
+namespace Workflow
+{
+    /// <summary>
+    /// 宿主程序一侧：权限、品种负责人、消息通知，以及其它 ERP 模块的替身。
+    /// </summary>
+    public class Host
+    {
+        public static string LoginJid;
+
+        static DataTable Query(string sql, params object[] args)
+        {
+            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
+            {
+                NpgsqlCommand cmd = new NpgsqlCommand(sql, cn);
+                for (int i = 0; i < args.Length; i++)
+                    cmd.Parameters.AddWithValue("p" + i, args[i]);
+                DataTable table = new DataTable();
+                new NpgsqlDataAdapter(cmd).Fill(table);
+                return table;
+            }
+        }
+
+        /// <summary>登录人的用户行：jid, name, lib_idcode, lib_name</summary>
+        public static DataRow GetUser(string jid)
+        {
+            DataTable t = Query("SELECT u.jid, u.name, u.lib_idcode, c.lib_name FROM users u JOIN companies c ON c.lib_idcode = u.lib_idcode WHERE u.jid = @p0", jid);
+            return t.Rows.Count == 0 ? null : t.Rows[0];
+        }
+
+        /// <summary>权限验证，也接收其它模块的命令串</summary>
+        public static void ValidatedRights(string right, ref bool ok, bool interactive)
+        {
+            if (right.StartsWith("@ysyf@:"))
+            {
+                // 应收应付属于财务模块，不在本模块内
+                MessageBox.Show("应收应付模块不在本程序内，将打开：" + right.Substring(7), "系统提示");
+                ok = true;
+                return;
+            }
+            if (right.StartsWith("<@Close>$") || right.StartsWith("<@Apply>$"))
+            {
+                ok = true;
+                return;
+            }
+            ok = Query("SELECT 1 FROM rights WHERE jid = @p0 AND right_name = @p1", LoginJid, right).Rows.Count > 0;
+            if (!ok && interactive)
+                MessageBox.Show("你没有此操作的权限：" + right, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        /// <summary>品种负责人：参数为 "$" 连接的人员 jid，返回 (品种ID, 负责人) 表</summary>
+        public static object GetProductRighsts(object persons)
+        {
+            return Query("SELECT product_id, owner FROM product_owners WHERE @p0 LIKE '%' || owner || '$%' ORDER BY product_id", persons + "");
+        }
+    }
+}

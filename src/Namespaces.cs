@@ -1,0 +1,2 @@
+// Namespaces the module's files import and take nothing from.
+namespace CommonControlObject { }

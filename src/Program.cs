@@ -1,0 +1,60 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+
+namespace Workflow
+{
+    public static class Program
+    {
+        /// <summary>
+        /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
+        /// 画面：clients、delegates
+        /// </summary>
+        [STAThread]
+        static int Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            if (args.Length < 2)
+            {
+                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates");
+                return 2;
+            }
+            DataRow user = Host.GetUser(args[0]);
+            if (user == null)
+            {
+                Console.Error.WriteLine("没有此用户: " + args[0]);
+                return 1;
+            }
+            Host.LoginJid = args[0];
+            Form form = Open(user, args);
+            if (form == null)
+            {
+                Console.Error.WriteLine("没有此画面: " + args[1]);
+                return 2;
+            }
+            form.Show();
+            // 有窗口开着就一直运行
+            Timer alive = new Timer { Interval = 500 };
+            alive.Tick += delegate { if (Application.OpenForms.Count == 0) Application.ExitThread(); };
+            alive.Start();
+            Application.Run();
+            return 0;
+        }
+
+        public static Form Open(DataRow user, string[] args)
+        {
+            string jid = user["jid"].ToString();
+            switch (args[1])
+            {
+                case "clients":
+                    OnlyInstantiated._OnlyList["frmAllClient"] = "true";
+                    return new frmAllClient(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());
+                case "delegates":
+                    OnlyInstantiated._OnlyList["frmSetOneObjectClient"] = "true";
+                    return new frmSetOneObjectClient(jid);
+            }
+            return null;
+        }
+    }
+}

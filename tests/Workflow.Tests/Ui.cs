@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Npgsql;
+using PurchaseApplyObject;
+
+namespace Workflow.Tests
+{
+    /// <summary>
+    /// Runs the forms on one UI thread, as the program does, and answers their message boxes:
+    /// each box's text goes to Messages, and it is closed with the next of Answers (default Yes).
+    /// </summary>
+    public static class Ui
+    {
+        static Control invoker;
+        public static readonly List<string> Messages = new List<string>();
+        public static readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
+
+        static Control Invoker
+        {
+            get
+            {
+                lock (Messages)
+                    if (invoker == null) Start();
+                return invoker;
+            }
+        }
+
+        static void Start()
+        {
+            ManualResetEvent ready = new ManualResetEvent(false);
+            Control created = null;
+            Thread thread = new Thread(delegate()
+            {
+                created = new Control();
+                IntPtr handle = created.Handle;
+                System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 50 };
+                answer.Tick += delegate
+                {
+                    foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+                        if (f.GetType().Name == "MessageBoxForm" && f.Visible)
+                        {
+                            lock (Messages)
+                                Messages.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                            f.DialogResult = Answers.Count > 0 ? Answers.Dequeue() : DialogResult.Yes;
+                        }
+                };
+                answer.Start();
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.WaitOne();
+            invoker = created;
+        }
+
+        static IEnumerable<Form> Cast(this FormCollection forms)
+        {
+            foreach (Form f in forms) yield return f;
+        }
+
+        public static T Run<T>(Func<T> f) { return (T)Invoker.Invoke(f); }
+        public static void Run(Action a) { Invoker.Invoke(a); }
+
+        /// <summary>Waits (pumping the UI thread) until the condition holds.</summary>
+        public static void Until(Func<bool> condition, int timeoutMs = 20000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
+            while (!Run(condition))
+            {
+                if (DateTime.Now > end) throw new TimeoutException("condition not met");
+                Thread.Sleep(50);
+            }
+        }
+
+        public static void Say(string message)
+        {
+            Until(() => { lock (Messages) return Messages.Exists(m => m.Contains(message)); });
+        }
+
+        public static T Open<T>(params string[] args) where T : Form
+        {
+            return Run(() =>
+            {
+                Host.LoginJid = args[0];
+                Form f = Program.Open(Host.GetUser(args[0]), args);
+                f.Show();
+                return (T)f;
+            });
+        }
+
+        public static Form Find(string typeName)
+        {
+            return Run(() => { foreach (Form f in Application.OpenForms) if (f.GetType().Name == typeName && f.Visible) return f; return null; });
+        }
+
+        public static T Get<T>(object o, string field)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+                if (fi != null) return (T)fi.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, field);
+        }
+
+        public static object Call(object o, string method, params object[] args)
+        {
+            return Run(() => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args));
+        }
+
+        public static void CloseAll()
+        {
+            Run(() => { foreach (Form f in new List<Form>(Application.OpenForms.Cast())) f.Close(); });
+            lock (Messages) Messages.Clear();
+            Answers.Clear();
+        }
+
+        public static object Scalar(string sql, params object[] args)
+        {
+            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
+            {
+                cn.Open();
+                NpgsqlCommand cmd = new NpgsqlCommand(sql, cn);
+                for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
+                return cmd.ExecuteScalar();
+            }
+        }
+    }
+}
