@@ -19,6 +19,11 @@ setup() {
     until pg_isready -q -h 127.0.0.1; do sleep 1; done
     su postgres -c "psql -qtc \"SELECT 1 FROM pg_roles WHERE rolname='workflow'\"" | grep -q 1 ||
         su postgres -c "psql -qc \"CREATE ROLE workflow LOGIN CREATEDB PASSWORD 'workflow'\""
+    # FTP server for attachments (FtpServer in src/App.config)
+    if ! (exec 3<>/dev/tcp/127.0.0.1/2121) 2>/dev/null; then
+        mkdir -p /tmp/workflow_ftp
+        nohup /usr/bin/python3 -m pyftpdlib -i 127.0.0.1 -p 2121 -w -d /tmp/workflow_ftp -u workflow -P workflow >/tmp/workflow_ftp.log 2>&1 &
+    fi
 }
 
 database() {  # database NAME fresh|keep

@@ -7,13 +7,21 @@ namespace PurchaseApplyObject
 {
     public class Common
     {
+        /// <summary>数据库连接串</summary>
+        public string ConnectString { get; private set; }
+
         /// <summary>数据库连接串：环境变量 WORKFLOW_DB，否则配置项 ConnectString</summary>
-        public static string GetConnectString()
+        public static Common GetConnectString()
         {
-            return Environment.GetEnvironmentVariable("WORKFLOW_DB")
-                ?? ConfigurationManager.AppSettings["ConnectString"]
-                ?? "Host=127.0.0.1;Port=5432;Database=workflow;Username=workflow;Password=workflow";
+            return new Common
+            {
+                ConnectString = Environment.GetEnvironmentVariable("WORKFLOW_DB")
+                    ?? ConfigurationManager.AppSettings["ConnectString"]
+                    ?? "Host=127.0.0.1;Port=5432;Database=workflow;Username=workflow;Password=workflow"
+            };
         }
+
+        public static implicit operator string(Common c) { return c.ConnectString; }
     }
 
     /// <summary>SQL helpers over one connection per call; values always go as parameters.</summary>

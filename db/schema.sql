@@ -32,3 +32,128 @@ CREATE TABLE rights (
     right_name varchar(100) NOT NULL,
     PRIMARY KEY (jid, right_name)
 );
+
+-- ===== flows (issue 5) =====
+-- 业务：folw_type 0 五节点采购 / 1 两节点 / 2 三节点 / 3 四节点（无表单）；type_sign 单据类别（cgsq 采购申请）
+CREATE TABLE businesses (
+    id                   varchar(20) PRIMARY KEY,
+    business_name        varchar(100) NOT NULL,
+    folw_type            varchar(1) NOT NULL,
+    type_sign            varchar(50) NOT NULL DEFAULT '',
+    business_permissions varchar(50) NOT NULL DEFAULT '',
+    business_explain     varchar(50) NOT NULL DEFAULT ''
+);
+-- 节点配置：node 1 起（第二节点 = 1）；role_value 节点角色（CHZ/CW/YXZJ/CHUNA）；
+-- sign1 '1' 不更新监控，sign2 '1' 不发送审批信息
+CREATE TABLE node_config (
+    business_id varchar(20) NOT NULL REFERENCES businesses,
+    node        int NOT NULL,
+    role_value  varchar(20) NOT NULL DEFAULT '',
+    sign1       varchar(10) NOT NULL DEFAULT '0',
+    sign2       varchar(10) NOT NULL DEFAULT '0',
+    PRIMARY KEY (business_id, node)
+);
+-- 流程管理员：companyid 'all' 为所有公司，businessrights '-1' 为所有业务
+CREATE TABLE admins (
+    jid            varchar(50) NOT NULL REFERENCES users,
+    companyid      varchar(20) NOT NULL DEFAULT 'all',
+    businessrights varchar(20) NOT NULL DEFAULT '-1'
+);
+-- 订阅人：start_person / company_id 为空表示任意
+CREATE TABLE subscribers (
+    business_id  varchar(20) NOT NULL REFERENCES businesses,
+    jid          varchar(50) NOT NULL REFERENCES users,
+    start_person varchar(50) NOT NULL DEFAULT '',
+    company_id   varchar(20) NOT NULL DEFAULT ''
+);
+-- 流程类别（小类）
+CREATE TABLE small_types (
+    id   varchar(20) PRIMARY KEY,
+    name varchar(50) NOT NULL
+);
+CREATE SEQUENCE wf_sign_seq;
+-- 流程
+CREATE TABLE workflows (
+    id                       serial PRIMARY KEY,
+    workflow_id              uuid NOT NULL UNIQUE,
+    workflow_type            int NOT NULL,
+    state                    int NOT NULL,
+    business_id              varchar(20) NOT NULL REFERENCES businesses,
+    company_id               varchar(20) NOT NULL DEFAULT '',
+    wf_sign                  varchar(50) NOT NULL DEFAULT '',
+    small_type               varchar(20) NOT NULL DEFAULT '',
+    currently_person         text NOT NULL DEFAULT '',
+    from_person              varchar(50) NOT NULL DEFAULT '',
+    start_person             varchar(50) NOT NULL DEFAULT '',
+    start_work_person        varchar(100) NOT NULL DEFAULT '',
+    source_person            text NOT NULL DEFAULT '',
+    next_persion             text NOT NULL DEFAULT '',
+    accessory_table          text NOT NULL DEFAULT '',
+    remark                   varchar(500) NOT NULL DEFAULT '',
+    log                      text NOT NULL DEFAULT '',
+    apply_datetime           timestamp,
+    apply_update_datetime    timestamp,
+    end_datetime             timestamp,
+    product_manager_datetime timestamp,
+    general_manager_datetime timestamp,
+    financing_datetime       timestamp,
+    is_client                int NOT NULL DEFAULT 0,
+    is_more_work             text NOT NULL DEFAULT '',
+    more_work_mapping        text NOT NULL DEFAULT ''
+);
+-- 附件
+CREATE TABLE bus_accessories (
+    id            serial PRIMARY KEY,
+    wfguid        uuid NOT NULL,
+    type          varchar(20) NOT NULL,
+    name          text NOT NULL,
+    foreignkey    varchar(100) NOT NULL DEFAULT '',
+    worktime      timestamp NOT NULL DEFAULT now(),
+    ftpid         int NOT NULL DEFAULT 0,
+    mapping_table varchar(50) NOT NULL DEFAULT 'nothing',
+    is_upload     varchar(1) NOT NULL DEFAULT '0',
+    reason        text NOT NULL DEFAULT ''
+);
+-- 审批记录：每次保存流程一行（操作人、保存的状态、意见）
+CREATE TABLE review_log (
+    id          serial PRIMARY KEY,
+    workflow_id uuid NOT NULL,
+    jid         varchar(50) NOT NULL,
+    state       int NOT NULL,
+    log         text NOT NULL DEFAULT '',
+    logtime     timestamp NOT NULL DEFAULT now()
+);
+-- 流程监控：当前处理人、到期时间、是否结束、超时通知的人
+CREATE TABLE workflow_monitoring (
+    workflow_id varchar(50) PRIMARY KEY,
+    work_person text NOT NULL DEFAULT '',
+    end_time    varchar(50) NOT NULL DEFAULT '',
+    is_end      boolean NOT NULL DEFAULT false,
+    admin_id    text NOT NULL DEFAULT '',
+    changed     timestamp NOT NULL DEFAULT now()
+);
+-- 工作流运行时的实例（stubs/Workflow 的持久化服务）：等待的状态，结束否
+CREATE TABLE workflow_instances (
+    instance_id uuid PRIMARY KEY,
+    type_name   text NOT NULL,
+    state       varchar(50) NOT NULL,
+    completed   boolean NOT NULL DEFAULT false,
+    created     timestamp NOT NULL DEFAULT now(),
+    changed     timestamp NOT NULL DEFAULT now()
+);
+-- FTP 上的附件文件
+CREATE TABLE ftp_files (
+    id       serial PRIMARY KEY,
+    name     text NOT NULL,
+    path     text NOT NULL DEFAULT '',
+    uploaded timestamp NOT NULL DEFAULT now()
+);
+-- 通知：每个收件人一行；kind 为通知类别（Admins 等），shown 表示已显示
+CREATE TABLE notices (
+    id      serial PRIMARY KEY,
+    jid     varchar(50) NOT NULL,
+    text    text NOT NULL,
+    kind    varchar(30) NOT NULL DEFAULT '',
+    created timestamp NOT NULL DEFAULT now(),
+    shown   boolean NOT NULL DEFAULT false
+);

@@ -8,3 +8,21 @@ INSERT INTO users (jid, userid, lib_idcode, name, deptname) VALUES
     ('1004_0001102', '1004', '0001102', '赵六', '总经办'),
     ('1005_0001102', '1005', '0001102', '钱七', '信息部'),
     ('2001_0001205', '2001', '0001205', '孙八', '销售部');
+
+-- ===== flows (issue 5) =====
+-- one business per flow type; cgsq = purchase request (used outside company 0001102)
+INSERT INTO businesses (id, business_name, folw_type, type_sign) VALUES
+    ('1', '采购申请流程', '0', 'cgsq'),
+    ('2', '请假申请', '1', 'qjsq'),
+    ('3', '费用报销', '2', 'fybx'),
+    ('4', '合同审批', '3', 'htsp'),
+    ('5', '设备申购', '0', 'sbsg');
+INSERT INTO node_config (business_id, node, role_value) VALUES
+    ('1', 1, 'CHZ'), ('1', 2, 'CW'), ('1', 3, 'YXZJ'), ('1', 4, 'CHUNA'),
+    ('2', 1, 'CHZ'),
+    ('3', 1, 'CHZ'), ('3', 2, 'CW'),
+    ('4', 1, 'CHZ'), ('4', 2, 'CW'), ('4', 3, 'YXZJ'),
+    ('5', 1, 'CHZ'), ('5', 2, 'CW'), ('5', 3, 'YXZJ'), ('5', 4, 'CHUNA');
+INSERT INTO admins (jid, companyid, businessrights) VALUES ('1005_0001102', 'all', '-1');
+INSERT INTO subscribers (business_id, jid) VALUES ('1', '1004_0001102'), ('2', '1004_0001102'), ('3', '1004_0001102'), ('4', '1004_0001102'), ('5', '1004_0001102');
+INSERT INTO small_types VALUES ('01', '日常'), ('02', '紧急'), ('03', '专项');

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Data;
+
+namespace PurchaseApplyObject
+{
+    /// <summary>流程的附件：文件或业务单据（表 bus_accessories）</summary>
+    public class Accessories
+    {
+        public int Id { get; set; }
+        public Guid Wfgudi { get; set; }
+        public string Type { get; set; } = "";
+        public string Name { get; set; } = "";
+        public string Foreignkey { get; set; } = "";
+        public DateTime Worktime { get; set; } = DateTime.Now;
+        public int Ftpid { get; set; }
+        public string MappingTable { get; set; } = "nothing";
+        public string IsUpload { get; set; } = "0";
+        public string Reason { get; set; } = "";
+
+        internal void Insert()
+        {
+            Id = Convert.ToInt32(Db.Scalar("INSERT INTO bus_accessories (wfguid, type, name, foreignkey, worktime, ftpid, mapping_table, is_upload, reason)"
+                + " VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8) RETURNING id",
+                Wfgudi, Type ?? "", Name ?? "", Foreignkey ?? "", Worktime, Ftpid, MappingTable ?? "nothing", IsUpload ?? "0", Reason ?? ""));
+        }
+    }
+
+    public class AccessoriesList : Collection<Accessories>
+    {
+        internal static AccessoriesList GetAccessoriesList(Guid workflowId)
+        {
+            AccessoriesList list = new AccessoriesList();
+            foreach (DataRow r in Db.Table("SELECT * FROM bus_accessories WHERE wfguid = @p0 ORDER BY id", workflowId).Rows)
+                list.Add(new Accessories
+                {
+                    Id = (int)r["id"], Wfgudi = (Guid)r["wfguid"], Type = r["type"].ToString(), Name = r["name"].ToString(),
+                    Foreignkey = r["foreignkey"].ToString(), Worktime = (DateTime)r["worktime"], Ftpid = (int)r["ftpid"],
+                    MappingTable = r["mapping_table"].ToString(), IsUpload = r["is_upload"].ToString(), Reason = r["reason"].ToString()
+                });
+            return list;
+        }
+    }
+}
