@@ -13,6 +13,27 @@ namespace PurchaseApplyObject
 
         public DataTable AllClient { get; private set; }
 
+        /// <summary>所有用户：jid → "姓名(公司)"</summary>
+        public Hashtable AllUser { get; private set; }
+
+        public static SetOneClient GetAllUser()
+        {
+            SetOneClient result = new SetOneClient { AllUser = new Hashtable() };
+            foreach (DataRow r in Db.Table("SELECT u.jid, u.name || '(' || c.lib_name || ')' FROM users u JOIN companies c ON c.lib_idcode = u.lib_idcode").Rows)
+                result.AllUser[r[0].ToString()] = r[1].ToString();
+            return result;
+        }
+
+        /// <summary>在线时 Client1 为 "True"；离开并有委托人时为委托人的 jid，否则 "False"</summary>
+        public static SetOneClient GetIsLive(string jid)
+        {
+            DataTable t = Db.Table("SELECT islive, client1 FROM users WHERE jid = @p0", jid);
+            SetOneClient result = new SetOneClient { UserID = jid, Client1 = "False" };
+            if (t.Rows.Count > 0)
+                result.Client1 = t.Rows[0][0].ToString() == "1" ? "True" : t.Rows[0][1].ToString() != "0" ? t.Rows[0][1].ToString() : "False";
+            return result;
+        }
+
         /// <summary>所有用户及其在线状态、委托人</summary>
         public static SetOneClient GetAllClient()
         {

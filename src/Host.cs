@@ -53,6 +53,31 @@ namespace Workflow
                 MessageBox.Show("你没有此操作的权限：" + right, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
+        /// <summary>存一条通知：recipients 为 "$" 分隔的 jid，每人一行（由收件人的程序取走显示）</summary>
+        public static void SendNotice(string recipients, string text, string kind)
+        {
+            foreach (string jid in recipients.Split(new[] { '$' }, StringSplitOptions.RemoveEmptyEntries))
+                Query("INSERT INTO notices (jid, text, kind) VALUES (@p0, @p1, @p2) RETURNING id", jid, text, kind);
+        }
+
+        /// <summary>给管理员、订阅人的通知（SendAdminInfo）：("$" 分隔的收件人, 内容)</summary>
+        public static void SendAdminInfo(object recipients, object text)
+        {
+            SendNotice(recipients + "", text + "", "Admins");
+        }
+
+        /// <summary>刷新列表的消息（SendInfo、RefurbishList），交给登录人自己的程序</summary>
+        public static void Refurbish(object message)
+        {
+            SendNotice(LoginJid, message + "", "Refurbish");
+        }
+
+        /// <summary>其它 ERP 模块的单据（OpenOrders、UpdateOrders 等）不在本程序内，只说明将做什么</summary>
+        public static void OtherModule(string what, params object[] args)
+        {
+            MessageBox.Show("此单据属于其它模块，不在本程序内，将" + what + "：" + string.Join(" ", args), "系统提示");
+        }
+
         /// <summary>品种负责人：参数为 "$" 连接的人员 jid，返回 (品种ID, 负责人) 表</summary>
         public static object GetProductRighsts(object persons)
         {

@@ -7,3 +7,5 @@ namespace System.Workflow.ComponentModel.Compiler { }
 namespace System.Workflow.ComponentModel.Serialization { }
 namespace System.Workflow.Runtime.Tracking { }
 namespace System.Workflow.Activities.Rules { }
+namespace CommonControl { }
+namespace PurchaseApplyObject.ReflectionClass { }

@@ -260,7 +260,7 @@ namespace Workflow
                 palComboBox.Visible = false;
                 return;
             }
-            AnimateWindow(palComboBox.Handle, 100, 4);
+            try { AnimateWindow(palComboBox.Handle, 100, 4); } catch (EntryPointNotFoundException) { } // mono 没有 user32
             palComboBox.Visible = true;
         }
         #endregion
@@ -356,9 +356,9 @@ namespace Workflow
                     // 第一级审批时间
                     wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
                     // 第二级审批时间
-                    wkj.GeneralManagerdatetime = DateTime.Parse(cfrmWorkflow_ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    wkj.GeneralManagerdatetime = DateTime.Parse(wkj.ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
                     // 第三级审批时间
-                    wkj.Financingdatetime = DateTime.Parse(cfrmWorkflow_GeneralManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    wkj.Financingdatetime = DateTime.Parse(wkj.GeneralManagerdatetime).AddMinutes(dbTotalTime).ToString();
                 }
                 else if (_NotFormObject.BusinessObject.FolwType == "2")
                 {
@@ -373,7 +373,7 @@ namespace Workflow
                     // 每个节点的持续时间
                     double dbTotalTime = (paramEndTime - DateTime.Now).TotalMinutes / 3;
                     wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
-                    wkj.GeneralManagerdatetime = DateTime.Parse(cfrmWorkflow_ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    wkj.GeneralManagerdatetime = DateTime.Parse(wkj.ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
                     wkj.Financingdatetime = DateTime.Now.ToString();
                 }
                 else if (_NotFormObject.BusinessObject.FolwType == "1")

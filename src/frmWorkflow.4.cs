@@ -12,8 +12,6 @@ namespace Workflow
 
 	public partial class frmWorkflow : Form, IWfCommunication, TellCommunication, CommonlyCommunication, FourInterface
 	{
-		public Del_OneParam SendInfo;
-
 		/// <summary>
 		/// These events carry WfPurchaseDocumentArgs for the purchase request flow; the
 		/// TellScretDocument and CommonlyDocument events below belong to the confidential notice
@@ -37,11 +35,6 @@ namespace Workflow
 
 		public event EventHandler<WfPurchaseDocumentArgs> CashierAbolish;
 
-		/// <summary>
-		/// Starts false, so Notify drops every message until this flag is set; nothing shown here
-		/// sets it.
-		/// </summary>
-		private bool _IsSendInfo=false;
 		/// <summary>
 		/// Passes a status message to SendInfo only when forwarding is enabled; otherwise the
 		/// message is discarded silently.

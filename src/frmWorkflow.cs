@@ -13,7 +13,7 @@ using System.Workflow.Runtime.Hosting;
 using System.Workflow.Runtime.Tracking;
 using System.Workflow.Activities;
 using System.Workflow.Activities.Rules;
-using BelretraFTP;
+using BoyuFTP;
 using DevAge.Windows.Forms;
 using FourWorkFlow;
 using CommonlyMode;
@@ -155,7 +155,7 @@ namespace Workflow
         private Guid cfrmWorkflow_WorkflowID;
         private FlowType cfrmWorkflow_WorkflowType;
         private int cfrmWorkflow_IsClient=0;
-        private BelretraFTP.FTPMain cfrmWorkflow_FTP;
+        private BoyuFTP.FTPMain cfrmWorkflow_FTP;
         private DataTable _SmallTypeList=null; //记录类型
         private PurchaseApplyObject.BusinessInfo _businessInfo=null; //存放业务信息
         private PurchaseApplyObject.WorkflowObject _NotFormObject=null;

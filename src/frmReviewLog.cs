@@ -1,0 +1,44 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using PurchaseApplyObject;
+
+namespace Workflow
+{
+    /// <summary>审批记录：流程每一步的操作人、状态、意见与时间</summary>
+    public class frmReviewLog : Form
+    {
+        private DataGridView dataLog = new DataGridView();
+
+        public frmReviewLog(Guid paramWorkflowID)
+        {
+            Text = "审批记录";
+            StartPosition = FormStartPosition.CenterScreen;
+            ClientSize = new Size(560, 300);
+            dataLog.Dock = DockStyle.Fill;
+            dataLog.AllowUserToAddRows = false;
+            dataLog.ReadOnly = true;
+            dataLog.RowHeadersVisible = false;
+            dataLog.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            Controls.Add(dataLog);
+            FormClosed += delegate { OnlyInstantiated._OnlyList.Remove("frmReviewLog"); };
+            try
+            {
+                DataTable log = ReviewLogList.GetReviewLogTowName(paramWorkflowID).Loginfo;
+                DataTable view = new DataTable();
+                foreach (string c in new[] { "操作人", "状态", "意见", "时间" }) view.Columns.Add(c);
+                Hashtable names = SetOneClient.GetAllUser().AllUser;
+                foreach (DataRow r in log.Rows)
+                    view.Rows.Add(names[r[1].ToString()] ?? r[1], r[2], r[3], r[4]);
+                dataLog.DataSource = view;
+            }
+            catch (Exception ex)
+            {
+                new WFMonitoringLog { Methods = "函数名:frmReviewLog(Guid),类名：frmReviewLog,流程编号:" + paramWorkflowID, Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message, Field = ex.Source }.Save();
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+        }
+    }
+}
