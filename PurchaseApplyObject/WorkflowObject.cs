@@ -71,7 +71,7 @@ namespace PurchaseApplyObject
             WorkflowObject o = new WorkflowObject();
             o.InitDataList = Db.Table("SELECT id, name FROM small_types ORDER BY id");
             o.NextPersion = Db.Scalar("SELECT name FROM users WHERE jid = @p0", loginJid) + "";
-            o.ComboBoxPersion = QuickPersons(loginJid);
+            o.ComboBoxPersion = QuickPersons();
             o.WFSign = NewSign();
             return o;
         }
@@ -98,11 +98,11 @@ namespace PurchaseApplyObject
             return "LC" + DateTime.Now.ToString("yyyyMMdd") + Convert.ToInt64(Db.Scalar("SELECT nextval('wf_sign_seq')")).ToString("0000");
         }
 
-        /// <summary>常用送达人：登录人公司的人员</summary>
-        static SortedList QuickPersons(string loginJid)
+        /// <summary>常用送达人：所有人员（姓名 → jid）</summary>
+        static SortedList QuickPersons()
         {
             SortedList list = new SortedList();
-            foreach (DataRow r in Db.Table("SELECT u.jid, u.name FROM users u JOIN users l ON l.lib_idcode = u.lib_idcode WHERE l.jid = @p0", loginJid).Rows)
+            foreach (DataRow r in Db.Table("SELECT jid, name FROM users").Rows)
                 list[r["name"].ToString()] = r["jid"].ToString();
             return list;
         }
@@ -148,7 +148,7 @@ namespace PurchaseApplyObject
             o.StateList["BackState"] = StateName(last.Length > 1 ? last[1] : 0);
             o.CompanyName[o.CompanyID] = r["lib_name"].ToString();
             o.SmallTypeName[o.SmallType] = r["small_type_name"].ToString();
-            o.ComboBoxPersion = QuickPersons(o.StartPerson);
+            o.ComboBoxPersion = QuickPersons();
             o.BusinessObject = BusinessInfo.GetBusinessInfo(o.BusinessID);
             o.NodeConfig = BusinessInfo.GetNodeConfig(o.BusinessID);
             // 当前节点：State 0 第二节点，1 第三节点，3 第四节点，5 第五节点
