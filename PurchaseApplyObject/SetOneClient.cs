@@ -13,6 +13,17 @@ namespace PurchaseApplyObject
 
         public DataTable AllClient { get; private set; }
 
+        /// <summary>jid → "姓名 (部门)"</summary>
+        public Hashtable AllUser { get; private set; }
+
+        public static SetOneClient GetAllUser()
+        {
+            SetOneClient result = new SetOneClient { AllUser = new Hashtable() };
+            foreach (DataRow r in Db.Table("SELECT jid, name || ' (' || deptname || ')' FROM users").Rows)
+                result.AllUser[r[0]] = r[1].ToString();
+            return result;
+        }
+
         /// <summary>所有用户及其在线状态、委托人</summary>
         public static SetOneClient GetAllClient()
         {

@@ -30,7 +30,7 @@ namespace Workflow
         {
             try
             {
-                PurchaseApply p_PurchaseApply = (PurchaseApply)purchaseApply;
+                PurchaseApplyObject.PurchaseApply p_PurchaseApply = (PurchaseApplyObject.PurchaseApply)purchaseApply;
                 if (p_PurchaseApply != null)
                 {
                     // An empty order id is treated as an order deleted by hand, so the method

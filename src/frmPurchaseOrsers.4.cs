@@ -21,7 +21,7 @@ namespace Workflow
 		{
 			try
 			{
-				Init = PurchaseApply.Init();
+				Init = PurchaseApplyObject.PurchaseApply.Init();
 
 				// The choice arrays follow the order in which each list enumerates its keys. Only
 				// the keys become combo box items; the full lists are kept in the *HT fields.
@@ -107,7 +107,7 @@ namespace Workflow
 			{
 				// An existing requisition is loaded for the current user. SetAttribute then builds
 				// the editors from its lists, not from Init.
-				this._PurchaseApply = PurchaseApply.GetPurchaseApply(this._Ordersid,this._LoginJID);
+				this._PurchaseApply = PurchaseApplyObject.PurchaseApply.GetPurchaseApply(this._Ordersid,this._LoginJID);
 
 				System.Data.DataTable dt_Breed = (System.Data.DataTable) ee(_LoginJID+"$");
 				foreach(System.Data.DataRow dr in 	dt_Breed.Rows)
@@ -588,7 +588,7 @@ namespace Workflow
 								}
 							}
 						}
-						PurchaseApply pa = this.GetData();
+						PurchaseApplyObject.PurchaseApply pa = this.GetData();
 						//是否修改借款金额
 						for(int i=0; i <((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails).Count; i++)
 						{
@@ -653,7 +653,7 @@ namespace Workflow
                             return;
                         }
                         //添加
-                        PurchaseApply pa = this.GetData();
+                        PurchaseApplyObject.PurchaseApply pa = this.GetData();
 						// The submit button is disabled during the save so a second click cannot
 						// submit twice.
 						this.Cursor = System.Windows.Forms.Cursors.WaitCursor;

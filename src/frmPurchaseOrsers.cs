@@ -99,7 +99,7 @@ namespace Workflow
 		System.Collections.Hashtable PayWayHT = null;
 		System.Collections.Hashtable MotiveHT = null;
 
-		PurchaseApply Init = null;
+		PurchaseApplyObject.PurchaseApply Init = null;
 
 		private System.Threading.Thread _Th = null;
 		private bool _b = true;
@@ -107,7 +107,7 @@ namespace Workflow
 		private DataTable _MerchandiseDataSource = null;
 
 		private int _State;
-		private PurchaseApply _PurchaseApply;
+		private PurchaseApplyObject.PurchaseApply _PurchaseApply;
 		private bool _IsUpdate;
 		private int _NowRow;
 		private bool _IsApplyRight;

@@ -104,7 +104,6 @@ namespace Workflow
             dataGridViewCellStyle4.SelectionBackColor = System.Drawing.Color.Tan;
             dataGridViewCellStyle4.SelectionForeColor = System.Drawing.Color.Black;
             this.dataAccessories.RowsDefaultCellStyle = dataGridViewCellStyle4;
-            this.dataAccessories.RowTemplate.Height = 18;
             this.dataAccessories.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataAccessories.Size = new System.Drawing.Size(724, 234);
             this.dataAccessories.TabIndex = 15;
