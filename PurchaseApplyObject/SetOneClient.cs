@@ -13,14 +13,14 @@ namespace PurchaseApplyObject
 
         public DataTable AllClient { get; private set; }
 
-        /// <summary>所有用户：jid → "姓名(公司)"</summary>
+        /// <summary>jid → "姓名 (部门)"</summary>
         public Hashtable AllUser { get; private set; }
 
         public static SetOneClient GetAllUser()
         {
             SetOneClient result = new SetOneClient { AllUser = new Hashtable() };
-            foreach (DataRow r in Db.Table("SELECT u.jid, u.name || '(' || c.lib_name || ')' FROM users u JOIN companies c ON c.lib_idcode = u.lib_idcode").Rows)
-                result.AllUser[r[0].ToString()] = r[1].ToString();
+            foreach (DataRow r in Db.Table("SELECT jid, name || ' (' || deptname || ')' FROM users").Rows)
+                result.AllUser[r[0]] = r[1].ToString();
             return result;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
+using PurchaseApplyObject;
 
 namespace Workflow
 {
@@ -8,7 +9,7 @@ namespace Workflow
     {
         /// <summary>
         /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
-        /// 画面：clients、delegates
+        /// 画面：clients、delegates、new &lt;业务ID&gt;
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -17,7 +18,7 @@ namespace Workflow
             Application.SetCompatibleTextRenderingDefault(false);
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates");
+                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates|new <业务ID>");
                 return 2;
             }
             DataRow user = Host.GetUser(args[0]);
@@ -53,6 +54,21 @@ namespace Workflow
                 case "delegates":
                     OnlyInstantiated._OnlyList["frmSetOneObjectClient"] = "true";
                     return new frmSetOneObjectClient(jid);
+                case "new":
+                    BusinessInfo business = BusinessInfo.GetBusinessInfo(args[2]);
+                    OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
+                    frmWorkflow flow = new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, new BoyuFTP.FTPMain(), user["lib_idcode"].ToString());
+                    flow.SendAdminInfo += Host.SendAdminInfo;
+                    flow.SendInfo += Host.Refurbish;
+                    flow.RefurbishList += Host.Refurbish;
+                    flow.ValidatedRights += Host.ValidatedRights;
+                    flow.GetProductRighsts += Host.GetProductRighsts;
+                    flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
+                    flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
+                    flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
+                    flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
+                    flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
+                    return flow;
             }
             return null;
         }

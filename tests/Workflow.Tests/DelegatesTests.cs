@@ -25,7 +25,7 @@ namespace Workflow.Tests
         }
 
         /// <summary>Picks the named person in the open person picker.</summary>
-        static void Pick(params string[] names)
+        internal static void Pick(params string[] names)
         {
             Ui.Until(() => Ui.Find("frmQueryPersion") != null && Ui.Get<DataGridView>(Ui.Find("frmQueryPersion"), "dataPersion").Rows.Count > 0);
             Ui.Run(() =>
