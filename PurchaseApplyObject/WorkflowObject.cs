@@ -69,7 +69,7 @@ namespace PurchaseApplyObject
         public static WorkflowObject InitData(string loginJid)
         {
             WorkflowObject o = new WorkflowObject();
-            o.InitDataList = Db.Table("SELECT id, name FROM small_types ORDER BY id");
+            o.InitDataList = Db.Table("SELECT id AS 编号, name AS 类别 FROM small_types ORDER BY id");
             o.NextPersion = Db.Scalar("SELECT name FROM users WHERE jid = @p0", loginJid) + "";
             o.ComboBoxPersion = QuickPersons();
             o.WFSign = NewSign();
