@@ -927,7 +927,7 @@ namespace Workflow
       {
           // The panel is animated in over 500 ms with flag 1, and its child controls are repainted
           // before it is marked visible.
-          AnimateWindow(panel1.Handle, 500, 1);
+          try { AnimateWindow(panel1.Handle, 500, 1); } catch (EntryPointNotFoundException) { } // mono 没有 user32
           label6.Refresh();
           line1.Refresh();
           linkFile.Refresh();
