@@ -22,6 +22,14 @@ namespace PurchaseApplyObject
         }
 
         public static implicit operator string(Common c) { return c.ConnectString; }
+
+        /// <summary>公司表（编号, 公司）</summary>
+        public DataTable Companys { get; private set; }
+
+        public static Common GetCompany()
+        {
+            return new Common { Companys = Db.Table("SELECT lib_idcode AS 编号, lib_name AS 公司 FROM companies ORDER BY lib_idcode") };
+        }
     }
 
     /// <summary>SQL helpers over one connection per call; values always go as parameters.</summary>

@@ -208,7 +208,7 @@ namespace PurchaseApplyObject
     }
 
     /// <summary>流程列表</summary>
-    public class WorkflowObjectList : Collection<WorkflowObject>
+    public partial class WorkflowObjectList : Collection<WorkflowObject>
     {
         /// <summary>取数时数据库服务器的时间</summary>
         public DateTime ServerTime { get; set; }

@@ -157,3 +157,19 @@ CREATE TABLE notices (
     created timestamp NOT NULL DEFAULT now(),
     shown   boolean NOT NULL DEFAULT false
 );
+
+-- ===== flow list and notices (issue 6) =====
+-- The person(s) a flow is handed to (currently_person: a jid or "<@Many>jid$jid$") get a "MessageQQ"
+-- notice, which their running program shows.
+CREATE FUNCTION notify_handlers() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+    IF TG_OP = 'UPDATE' AND OLD.currently_person = NEW.currently_person THEN
+        RETURN NULL;
+    END IF;
+    INSERT INTO notices (jid, text, kind)
+    SELECT p, COALESCE((SELECT name FROM users WHERE jid = NEW.from_person), '') || '送来一条编号为：' || NEW.wf_sign
+        || '，名为：' || (SELECT business_name FROM businesses WHERE id = NEW.business_id) || '的流程，请处理。', 'MessageQQ'
+    FROM regexp_split_to_table(replace(NEW.currently_person, '<@Many>', ''), '\$') p WHERE p <> '';
+    RETURN NULL;
+END $$;
+CREATE TRIGGER workflows_notify AFTER INSERT OR UPDATE ON workflows FOR EACH ROW EXECUTE FUNCTION notify_handlers();

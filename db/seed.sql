@@ -26,3 +26,8 @@ INSERT INTO node_config (business_id, node, role_value) VALUES
 INSERT INTO admins (jid, companyid, businessrights) VALUES ('1005_0001102', 'all', '-1');
 INSERT INTO subscribers (business_id, jid) VALUES ('1', '1004_0001102'), ('2', '1004_0001102'), ('3', '1004_0001102'), ('4', '1004_0001102'), ('5', '1004_0001102');
 INSERT INTO small_types VALUES ('01', '日常'), ('02', '紧急'), ('03', '专项');
+
+-- ===== flow list (issue 6) =====
+-- a quotation-plan business ("只看报价方案" shows the flows of type_sign bjfa)
+INSERT INTO businesses (id, business_name, folw_type, type_sign) VALUES ('6', '报价方案', '1', 'bjfa');
+INSERT INTO node_config (business_id, node, role_value) VALUES ('6', 1, 'CHZ');

@@ -83,5 +83,49 @@ namespace Workflow
         {
             return Query("SELECT product_id, owner FROM product_owners WHERE @p0 LIKE '%' || owner || '$%' ORDER BY product_id", persons + "");
         }
+
+        // ===== 通知的显示与流程列表的委托 (issue 6) =====
+        public static void OpenOrders(object table, object key) { OtherModule("打开", table, key); }
+        public static void UpdateOrders(object table, object key) { OtherModule("修改", table, key); }
+        public static void OnTheWay(object xml) { OtherModule("登记在途", xml); }
+        public static void FourParam(object a, object b, object c, object d) { OtherModule("处理", a, b, c, d); }
+        public static void FiveParam(object a, object b, object c, object d, object e) { OtherModule("处理", a, b, c, d, e); }
+
+        /// <summary>登录人的通知窗口（委托已接好）</summary>
+        public static MessageViewControl Notices;
+
+        /// <summary>每 5 秒看一次登录人有无新通知（无论启动的是哪个画面）</summary>
+        public static void StartNotices()
+        {
+            Timer poll = new Timer { Interval = 5000 };
+            poll.Tick += delegate { ShowNotice(); };
+            poll.Start();
+        }
+
+        /// <summary>
+        /// 有通知窗口开着时留到下次；否则取登录人最早的一条未显示的通知，标为已显示，交给 ShowMessage：
+        /// 种类即 ShowMessage 的 type（MessageQQ、Admins 等；Refurbish 不显示）。
+        /// </summary>
+        public static void ShowNotice()
+        {
+            if (MessageViewControl.QQView || MessageViewControl.ScreensaversView || MessageViewControl._Music)
+                return;
+            DataTable t = Query("UPDATE notices SET shown = true WHERE id = (SELECT min(id) FROM notices WHERE jid = @p0 AND NOT shown) RETURNING text, kind", LoginJid);
+            if (t.Rows.Count == 0)
+                return;
+            if (Notices == null)
+            {
+                Notices = new MessageViewControl { DRefurbish = Refurbish, AdminSendInfo = SendAdminInfo };
+                Notices.ValidatedRights += ValidatedRights;
+                Notices.GetProductRighsts += GetProductRighsts;
+                Notices.OpenOrders += OpenOrders;
+                Notices.UpdateOrders += UpdateOrders;
+                Notices.OnTheWay += OnTheWay;
+                Notices.FourParamDelegate += FourParam;
+                Notices.FiveParamDelegate += FiveParam;
+            }
+            string kind = t.Rows[0]["kind"].ToString();
+            Notices.ShowMessage(t.Rows[0]["text"].ToString(), LoginJid, kind, kind == "Admins" ? null : new BoyuFTP.FTPMain());
+        }
     }
 }

@@ -114,7 +114,7 @@ namespace Workflow
                         // The wav is written next to the assembly, so the process needs write
                         // access to its own install folder. The music and admin paths share this
                         // file name, so the second writer overwrites the first.
-                        path = path.Substring(0, path.LastIndexOf("\\")) + "\\workflow.wav";
+                        path = Path.Combine(Path.GetDirectoryName(path), "workflow.wav");
                         // The resource name must match the assembly's default namespace and the
                         // file name exactly. If it does not match, loStream is null and the next
                         // line throws, which sends control to the catch below.
@@ -180,7 +180,7 @@ namespace Workflow
                     try
                     {
                         string path = Assembly.GetAssembly(typeof(MessageViewControl)).Location;
-                        path = path.Substring(0, path.LastIndexOf("\\")) + "\\workflow.wav";
+                        path = Path.Combine(Path.GetDirectoryName(path), "workflow.wav");
                         File.Delete(path);
                     }
                     catch
@@ -234,7 +234,7 @@ namespace Workflow
                     if (!QQView && !ScreensaversView && !_Music)
                     {
                         string path = Assembly.GetAssembly(typeof(MessageViewControl)).Location;
-                        path = path.Substring(0, path.LastIndexOf("\\")) + "\\workflow.wav";
+                        path = Path.Combine(Path.GetDirectoryName(path), "workflow.wav");
                         Stream loStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Workflow.workflow.WAV");
                         byte[] arrWavFileBytes = new byte[loStream.Length];
                         loStream.Read(arrWavFileBytes, 0, arrWavFileBytes.Length);

@@ -9,7 +9,7 @@ namespace Workflow
     {
         /// <summary>
         /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
-        /// 画面：clients、delegates、new &lt;业务ID&gt;
+        /// 画面：clients、delegates、list、new &lt;业务ID&gt;
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -18,7 +18,7 @@ namespace Workflow
             Application.SetCompatibleTextRenderingDefault(false);
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates|new <业务ID>");
+                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates|list|new <业务ID>");
                 return 2;
             }
             DataRow user = Host.GetUser(args[0]);
@@ -35,6 +35,7 @@ namespace Workflow
                 return 2;
             }
             form.Show();
+            Host.StartNotices();
             // 有窗口开着就一直运行
             Timer alive = new Timer { Interval = 500 };
             alive.Tick += delegate { if (Application.OpenForms.Count == 0) Application.ExitThread(); };
@@ -69,6 +70,19 @@ namespace Workflow
                     flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
                     flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
                     return flow;
+                case "list":
+                    OnlyInstantiated._OnlyList["frmDocumentList"] = "true";
+                    frmDocumentList list = new frmDocumentList(jid, new BoyuFTP.FTPMain());
+                    list.DRefurbish = Host.Refurbish;
+                    list.AdminSendInfo = Host.SendAdminInfo;
+                    list.ValidatedRights += Host.ValidatedRights;
+                    list.GetProductRighsts += Host.GetProductRighsts;
+                    list.OpenOrders += Host.OpenOrders;
+                    list.UpdateOrders += Host.UpdateOrders;
+                    list.OnTheWay += Host.OnTheWay;
+                    list.FourParamDelegate += Host.FourParam;
+                    list.FiveParamDelegate += Host.FiveParam;
+                    return list;
             }
             return null;
         }

@@ -970,8 +970,9 @@ namespace Workflow
             timerUn.Start();
             //遍历窗口
                 frmDocumentList.CallBack d = new frmDocumentList.CallBack(Report);
-                // The delegate is only needed for the length of this synchronous EnumWindows call.
-                EnumWindows(d, 0);
+                // The delegate is only needed for the length of this synchronous EnumWindows call
+                // (user32 exists only on Windows).
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) EnumWindows(d, 0);
         }
         //遍历窗口
         // 委托 CallBack

@@ -103,7 +103,7 @@ namespace Workflow
             add { this._FiveParamDelegate += value; }
             remove { this._FiveParamDelegate -= value; }
         }
-        BelretraFTP.FTPMain _ftp;
+        BoyuFTP.FTPMain _ftp;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.Label label1;
@@ -140,7 +140,7 @@ namespace Workflow
         /// <summary>
         /// 工作流消息方法对象
         /// </summary>
-        public frmQQMesage(string concent, string JID, BelretraFTP.FTPMain ftp)
+        public frmQQMesage(string concent, string JID, BoyuFTP.FTPMain ftp)
             : this()
         {
             _JID = JID;
@@ -239,6 +239,7 @@ namespace Workflow
         {
             try
             {
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT) return; // user32 exists only on Windows
                 ReleaseCapture();
                 // ReleaseCapture first frees the mouse capture the form holds since MouseDown, so
                 // the system move loop can take it. SC_MOVE + HTCAPTION (0xF012) sent as
@@ -475,6 +476,7 @@ namespace Workflow
             // 
             this.imgComboBoxItem.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgComboBoxItem.ImageStream")));
             this.imgComboBoxItem.TransparentColor = System.Drawing.Color.Transparent;
+            this.imgComboBoxItem.Images.Add(new System.Drawing.Bitmap(16, 16)); // blank close glyph: the resx holds no image
             this.imgComboBoxItem.Images.SetKeyName(0, "Icon1.ico");
             // 
             // timer1
