@@ -15,7 +15,8 @@ namespace Workflow
         {
             Text = "工作流消息";
             FormBorderStyle = FormBorderStyle.None;
-            WindowState = FormWindowState.Maximized;
+            StartPosition = FormStartPosition.Manual;
+            Bounds = Screen.PrimaryScreen.Bounds;
             BackColor = Color.Black;
             KeyPreview = true;
             Controls.Add(lblConcent);
