@@ -98,7 +98,11 @@ namespace Workflow
         public static void StartNotices()
         {
             Timer poll = new Timer { Interval = 5000 };
-            poll.Tick += delegate { ShowNotice(); };
+            poll.Tick += delegate
+            {
+                try { ShowNotice(); }
+                catch (Exception ex) { Console.Error.WriteLine("取通知时发生异常：" + ex.Message); }
+            };
             poll.Start();
         }
 
