@@ -207,9 +207,7 @@ namespace Workflow
                     products.TransportName = gridMercantileBill[i, 16].Value.ToString();
                     products.Arrivatime =DateTime.Parse(gridMercantileBill[i, 17].Value.ToString());
                     products.Paywayid = int.Parse(PayWayHT[gridMercantileBill[i, 18].Value.ToString()].ToString()); //付款方式
-                    // This overwrites the PaymentName taken from column 14, so the stored name is
-                    // the one from column 18.
-                    products.PaymentName = gridMercantileBill[i, 18].Value.ToString();
+                    products.PayWayName = gridMercantileBill[i, 18].Value.ToString();
                     products.Prepaid = double.Parse(gridMercantileBill[i, 19].Value.ToString());
                     products.Place = gridMercantileBill[i, 20].Value.ToString();
                     products.ArrivalCount = gridMercantileBill[i, 21].Value.ToString();

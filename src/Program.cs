@@ -8,7 +8,7 @@ namespace Workflow
     {
         /// <summary>
         /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
-        /// 画面：clients、delegates
+        /// 画面：clients、delegates、purchase、orders [1]
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -17,7 +17,7 @@ namespace Workflow
             Application.SetCompatibleTextRenderingDefault(false);
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates");
+                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates|purchase|orders [1]");
                 return 2;
             }
             DataRow user = Host.GetUser(args[0]);
@@ -53,6 +53,19 @@ namespace Workflow
                 case "delegates":
                     OnlyInstantiated._OnlyList["frmSetOneObjectClient"] = "true";
                     return new frmSetOneObjectClient(jid);
+                case "purchase":
+                    OnlyInstantiated._OnlyList["frmPurchaseOrsers"] = "true";
+                    frmPurchaseOrsers p = new frmPurchaseOrsers(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());
+                    p.ValidatedRights += Host.ValidatedRights;
+                    p.GetProductRighsts += Host.GetProductRighsts;
+                    return p;
+                case "orders":
+                    // orders [1]：公司未批准（1 为已批准，可多选）的采购申请单明细
+                    OnlyInstantiated._OnlyList["frmWarehouseList"] = "true";
+                    frmWarehouseList w = new frmWarehouseList(user["lib_idcode"].ToString(), jid, args.Length > 2 && args[2] == "1");
+                    w.ValidatedRights += Host.ValidatedRights;
+                    w.GetProductRighsts += Host.GetProductRighsts;
+                    return w;
             }
             return null;
         }

@@ -214,6 +214,7 @@ namespace Workflow {
             // 
             this.imglComboBoxItem.ImageStream = ((System.Windows.Forms.ImageListStreamer)(offsetCalculatorClass.GetObject("imglComboBoxItem.ImageStream")));
             this.imglComboBoxItem.TransparentColor = System.Drawing.Color.Transparent;
+            this.imglComboBoxItem.Images.AddRange(new Image[] { new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16) });
             this.imglComboBoxItem.Images.SetKeyName(0, "85.gif");
             this.imglComboBoxItem.Images.SetKeyName(1, "heart.JPG");
             this.imglComboBoxItem.Images.SetKeyName(2, "belretra.ico");
@@ -420,6 +421,7 @@ namespace Workflow {
             // 
             this.imgComboBoxItem.ImageStream = ((System.Windows.Forms.ImageListStreamer)(offsetCalculatorClass.GetObject("imgComboBoxItem.ImageStream")));
             this.imgComboBoxItem.TransparentColor = System.Drawing.Color.Transparent;
+            this.imgComboBoxItem.Images.Add(new Bitmap(16, 16));
             this.imgComboBoxItem.Images.SetKeyName(0, "belretra2.jpg");
             // 
             // menuMain
