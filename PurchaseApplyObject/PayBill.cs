@@ -63,7 +63,7 @@ namespace PurchaseApplyObject
             return new PayBill
             {
                 IsOnePrice = Convert.ToInt32(Db.Scalar("SELECT count(*) FROM purchase_lines l JOIN pay_bill_mappings m ON m.fkid = l.ordersid"
-                    + " WHERE m.signid::text = ANY(@p0) AND l.oneprice NOT IN ('', '0')", ids))
+                    + " WHERE m.signid::text = ANY(@p0) AND l.oneprice NOT IN ('', '0')", (object)ids))
             };
         }
 

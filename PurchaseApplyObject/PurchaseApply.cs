@@ -106,9 +106,9 @@ namespace PurchaseApplyObject
         public static void CloseRow(string rowKeys, string loginJid, string mode)
         {
             string[] keys = rowKeys.Split(new[] { '$' }, StringSplitOptions.RemoveEmptyEntries);
-            foreach (DataRow r in Db.Table("SELECT DISTINCT ordersid FROM purchase_lines WHERE sign1 = ANY(@p0)", keys).Rows)
+            foreach (DataRow r in Db.Table("SELECT DISTINCT ordersid FROM purchase_lines WHERE sign1 = ANY(@p0)", (object)keys).Rows)
                 Log(r[0].ToString(), loginJid, "关闭", "方式" + mode);
-            Db.Execute("UPDATE purchase_lines SET state = 2 WHERE sign1 = ANY(@p0)", keys);
+            Db.Execute("UPDATE purchase_lines SET state = 2 WHERE sign1 = ANY(@p0)", (object)keys);
         }
 
         /// <summary>作废</summary>
@@ -287,10 +287,10 @@ namespace PurchaseApplyObject
             string type;
             string[] ids = Rows.Attr(Rows.Params(xml, out type), "ordersid");
             if (type == "0")
-                return From(Db.Table("SELECT productid, ordersid FROM purchase_lines WHERE ordersid = ANY(@p0) ORDER BY ordersid, line_no", ids));
+                return From(Db.Table("SELECT productid, ordersid FROM purchase_lines WHERE ordersid = ANY(@p0) ORDER BY ordersid, line_no", (object)ids));
             return From(Db.Table("SELECT l.ordersid AS sign1, l.ordersid, SUM(l.amount) AS amount, MIN(l.paymentid) AS paymentid,"
                 + " COALESCE((SELECT m.signid::text FROM pay_bill_mappings m WHERE m.fkid = l.ordersid LIMIT 1), '') AS paybillid"
-                + " FROM purchase_lines l WHERE l.ordersid = ANY(@p0) GROUP BY l.ordersid HAVING SUM(l.amount) > 0 ORDER BY l.ordersid", ids));
+                + " FROM purchase_lines l WHERE l.ordersid = ANY(@p0) GROUP BY l.ordersid HAVING SUM(l.amount) > 0 ORDER BY l.ordersid", (object)ids));
         }
     }
 
