@@ -34,8 +34,9 @@ namespace PurchaseApplyObject
         internal static List<NodeConfigInfo> GetNodeConfig(string businessId)
         {
             List<NodeConfigInfo> list = new List<NodeConfigInfo>();
-            foreach (DataRow r in Db.Table("SELECT role_value, sign1, sign2 FROM node_config WHERE business_id = @p0 ORDER BY node", businessId).Rows)
-                list.Add(new NodeConfigInfo { RoleValue = r[0].ToString(), Sign1 = r[1].ToString(), Sign2 = r[2].ToString() });
+            foreach (DataRow r in Db.Table("SELECT role_value, sign1, sign2, person_jid, COALESCE(u.name, '') FROM node_config n LEFT JOIN users u ON u.jid = n.person_jid"
+                + " WHERE business_id = @p0 ORDER BY node", businessId).Rows)
+                list.Add(new NodeConfigInfo { RoleValue = r[0].ToString(), Sign1 = r[1].ToString(), Sign2 = r[2].ToString(), PersonJID = r[3].ToString(), PersonName = r[4].ToString() });
             return list;
         }
     }
@@ -110,7 +111,17 @@ namespace PurchaseApplyObject
         /// <summary>列：0 序号，1 操作人 jid，2 状态，3 意见，4 时间；按时间先后</summary>
         public DataTable Loginfo { get; private set; }
 
+        /// <summary>
+        /// 流程向前走过的路：提交与批准（状态 0、1、3、5、7）各人最后的一次，按先后；列 0 序号，1 jid。
+        /// 退回上一步时倒数第二（再上一步为倒数第三）行即上一节点的处理人。
+        /// </summary>
         public static ReviewLogList GetReviewLogTowName(System.Guid workflowId)
+        {
+            return new ReviewLogList { Loginfo = Db.Table("SELECT max(id) AS id, jid FROM review_log WHERE workflow_id = @p0 AND state IN (0, 1, 3, 5, 7) GROUP BY jid ORDER BY 1", workflowId) };
+        }
+
+        /// <summary>全部审批记录</summary>
+        public static ReviewLogList GetReviewLog(System.Guid workflowId)
         {
             return new ReviewLogList { Loginfo = Db.Table("SELECT id, jid, state, log, logtime FROM review_log WHERE workflow_id = @p0 ORDER BY id", workflowId) };
         }

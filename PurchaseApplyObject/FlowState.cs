@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace PurchaseApplyObject
@@ -15,25 +16,28 @@ namespace PurchaseApplyObject
     {
         /// <summary>
         /// 由流程类型与当前状态得出批准的一步：被退回（2/4/6/8）时为重新申请；各审批节点为批准到下一节点，
-        /// 附有采购单且须补借款单（isControl）时取先录借款单的一步。没有对应的一步时为 null。
+        /// 附有采购单且须补借款单（isControl）时取先录借款单的一步；业务的审批权限（BusinessPermissions）
+        /// 为某节点号（"2"…"4"）时，该节点的批准即结束流程（废除那一步，状态 10）。没有对应的一步时为 null。
         /// </summary>
         public FlowStateEnum? GetWorkFlowApplyEvent(string permissions, string state, string workflowType, bool isControl, bool isControl1)
         {
             bool pay = isControl && isControl1;
+            // State 0/1/3 等在第二/三/四节点
+            bool close = permissions == (Array.IndexOf(new[] { "0", "1", "3" }, state) + 2).ToString();
             switch (workflowType + ":" + state)
             {
-                case "0:0": return pay ? FlowStateEnum.初始修改 : FlowStateEnum.初始修改批准返回;
-                case "0:1": return pay ? FlowStateEnum.初审纠正密码 : FlowStateEnum.一次纠正密码;
-                case "0:3": return pay ? FlowStateEnum.终审纠正密码 : FlowStateEnum.备案启动纠正密码;
+                case "0:0": return close ? FlowStateEnum.批准修改 : pay ? FlowStateEnum.初始修改 : FlowStateEnum.初始修改批准返回;
+                case "0:1": return close ? FlowStateEnum.初审废除 : pay ? FlowStateEnum.初审纠正密码 : FlowStateEnum.一次纠正密码;
+                case "0:3": return close ? FlowStateEnum.后处理 : pay ? FlowStateEnum.终审纠正密码 : FlowStateEnum.备案启动纠正密码;
                 case "0:5": return FlowStateEnum.后处理批准废除;
                 case "0:2": case "0:4": case "0:6": case "0:8": return FlowStateEnum.撤回修改;
                 case "1:0": return FlowStateEnum.待审核退回重新修改;
                 case "1:2": return FlowStateEnum.两节点撤回修改;
-                case "2:0": return pay ? FlowStateEnum.三节点初始修改 : FlowStateEnum.三节点初始修改批准返回;
+                case "2:0": return close ? FlowStateEnum.批准废除 : pay ? FlowStateEnum.三节点初始修改 : FlowStateEnum.三节点初始修改批准返回;
                 case "2:1": return FlowStateEnum.三节点一次纠正密码;
                 case "2:2": case "2:4": return FlowStateEnum.批准;
-                case "3:0": return pay ? FlowStateEnum.四节点初始修改 : FlowStateEnum.四节点初始修改批准返回;
-                case "3:1": return pay ? FlowStateEnum.四节点初审纠正密码 : FlowStateEnum.四节点一次纠正密码;
+                case "3:0": return close ? FlowStateEnum.四节点批准废除 : pay ? FlowStateEnum.四节点初始修改 : FlowStateEnum.四节点初始修改批准返回;
+                case "3:1": return close ? FlowStateEnum.备案启动废除 : pay ? FlowStateEnum.四节点初审纠正密码 : FlowStateEnum.四节点一次纠正密码;
                 case "3:3": return FlowStateEnum.四节点备案启动纠正密码;
                 case "3:2": case "3:4": case "3:6": return FlowStateEnum.四节点撤回修改;
             }

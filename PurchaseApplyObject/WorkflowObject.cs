@@ -12,6 +12,9 @@ namespace PurchaseApplyObject
         public string RoleValue { get; set; }
         public string Sign1 { get; set; }
         public string Sign2 { get; set; }
+        /// <summary>此节点固定的处理人（空为由上一节点选择）</summary>
+        public string PersonJID { get; set; }
+        public string PersonName { get; set; }
     }
 
     /// <summary>一条流程（表 workflows），带显示用的对照表与业务定义</summary>
@@ -110,7 +113,7 @@ namespace PurchaseApplyObject
         internal const string Select = "SELECT w.*, b.business_name, c.lib_name,"
             + " COALESCE(fp.name, '') AS from_name, COALESCE(sp.name, '') AS start_name, COALESCE(st.name, '') AS small_type_name,"
             + " (SELECT COALESCE(string_agg(u.name, ','), '') FROM users u WHERE position(u.jid IN w.currently_person) > 0) AS currently_names,"
-            + " ARRAY(SELECT r.state FROM review_log r WHERE r.workflow_id = w.workflow_id ORDER BY r.id DESC LIMIT 2) AS last_states"
+            + " ARRAY(SELECT r.state FROM review_log r WHERE r.workflow_id = w.workflow_id AND r.state NOT IN (9, 17) ORDER BY r.id DESC LIMIT 2) AS last_states"
             + " FROM workflows w JOIN businesses b ON b.id = w.business_id"
             + " LEFT JOIN companies c ON c.lib_idcode = w.company_id LEFT JOIN users fp ON fp.jid = w.from_person"
             + " LEFT JOIN users sp ON sp.jid = w.start_person LEFT JOIN small_types st ON st.id = w.small_type";
@@ -144,7 +147,8 @@ namespace PurchaseApplyObject
             o.StartPersonList["StartPersonName"] = r["start_name"].ToString();
             o.CurrentlyPersonList[o.CurrentlyPerson] = r["currently_names"].ToString();
             int[] last = (int[])r["last_states"];
-            o.StateList[o.State.ToString()] = StateName(o.State);
+            // 怎样到的当前节点（最后一步）与它之前的一步；会签（9、17）不算
+            o.StateList[o.State.ToString()] = StateName(last.Length > 0 ? last[0] : o.State);
             o.StateList["BackState"] = StateName(last.Length > 1 ? last[1] : 0);
             o.CompanyName[o.CompanyID] = r["lib_name"].ToString();
             o.SmallTypeName[o.SmallType] = r["small_type_name"].ToString();
@@ -154,6 +158,17 @@ namespace PurchaseApplyObject
             // 当前节点：State 0 第二节点，1 第三节点，3 第四节点，5 第五节点
             int node = Array.IndexOf(new[] { 0, 1, 3, 5 }, o.State) + 1;
             if (node > 0 && node <= o.NodeConfig.Count) o.RoleValue = o.NodeConfig[node - 1].RoleValue;
+            // 送达人已定：最后一个审批节点交回发起人；下一节点有固定处理人时交给他
+            if (node > 0 && o.WorkflowType >= 0 && o.WorkflowType < 4 && node == new[] { 4, 1, 2, 3 }[o.WorkflowType])
+            {
+                o.PersonJID = o.StartPerson;
+                o.PersonName = r["start_name"].ToString();
+            }
+            else if (node > 0 && node < o.NodeConfig.Count && o.NodeConfig[node].PersonJID != "")
+            {
+                o.PersonJID = o.NodeConfig[node].PersonJID;
+                o.PersonName = o.NodeConfig[node].PersonName;
+            }
             o.AccessoriesLists = AccessoriesList.GetAccessoriesList(o.WorkflowID);
             return o;
         }
@@ -181,14 +196,20 @@ namespace PurchaseApplyObject
             return this;
         }
 
-        /// <summary>按 WorkflowID 更新已有的流程（附件按本对象的列表重写），并记一条审批记录</summary>
+        /// <summary>
+        /// 按 WorkflowID 更新已有的流程（附件按本对象的列表重写），并在审批记录里记下这一步（State 原样）。
+        /// 表中的 State 是流程所在的位置（列表只认 0-8、10）：返回上一步 11-16 记为上一节点的状态
+        /// （11、12、14 到第二节点 0，13、15 到第三节点 1，16 到第四节点 3）；会签 9、17 不改位置。
+        /// </summary>
         public WorkflowObject Save(bool forceUpdate)
         {
             if (!forceUpdate) return Save();
+            object[] values = Values();
+            if (State >= 11 && State <= 16) values[2] = new[] { 0, 0, 1, 0, 1, 3 }[State - 11];
             string[] cols = Columns.Split(',');
-            string set = "";
-            for (int i = 1; i < cols.Length; i++) set += (i > 1 ? ", " : "") + cols[i].Trim() + " = @p" + i;
-            if (Db.Execute("UPDATE workflows SET " + set + " WHERE workflow_id = @p0", Values()) == 0)
+            string set = "state = CASE WHEN @p2 IN (9, 17) THEN state ELSE @p2 END";
+            for (int i = 1; i < cols.Length; i++) if (i != 2) set += ", " + cols[i].Trim() + " = @p" + i;
+            if (Db.Execute("UPDATE workflows SET " + set + " WHERE workflow_id = @p0", values) == 0)
                 throw new Exception("流程不存在：" + WorkflowID);
             Db.Execute("DELETE FROM bus_accessories WHERE wfguid = @p0", WorkflowID);
             SaveChildren();

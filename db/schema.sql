@@ -157,3 +157,7 @@ CREATE TABLE notices (
     created timestamp NOT NULL DEFAULT now(),
     shown   boolean NOT NULL DEFAULT false
 );
+
+-- ===== approve, return and close (issue 7) =====
+-- 节点固定的处理人（如出纳）：到此节点时不必选送达人
+ALTER TABLE node_config ADD COLUMN person_jid varchar(50) NOT NULL DEFAULT '';

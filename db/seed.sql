@@ -26,3 +26,15 @@ INSERT INTO node_config (business_id, node, role_value) VALUES
 INSERT INTO admins (jid, companyid, businessrights) VALUES ('1005_0001102', 'all', '-1');
 INSERT INTO subscribers (business_id, jid) VALUES ('1', '1004_0001102'), ('2', '1004_0001102'), ('3', '1004_0001102'), ('4', '1004_0001102'), ('5', '1004_0001102');
 INSERT INTO small_types VALUES ('01', '日常'), ('02', '紧急'), ('03', '专项');
+
+-- ===== approve, return and close (issue 7) =====
+-- 各节点的审批人：李四、王五第二节点，王五第三，赵六第四，钱七第五（出纳，五节点流程固定到他）；第三节点起可退回
+INSERT INTO rights (jid, right_name) VALUES
+    ('1002_0001102', 'workflow.TwoNodeApply'), ('1003_0001102', 'workflow.TwoNodeApply'), ('1003_0001102', 'workflow.ThreeNodeApply'),
+    ('1004_0001102', 'workflow.FourNodeApply'), ('1005_0001102', 'workflow.FiveNodeApply'),
+    ('1003_0001102', 'workflow.ReturnBack'), ('1004_0001102', 'workflow.ReturnBack'), ('1005_0001102', 'workflow.ReturnBack'),
+    ('1003_0001102', 'worklfow.ReturnStart'), ('1004_0001102', 'worklfow.ReturnStart'), ('1005_0001102', 'worklfow.ReturnStart'),
+    ('1004_0001102', 'paybill.Apply'), ('1004_0001102', 'paybill.OnePrice'),
+    ('1005_0001102', 'cgsqd.OppositionApply'), ('1005_0001102', 'paybill.OppositionApply')
+    ON CONFLICT DO NOTHING;
+UPDATE node_config SET person_jid = '1005_0001102' WHERE business_id IN ('1', '5') AND node = 4;

@@ -9,7 +9,7 @@ namespace Workflow
     {
         /// <summary>
         /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
-        /// 画面：clients、delegates、new &lt;业务ID&gt;
+        /// 画面：clients、delegates、new &lt;业务ID&gt;、open &lt;流程ID&gt;
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -57,20 +57,33 @@ namespace Workflow
                 case "new":
                     BusinessInfo business = BusinessInfo.GetBusinessInfo(args[2]);
                     OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
-                    frmWorkflow flow = new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, new BoyuFTP.FTPMain(), user["lib_idcode"].ToString());
-                    flow.SendAdminInfo += Host.SendAdminInfo;
-                    flow.SendInfo += Host.Refurbish;
-                    flow.RefurbishList += Host.Refurbish;
-                    flow.ValidatedRights += Host.ValidatedRights;
-                    flow.GetProductRighsts += Host.GetProductRighsts;
-                    flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
-                    flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
-                    flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
-                    flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
-                    flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
-                    return flow;
+                    return Wire(new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, new BoyuFTP.FTPMain(), user["lib_idcode"].ToString()));
+                case "open":
+                    // 如流程列表打开一条流程：类型由 WorkflowType、角色由 State 得出
+                    WorkflowObject wo = WorkflowObject.GetWorkflowObject(new Guid(args[2]));
+                    FlowType[] types = { FlowType.CapitalExpenditure, FlowType.Merchandise, FlowType.FacilityEstablished, FlowType.Expense };
+                    Role rl = wo.State == 0 ? Role.ProductManager : wo.State == 1 ? Role.GeneralManager : wo.State == 3 ? Role.Finance
+                        : wo.State == 5 ? Role.PurchasingManager : wo.State == 10 ? Role.BidReview : Role.Normal;
+                    OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
+                    return Wire(new frmWorkflow(types[wo.WorkflowType], rl, wo, jid, new BoyuFTP.FTPMain()));
             }
             return null;
+        }
+
+        /// <summary>流程窗口要的宿主委托</summary>
+        static frmWorkflow Wire(frmWorkflow flow)
+        {
+            flow.SendAdminInfo += Host.SendAdminInfo;
+            flow.SendInfo += Host.Refurbish;
+            flow.RefurbishList += Host.Refurbish;
+            flow.ValidatedRights += Host.ValidatedRights;
+            flow.GetProductRighsts += Host.GetProductRighsts;
+            flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
+            flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
+            flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
+            flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
+            flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
+            return flow;
         }
     }
 }

@@ -26,12 +26,15 @@ namespace Workflow
             FormClosed += delegate { OnlyInstantiated._OnlyList.Remove("frmReviewLog"); };
             try
             {
-                DataTable log = ReviewLogList.GetReviewLogTowName(paramWorkflowID).Loginfo;
+                DataTable log = ReviewLogList.GetReviewLog(paramWorkflowID).Loginfo;
+                // 记录里的状态是那一步的操作：0 提交，单数批准，双数退回申请人，9 会签，10 结束，11-16 返回上一步，17 清空会签
+                string[] steps = { "提交", "批准", "退回申请人", "批准", "退回申请人", "批准", "退回申请人", "批准", "退回申请人", "会签批准", "结束流程",
+                    "返回上一步", "返回上一步", "返回上一步", "返回上一步", "返回上一步", "返回上一步", "清空会签状态" };
                 DataTable view = new DataTable();
                 foreach (string c in new[] { "操作人", "状态", "意见", "时间" }) view.Columns.Add(c);
                 Hashtable names = SetOneClient.GetAllUser().AllUser;
                 foreach (DataRow r in log.Rows)
-                    view.Rows.Add(names[r[1].ToString()] ?? r[1], r[2], r[3], r[4]);
+                    view.Rows.Add(names[r[1].ToString()] ?? r[1], steps[(int)r[2]], r[3], r[4]);
                 dataLog.DataSource = view;
             }
             catch (Exception ex)

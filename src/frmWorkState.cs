@@ -7,7 +7,7 @@ using PurchaseApplyObject;
 
 namespace Workflow
 {
-    /// <summary>会签状态：每位会签人是否已批准</summary>
+    /// <summary>会签状态：每位会签人是否已批准，批准时选了谁</summary>
     public class frmWorkState : Form
     {
         private DataGridView dataState = new DataGridView();
@@ -31,8 +31,19 @@ namespace Workflow
                 DataTable view = new DataTable();
                 view.Columns.Add("会签人");
                 view.Columns.Add("状态");
+                view.Columns.Add("所选送达人");
+                // 已批准的人按 IsMoreWork 的次序，各人选的送达人是 MoreWorkMapptingMoreCurrent 中同一位置的一项（"#" 分隔）
+                string[] done = wf.IsMoreWork.Replace("<@Many>", "").Split(new[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] chosen = wf.MoreWorkMapptingMoreCurrent.Split(new[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string jid in wf.CurrentlyPerson.Replace("<@Many>", "").Split(new[] { "$" }, StringSplitOptions.RemoveEmptyEntries))
-                    view.Rows.Add(names[jid] ?? jid, wf.IsMoreWork.IndexOf(jid) >= 0 ? "已批准" : "未批准");
+                {
+                    int i = Array.IndexOf(done, jid);
+                    string to = "";
+                    if (i >= 0 && i < chosen.Length)
+                        foreach (string p in chosen[i].Replace("<@Many>", "").Split(new[] { "$" }, StringSplitOptions.RemoveEmptyEntries))
+                            to += (to == "" ? "" : "，") + (names[p] ?? p);
+                    view.Rows.Add(names[jid] ?? jid, i >= 0 ? "已批准" : "未批准", to);
+                }
                 dataState.DataSource = view;
             }
             catch (Exception ex)

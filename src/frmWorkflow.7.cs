@@ -213,6 +213,7 @@ namespace Workflow
                     // when all of them have approved.
                     if (cfrmWorkflow_WorkflowObject.CurrentlyPerson.IndexOf("<@Many>") >= 0)
                     {
+                        Cursor = Cursors.Default; SetButtonEnabled(true); // the returns below leave the form usable
                         if (businessObj.CurrentlyPerson.IndexOf("<@Many>") >= 0)
                         {
                             string temp = businessObj.CurrentlyPerson;
@@ -1575,6 +1576,7 @@ namespace Workflow
                                 Exceptions = workflowRuntimeException.Message.Length > 950 ? workflowRuntimeException.Message.Substring(0, 950) : workflowRuntimeException.Message,
                                 Field = workflowRuntimeException.Source
                             }.Save();
+                            Cursor = Cursors.Default; SetButtonEnabled(true);
                             MessageBox.Show(workflowRuntimeException.Message + "\n" + workflowRuntimeException.StackTrace + "\n" + workflowRuntimeException.Source + "1111111111111");
                             return;
                         }

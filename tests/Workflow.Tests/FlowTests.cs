@@ -16,7 +16,7 @@ namespace Workflow.Tests
         public void Dispose() { Ui.CloseAll(); }
 
         /// <summary>Opens "new businessId" as 张三 and waits for the admins to load.</summary>
-        static Form OpenNew(string businessId, string jid = "1001_0001102")
+        internal static Form OpenNew(string businessId, string jid = "1001_0001102")
         {
             Form f = Ui.Open<Form>(jid, "new", businessId);
             Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
@@ -25,7 +25,7 @@ namespace Workflow.Tests
         }
 
         /// <summary>Picks a person from the quick list (picComboBox).</summary>
-        static void Quick(Form f, string name)
+        internal static void Quick(Form f, string name)
         {
             Ui.Call(f, "picComboBox_Click", null, null);
             Ui.Run(() =>
@@ -36,14 +36,14 @@ namespace Workflow.Tests
         }
 
         /// <summary>Starts and returns the flow number.</summary>
-        static string Start(Form f)
+        internal static string Start(Form f)
         {
             string sign = Ui.Run(() => Ui.Get<Label>(f, "lblwfsign").Text);
             Ui.Run(() => Ui.Get<Button>(f, "btnStart").PerformClick());
             return sign;
         }
 
-        static object Row(string sign, string expr)
+        internal static object Row(string sign, string expr)
         {
             return Ui.Scalar("SELECT " + expr + " FROM workflows w WHERE wf_sign = @p0", sign);
         }
