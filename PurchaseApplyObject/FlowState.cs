@@ -15,15 +15,17 @@ namespace PurchaseApplyObject
     public class FlowState
     {
         /// <summary>
-        /// 由流程类型与当前状态得出批准的一步：被退回（2/4/6/8）时为重新申请；各审批节点为批准到下一节点，
-        /// 附有采购单且须补借款单（isControl）时取先录借款单的一步；业务的审批权限（BusinessPermissions）
-        /// 为某节点号（"2"…"4"）时，该节点的批准即结束流程（废除那一步，状态 10）。没有对应的一步时为 null。
+        /// 由流程类型与当前状态得出批准的一步：被退回（2/4/6/8）时为重新申请；各审批节点为批准到下一节点。
+        /// 业务的审批权限（BusinessPermissions，"$" 分隔）：“jk&lt;节点&gt;” 附有采购单而尚无借款单（isControl）时，
+        /// 在此节点先录借款单；“end&lt;节点&gt;” 此节点的批准即结束流程（废除那一步，状态 10）。没有对应的一步时为 null。
         /// </summary>
         public FlowStateEnum? GetWorkFlowApplyEvent(string permissions, string state, string workflowType, bool isControl, bool isControl1)
         {
-            bool pay = isControl && isControl1;
             // State 0/1/3 等在第二/三/四节点
-            bool close = permissions == (Array.IndexOf(new[] { "0", "1", "3" }, state) + 2).ToString();
+            string node = (Array.IndexOf(new[] { "0", "1", "3" }, state) + 2).ToString();
+            string[] rights = (permissions ?? "").Split('$');
+            bool pay = isControl && isControl1 && Array.IndexOf(rights, "jk" + node) >= 0;
+            bool close = Array.IndexOf(rights, "end" + node) >= 0;
             switch (workflowType + ":" + state)
             {
                 case "0:0": return close ? FlowStateEnum.批准修改 : pay ? FlowStateEnum.初始修改 : FlowStateEnum.初始修改批准返回;

@@ -38,3 +38,8 @@ INSERT INTO rights (jid, right_name) VALUES
     ('1005_0001102', 'cgsqd.OppositionApply'), ('1005_0001102', 'paybill.OppositionApply')
     ON CONFLICT DO NOTHING;
 UPDATE node_config SET person_jid = '1005_0001102' WHERE business_id IN ('1', '5') AND node = 4;
+-- 业务的审批权限（"$" 分隔）：jk<节点> 在此节点为附上的采购单录借款单，end<节点> 此节点批准即结束流程
+UPDATE businesses SET business_permissions = 'jk4' WHERE id = '1';
+-- 三节点流程在第二节点批准即结束
+INSERT INTO businesses (id, business_name, folw_type, type_sign, business_permissions) VALUES ('11', '会议室预订', '2', 'hysyd', 'end2');
+INSERT INTO node_config (business_id, node, role_value) VALUES ('11', 1, 'CHZ'), ('11', 2, 'CW');

@@ -90,6 +90,15 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void Close_TheBusinesssClosingNodeEndsTheFlowWithoutRecipient()
+        {
+            string sign = Start("11");
+            Step(sign, "李四>");
+            Assert.Equal("0,10", Steps(sign));
+            Assert.Equal(true, FlowTests.Row(sign, "(SELECT completed FROM workflow_instances i WHERE i.instance_id = w.workflow_id)"));
+        }
+
+        [Fact]
         public void BackSteps_StoreThePreviousNodeAndItsHandler()
         {
             string sign = Start("5");
@@ -188,16 +197,18 @@ namespace Workflow.Tests
 
         [Theory]
         [InlineData("", "0", "0", false, "初始修改批准返回")]
-        [InlineData("", "1", "0", true, "初审纠正密码")]
-        [InlineData("3", "1", "0", false, "初审废除")]
+        [InlineData("jk3", "1", "0", true, "初审纠正密码")]
+        [InlineData("jk4", "1", "0", true, "一次纠正密码")]
+        [InlineData("jk4", "3", "0", true, "终审纠正密码")]
+        [InlineData("end3", "1", "0", false, "初审废除")]
         [InlineData("", "5", "0", false, "后处理批准废除")]
         [InlineData("", "8", "0", false, "撤回修改")]
         [InlineData("", "0", "1", false, "待审核退回重新修改")]
         [InlineData("", "2", "1", false, "两节点撤回修改")]
-        [InlineData("2", "0", "2", false, "批准废除")]
+        [InlineData("jk2$end2", "0", "2", false, "批准废除")]
         [InlineData("", "1", "2", false, "三节点一次纠正密码")]
         [InlineData("", "4", "2", false, "批准")]
-        [InlineData("3", "1", "3", false, "备案启动废除")]
+        [InlineData("end3", "1", "3", false, "备案启动废除")]
         [InlineData("", "3", "3", true, "四节点备案启动纠正密码")]
         [InlineData("", "6", "3", false, "四节点撤回修改")]
         [InlineData("", "7", "0", false, "")]
