@@ -9,7 +9,7 @@ namespace Workflow
     {
         /// <summary>
         /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
-        /// 画面：clients、delegates、new &lt;业务ID&gt;、open &lt;流程ID&gt;
+        /// 画面：clients、delegates、new &lt;业务ID&gt;、purchase、orders [1]
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -18,7 +18,7 @@ namespace Workflow
             Application.SetCompatibleTextRenderingDefault(false);
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates|new <业务ID>");
+                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates|new <业务ID>|purchase|orders [1]");
                 return 2;
             }
             DataRow user = Host.GetUser(args[0]);
@@ -48,6 +48,14 @@ namespace Workflow
             string jid = user["jid"].ToString();
             switch (args[1])
             {
+                case "open":
+                    // 如流程列表打开一条流程：类型由 WorkflowType、角色由 State 得出
+                    WorkflowObject wo = WorkflowObject.GetWorkflowObject(new Guid(args[2]));
+                    FlowType[] types = { FlowType.CapitalExpenditure, FlowType.Merchandise, FlowType.FacilityEstablished, FlowType.Expense };
+                    Role rl = wo.State == 0 ? Role.ProductManager : wo.State == 1 ? Role.GeneralManager : wo.State == 3 ? Role.Finance
+                        : wo.State == 5 ? Role.PurchasingManager : wo.State == 10 ? Role.BidReview : Role.Normal;
+                    OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
+                    return Wire(new frmWorkflow(types[wo.WorkflowType], rl, wo, jid, new BoyuFTP.FTPMain()));
                 case "clients":
                     OnlyInstantiated._OnlyList["frmAllClient"] = "true";
                     return new frmAllClient(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());
@@ -57,20 +65,36 @@ namespace Workflow
                 case "new":
                     BusinessInfo business = BusinessInfo.GetBusinessInfo(args[2]);
                     OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
-                    return Wire(new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, new BoyuFTP.FTPMain(), user["lib_idcode"].ToString()));
-                case "open":
-                    // 如流程列表打开一条流程：类型由 WorkflowType、角色由 State 得出
-                    WorkflowObject wo = WorkflowObject.GetWorkflowObject(new Guid(args[2]));
-                    FlowType[] types = { FlowType.CapitalExpenditure, FlowType.Merchandise, FlowType.FacilityEstablished, FlowType.Expense };
-                    Role rl = wo.State == 0 ? Role.ProductManager : wo.State == 1 ? Role.GeneralManager : wo.State == 3 ? Role.Finance
-                        : wo.State == 5 ? Role.PurchasingManager : wo.State == 10 ? Role.BidReview : Role.Normal;
-                    OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
-                    return Wire(new frmWorkflow(types[wo.WorkflowType], rl, wo, jid, new BoyuFTP.FTPMain()));
+                    frmWorkflow flow = new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, new BoyuFTP.FTPMain(), user["lib_idcode"].ToString());
+                    flow.SendAdminInfo += Host.SendAdminInfo;
+                    flow.SendInfo += Host.Refurbish;
+                    flow.RefurbishList += Host.Refurbish;
+                    flow.ValidatedRights += Host.ValidatedRights;
+                    flow.GetProductRighsts += Host.GetProductRighsts;
+                    flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
+                    flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
+                    flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
+                    flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
+                    flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
+                    return flow;
+                case "purchase":
+                    OnlyInstantiated._OnlyList["frmPurchaseOrsers"] = "true";
+                    frmPurchaseOrsers p = new frmPurchaseOrsers(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());
+                    p.ValidatedRights += Host.ValidatedRights;
+                    p.GetProductRighsts += Host.GetProductRighsts;
+                    return p;
+                case "orders":
+                    // orders [1]：公司未批准（1 为已批准，可多选）的采购申请单明细
+                    OnlyInstantiated._OnlyList["frmWarehouseList"] = "true";
+                    frmWarehouseList w = new frmWarehouseList(user["lib_idcode"].ToString(), jid, args.Length > 2 && args[2] == "1");
+                    w.ValidatedRights += Host.ValidatedRights;
+                    w.GetProductRighsts += Host.GetProductRighsts;
+                    return w;
             }
             return null;
         }
 
-        /// <summary>流程窗口要的宿主委托</summary>
+        /// <summary>打开的流程窗口要的宿主委托（同 new）</summary>
         static frmWorkflow Wire(frmWorkflow flow)
         {
             flow.SendAdminInfo += Host.SendAdminInfo;
