@@ -90,6 +90,42 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void Purchase_ApprovedReturnedOnceAndApprovedToTheEnd()
+        {
+            // 孙八's purchase request: 铝板 of 李四's products, with a loan of 25
+            PurchaseApplyObject.PurchaseApply p = PurchaseApplyObject.PurchaseApply.Init();
+            p.Startperson = "2001_0001205"; p.Companyid = "0001205"; p.Startdatet = DateTime.Now; p.MonyCount = 25;
+            p.ProductsDetails.Add(new Products
+            {
+                Sign1 = Guid.NewGuid().ToString(), Productid = "P003", ProductName = "铝板", Material = "6061", Normse = "2mm", Origin = "南山",
+                Supplierid = 3, SupplierName = "丙化工有限公司", Remark = "", Purchasecount = "10", Oneprice = "2.5", Twoprice = "0", Summoney = 25, Amount = 25,
+                Paymentid = "1", PaymentName = "预付", Transportid = 1, TransportName = "汽运", Arrivatime = DateTime.Today, Paywayid = 2,
+                PayWayName = "电汇", Place = "", ArrivalCount = "0", ArrivalPrice = "0", PandianCount = "0", YiFuMoney = "0", Motiveid = 1, MotiveName = "正常备货"
+            });
+            string order = p.Save().Ordersid;
+            Form f = FlowTests.OpenNew("1", "2001_0001205");
+            // as the document picker attaches it
+            Ui.Run(() => Ui.Get<DataGridView>(f, "dataAccessories").Rows.Add("0", "", "业务单据", "采购单", order, DateTime.Now.ToString(), "0", "BUS_PurchaseOrders", "1", "无"));
+            FlowTests.Quick(f, "李四");
+            string sign = FlowTests.Start(f);
+            Ui.Until(() => f.IsDisposed);
+            foreach (string s in "李四>王五 王五< 李四>王五 王五>赵六".Split(' ')) Step(sign, s);
+            // node 4 makes the loan bill for the order, then approves to the cashier
+            f = Open(sign, "赵六");
+            Press(f, "btnApply");
+            Ui.Until(() => Ui.Find("frmCheque") != null);
+            Ui.Run(() => Ui.Get<Button>(Ui.Find("frmCheque"), "btnSubmit").PerformClick());
+            Idea("同意");
+            Ui.Until(() => f.IsDisposed);
+            Step(sign, "钱七>");
+            Assert.Equal("0,1,14,1,3,5,7", Steps(sign));
+            Assert.Equal(7, FlowTests.Row(sign, "state"));
+            Assert.Equal(1, Ui.Scalar("SELECT state FROM purchase_orders WHERE ordersid = @p0", order));
+            Assert.Equal("CHZ1,CW-1,CHZ1,CW1,YXZJ1,CHUNA1", Ui.Scalar("SELECT string_agg(rolevalue || sign1, ',' ORDER BY id) FROM purchase_apply_records WHERE ordersid = @p0", order));
+            Assert.Equal(true, Ui.Scalar("SELECT b.is_encrypt FROM pay_bills b JOIN pay_bill_mappings m ON m.signid = b.signid WHERE m.fkid = @p0", order));
+        }
+
+        [Fact]
         public void Close_TheBusinesssClosingNodeEndsTheFlowWithoutRecipient()
         {
             string sign = Start("11");
