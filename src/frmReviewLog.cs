@@ -34,7 +34,7 @@ namespace Workflow
                 foreach (string c in new[] { "操作人", "状态", "意见", "时间" }) view.Columns.Add(c);
                 Hashtable names = SetOneClient.GetAllUser().AllUser;
                 foreach (DataRow r in log.Rows)
-                    view.Rows.Add(names[r[1].ToString()] ?? r[1], steps[(int)r[2]], r[3], r[4]);
+                    view.Rows.Add(names[r[1].ToString()] ?? r[1], ((int)r[2] < steps.Length ? steps[(int)r[2]] : r[2]), r[3], r[4]);
                 dataLog.DataSource = view;
             }
             catch (Exception ex)
