@@ -284,6 +284,9 @@ CREATE TABLE pay_bill_mappings (
     fkid         varchar(50) NOT NULL
 );
 
+-- ===== approve, return and close (issue 7) =====
+-- 节点固定的处理人（如出纳）：到此节点时不必选送达人
+ALTER TABLE node_config ADD COLUMN person_jid varchar(50) NOT NULL DEFAULT '';
 -- ===== flow list and notices (issue 6) =====
 -- The person(s) a flow is handed to (currently_person: a jid or "<@Many>jid$jid$") get a "MessageQQ"
 -- notice, which their running program shows.

@@ -49,6 +49,22 @@ INSERT INTO suppliers VALUES (1, '0001102', '甲钢铁有限公司'), (2, '00011
 INSERT INTO branches VALUES ('0001103', '示例一公司', '0001102'), ('0001104', '示例二公司', '0001102');
 INSERT INTO account_sets VALUES ('ZT01', '0001102', '总公司帐套'), ('ZT02', '0001102', '总公司旧帐套'), ('ZT05', '0001205', '分公司帐套');
 
+-- ===== approve, return and close (issue 7) =====
+-- 各节点的审批人：李四、王五第二节点，王五第三，赵六第四，钱七第五（出纳，五节点流程固定到他）；第三节点起可退回
+INSERT INTO rights (jid, right_name) VALUES
+    ('1002_0001102', 'workflow.TwoNodeApply'), ('1003_0001102', 'workflow.TwoNodeApply'), ('1003_0001102', 'workflow.ThreeNodeApply'),
+    ('1004_0001102', 'workflow.FourNodeApply'), ('1005_0001102', 'workflow.FiveNodeApply'),
+    ('1003_0001102', 'workflow.ReturnBack'), ('1004_0001102', 'workflow.ReturnBack'), ('1005_0001102', 'workflow.ReturnBack'),
+    ('1003_0001102', 'worklfow.ReturnStart'), ('1004_0001102', 'worklfow.ReturnStart'), ('1005_0001102', 'worklfow.ReturnStart'),
+    ('1004_0001102', 'paybill.Apply'), ('1004_0001102', 'paybill.OnePrice'),
+    ('1005_0001102', 'cgsqd.OppositionApply'), ('1005_0001102', 'paybill.OppositionApply')
+    ON CONFLICT DO NOTHING;
+UPDATE node_config SET person_jid = '1005_0001102' WHERE business_id IN ('1', '5') AND node = 4;
+-- 业务的审批权限（"$" 分隔）：jk<节点> 在此节点为附上的采购单录借款单，end<节点> 此节点批准即结束流程
+UPDATE businesses SET business_permissions = 'jk4' WHERE id = '1';
+-- 三节点流程在第二节点批准即结束
+INSERT INTO businesses (id, business_name, folw_type, type_sign, business_permissions) VALUES ('11', '会议室预订', '2', 'hysyd', 'end2');
+INSERT INTO node_config (business_id, node, role_value) VALUES ('11', 1, 'CHZ'), ('11', 2, 'CW');
 -- ===== flow list (issue 6) =====
 -- a quotation-plan business ("只看报价方案" shows the flows of type_sign bjfa)
 INSERT INTO businesses (id, business_name, folw_type, type_sign) VALUES ('6', '报价方案', '1', 'bjfa');

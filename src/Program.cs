@@ -49,6 +49,14 @@ namespace Workflow
             string jid = user["jid"].ToString();
             switch (args[1])
             {
+                case "open":
+                    // 如流程列表打开一条流程：类型由 WorkflowType、角色由 State 得出
+                    WorkflowObject wo = WorkflowObject.GetWorkflowObject(new Guid(args[2]));
+                    FlowType[] types = { FlowType.CapitalExpenditure, FlowType.Merchandise, FlowType.FacilityEstablished, FlowType.Expense };
+                    Role rl = wo.State == 0 ? Role.ProductManager : wo.State == 1 ? Role.GeneralManager : wo.State == 3 ? Role.Finance
+                        : wo.State == 5 ? Role.PurchasingManager : wo.State == 10 ? Role.BidReview : Role.Normal;
+                    OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
+                    return Wire(new frmWorkflow(types[wo.WorkflowType], rl, wo, jid, new BoyuFTP.FTPMain()));
                 case "clients":
                     OnlyInstantiated._OnlyList["frmAllClient"] = "true";
                     return new frmAllClient(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());
@@ -98,6 +106,22 @@ namespace Workflow
                     return w;
             }
             return null;
+        }
+
+        /// <summary>打开的流程窗口要的宿主委托（同 new）</summary>
+        static frmWorkflow Wire(frmWorkflow flow)
+        {
+            flow.SendAdminInfo += Host.SendAdminInfo;
+            flow.SendInfo += Host.Refurbish;
+            flow.RefurbishList += Host.Refurbish;
+            flow.ValidatedRights += Host.ValidatedRights;
+            flow.GetProductRighsts += Host.GetProductRighsts;
+            flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
+            flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
+            flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
+            flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
+            flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
+            return flow;
         }
     }
 }

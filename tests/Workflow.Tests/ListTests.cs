@@ -202,7 +202,8 @@ namespace Workflow.Tests
             Ui.Run(() =>
             {
                 Form t = Ui.Find("frmFlowType");
-                Ui.Get<ListBox>(t, "listBusiness").SelectedIndex = 5;   // 报价方案
+                ListBox b6 = Ui.Get<ListBox>(t, "listBusiness");
+                foreach (BusinessInfo bi in b6.Items) if (bi.ID == "6") b6.SelectedItem = bi;
                 Ui.Get<Button>(t, "btnSubmit").PerformClick();
             });
             Ui.Until(() => l.Text == "报价方案的列表");
