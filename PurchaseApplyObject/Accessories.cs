@@ -18,11 +18,14 @@ namespace PurchaseApplyObject
         public string IsUpload { get; set; } = "0";
         public string Reason { get; set; } = "";
 
+        /// <summary>存入后即为已存（IsUpload "1"）；文件只存文件名，收到的人按 Ftpid 取回到程序目录下</summary>
         internal void Insert()
         {
+            IsUpload = "1";
+            if (Type == "文件") Name = System.IO.Path.GetFileName(Name);
             Id = Convert.ToInt32(Db.Scalar("INSERT INTO bus_accessories (wfguid, type, name, foreignkey, worktime, ftpid, mapping_table, is_upload, reason)"
                 + " VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8) RETURNING id",
-                Wfgudi, Type ?? "", Name ?? "", Foreignkey ?? "", Worktime, Ftpid, MappingTable ?? "nothing", IsUpload ?? "0", Reason ?? ""));
+                Wfgudi, Type ?? "", Name ?? "", Foreignkey ?? "", Worktime, Ftpid, MappingTable ?? "nothing", IsUpload, Reason ?? ""));
         }
     }
 

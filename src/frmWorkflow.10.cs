@@ -199,6 +199,7 @@ namespace Workflow
             {
                 dataAccessories.ClearSelection();
                 dataAccessories.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+                dataAccessories.Rows[e.RowIndex].Selected = true; // mono 整行选择时选中单元格不选中行，右键菜单要 SelectedRows
             }
         }
         /// <summary>

@@ -265,6 +265,7 @@ namespace Workflow
                     return;
                 }
 
+                wfObject.AccessoriesLists = UploadFile(wfObject.AccessoriesLists); // 启动时也上传本地文件（同批准）
                 //采购流程
                 if (cfrmWorkflow_WorkflowType == PurchaseApplyObject.FlowType.NoReturn)
                 {

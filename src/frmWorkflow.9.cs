@@ -480,7 +480,7 @@ namespace Workflow
             // The trailing backslash makes the prefix check reject a sibling folder whose name
             // only starts the same. A name such as "..\x" resolves outside the startup folder and
             // throws.
-            string baseDir = Path.GetFullPath(Application.StartupPath).TrimEnd('\\') + "\\";
+            string baseDir = Path.GetFullPath(Application.StartupPath.TrimEnd('\\') + "\\"); // mono 把 "\\" 换成 "/" 时两边一致
             string fullPath = Path.GetFullPath(Application.StartupPath + "\\" + name);
             if (!fullPath.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
                 throw new UnauthorizedAccessException();
@@ -727,6 +727,7 @@ namespace Workflow
         /// </summary>
         private void OpenFile(bool b, string s)
         {
+            cfrmWorkflow_FTP.DownloadSuccess -= OpenFile; // 每次下载只处理一次
             if (b)
             {
                 Process myProcess = new Process();
@@ -769,8 +770,9 @@ namespace Workflow
                         saveFile.Filter = "所有文件(*.*)|*.*";
                         if (saveFile.ShowDialog() != DialogResult.OK)
                             return;
-                        cfrmWorkflow_FTP.DownloadSuccess += new BoyuFTP.MyObjectHandler2((bool b, string ss) =>
-                            MessageBox.Show("下载完成！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation)
+                        BoyuFTP.MyObjectHandler2 done = null; // 每次下载只处理一次
+                        cfrmWorkflow_FTP.DownloadSuccess += done = new BoyuFTP.MyObjectHandler2((bool b, string ss) =>
+                            { cfrmWorkflow_FTP.DownloadSuccess -= done; MessageBox.Show("下载完成！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
                             );
                         cfrmWorkflow_FTP.Download(int.Parse(this.dataAccessories.Rows[index].Cells[6].Value.ToString()), saveFile.FileName);
                     }
