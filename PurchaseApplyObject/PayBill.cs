@@ -31,7 +31,7 @@ namespace PurchaseApplyObject
         internal static PaybillList Load(string where, params object[] args)
         {
             PaybillList list = new PaybillList();
-            foreach (DataRow r in Db.Table("SELECT b.*, b.startperson AS startpersion, COALESCE(u.name, '') AS startpersonname, COALESCE(c.lib_name, '') AS companyname"
+            foreach (DataRow r in Db.Table("SELECT b.*, b.startperson AS startpersion, b.is_encrypt AS isencrypt, COALESCE(u.name, '') AS startpersonname, COALESCE(c.lib_name, '') AS companyname"
                 + " FROM pay_bills b LEFT JOIN users u ON u.jid = b.startperson LEFT JOIN companies c ON c.lib_idcode = b.companyid WHERE " + where + " ORDER BY b.starttime", args).Rows)
             {
                 PayBill b = Rows.To<PayBill>(r);

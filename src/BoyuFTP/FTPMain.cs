@@ -54,8 +54,8 @@ namespace BoyuFTP
                 try { Request(folder, WebRequestMethods.Ftp.MakeDirectory).GetResponse().Close(); }
                 catch (WebException) { } // 目录已有
                 FtpWebRequest up = Request(path, WebRequestMethods.Ftp.UploadFile);
-                using (Stream s = up.GetRequestStream())
                 using (FileStream f = File.OpenRead(localFile))
+                using (Stream s = up.GetRequestStream())
                     f.CopyTo(s);
                 up.GetResponse().Close();
             }

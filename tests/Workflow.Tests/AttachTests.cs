@@ -1,0 +1,304 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using PurchaseApplyObject;
+using Xunit;
+
+namespace Workflow.Tests
+{
+    /// <summary>Jobs 18-24: attachments of a flow (files over FTP, purchase requests, pay bills).</summary>
+    [Collection("ui")]
+    public class AttachTests : IDisposable
+    {
+        public void Dispose() { Ui.CloseAll(); }
+
+        static string NewFile(string text)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "附件" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt");
+            File.WriteAllText(path, text);
+            return path;
+        }
+
+        static string Order()
+        {
+            string id = "CG" + DateTime.Now.Ticks;
+            Ui.Scalar("INSERT INTO purchase_orders (ordersid, startperson, companyid) VALUES (@p0, '1001_0001102', '0001102');"
+                + " INSERT INTO purchase_lines (sign1, ordersid, line_no, productid, productname, amount) VALUES (@p0, @p0, 1, 'P001', '圆钢', 100)", id);
+            return id;
+        }
+
+        static PayBill Bill(bool approved)
+        {
+            PayBill b = new PayBill { StartPersion = "1001_0001102", CompanyID = "0001102", MoneyCount = 800, ProductName = "运费" }.Save();
+            if (approved) PayBill.ApplyPayBill(b.Signid + "$", "1001_0001102", 1);
+            return b;
+        }
+
+        /// <summary>张三 opens "new 3" (three nodes) for the given recipient.</summary>
+        static Form NewFlow(string to = "李四")
+        {
+            Form f = Ui.Open<Form>("1001_0001102", "new", "3");
+            Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
+            Ui.Run(() => Ui.Get<DateTimePicker>(f, "dateEndDate").Value = DateTime.Now.AddHours(2));
+            Ui.Call(f, "picComboBox_Click", null, null);
+            Ui.Run(() => { foreach (Control c in Ui.Get<Panel>(f, "palComboBox").Controls) if (c.Text == to) Ui.Call(f, "ComboBox_LinkClicked", c, null); });
+            return f;
+        }
+
+        /// <summary>The next file dialog gets this text as its file name and is accepted.</summary>
+        static void Answer(string text)
+        {
+            Ui.Run(() =>
+            {
+                Timer t = new Timer { Interval = 100 };
+                t.Tick += delegate
+                {
+                    Form d = Ui.Find("DialogForm");
+                    if (d == null) return;
+                    t.Stop();
+                    object dialog = Ui.Get<object>(d, "owner");
+                    Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = text;
+                    Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
+                };
+                t.Start();
+            });
+        }
+
+        static DataGridView Grid(Form f) { return Ui.Get<DataGridView>(f, "dataAccessories"); }
+
+        static int Row(DataGridView g, string value)
+        {
+            foreach (DataGridViewRow r in g.Rows) if (Convert.ToString(r.Cells[0].Value) == value) return r.Index;
+            return -1;
+        }
+
+        static void AddFiles(Form f, params string[] paths)
+        {
+            Ui.Call(f, "linkaccessories_LinkClicked", null, null);
+            Answer("\"" + string.Join("\" \"", paths) + "\"");
+            Ui.Call(f, "linkFile_LinkClicked", null, null);
+            Ui.Run(() => Ui.Get<Button>(f, "btnAccessoriesSubmit").PerformClick());
+        }
+
+        static void AddOrder(Form f, string id)
+        {
+            Ui.Call(f, "linkaccessories_LinkClicked", null, null);
+            Ui.Call(f, "PurchaseMenuItem_Click", null, null);
+            Form w = Ui.Find("frmWarehouseList");
+            DataGridView g = Ui.Get<DataGridView>(w, "dataAccessories");
+            Ui.Until(() => Row(g, id) >= 0);
+            Ui.Run(() =>
+            {
+                g.ClearSelection();
+                g.Rows[Row(g, id)].Selected = true;
+                Ui.Get<Button>(w, "btnSubmit").PerformClick();
+                Ui.Get<Button>(f, "btnAccessoriesSubmit").PerformClick();
+            });
+        }
+
+        static void AddBill(Form f, PayBill b)
+        {
+            Ui.Call(f, "linkaccessories_LinkClicked", null, null);
+            Ui.Call(f, "PayBillMenuItem_Click", null, null);
+            Form l = Ui.Find("frmCommonLog");
+            DataGridView g = Ui.Get<DataGridView>(l, "dataAccessories");
+            Ui.Until(() => Row(g, b.OrderID) >= 0);
+            Ui.Run(() =>
+            {
+                g.Rows[Row(g, b.OrderID)].Selected = true;
+                Ui.Call(l, "dataAccessories_CellDoubleClick", null, new DataGridViewCellEventArgs(0, Row(g, b.OrderID)));
+                Ui.Get<Button>(f, "btnAccessoriesSubmit").PerformClick();
+            });
+        }
+
+        static string Start(Form f)
+        {
+            string sign = Ui.Run(() => Ui.Get<Label>(f, "lblwfsign").Text);
+            Ui.Run(() => Ui.Get<Button>(f, "btnStart").PerformClick());
+            Ui.Until(() => Ui.Find("frmWorkflow") == null);
+            return sign;
+        }
+
+        /// <summary>The next handler opens the flow as frmDocumentList does.</summary>
+        static Form OpenAs(string sign, string jid = "1002_0001102")
+        {
+            return Ui.Run(() =>
+            {
+                Host.LoginJid = jid;
+                foreach (WorkflowObject wo in WorkflowObjectList.GetWFList(jid))
+                    if (wo.WFSign == sign)
+                    {
+                        frmWorkflow f = new frmWorkflow(FlowType.FacilityEstablished, Role.ProductManager, wo, jid, Program.Ftp);
+                        f.ValidatedRights += Host.ValidatedRights;
+                        f.GetProductRighsts += Host.GetProductRighsts;
+                        f.OpenOrders += Host.OpenOrders;
+                        f.UpdateOrders += Host.UpdateOrders;
+                        f.Show();
+                        return f;
+                    }
+                return null;
+            });
+        }
+
+        /// <summary>Selects the row and runs the handler on it (double-click or a context menu item).</summary>
+        static void On(Form f, int row, string handler)
+        {
+            Ui.Run(() => { Grid(f).ClearSelection(); Grid(f).Rows[row].Selected = true; });
+            Ui.Call(f, handler, null, new DataGridViewCellEventArgs(0, row));
+        }
+
+        static object Stored(string sign, string column, string foreignkey = "")
+        {
+            return Ui.Scalar("SELECT " + column + " FROM bus_accessories a JOIN workflows w ON w.workflow_id = a.wfguid WHERE w.wf_sign = @p0 AND a.foreignkey = @p1", sign, foreignkey);
+        }
+
+        [Fact]
+        public void LocalFiles_UploadedWhenTheFlowStarts()
+        {
+            Form f = NewFlow();
+            AddFiles(f, NewFile("甲"), NewFile("乙"));
+            Assert.Equal(2, Ui.Run(() => Grid(f).Rows.Count));
+            string sign = Start(f);
+            Assert.Equal(2L, Stored(sign, "count(*)", "") );
+            Assert.Equal(2L, Ui.Scalar("SELECT count(*) FROM bus_accessories a JOIN workflows w ON w.workflow_id = a.wfguid JOIN ftp_files t ON t.id = a.ftpid"
+                + " WHERE w.wf_sign = @p0 AND a.is_upload = '1' AND a.name = t.name", sign));
+        }
+
+        [Fact]
+        public void Upload_FailureIsToldAndTheRowKeepsNoFile()
+        {
+            string gone = NewFile("x");
+            Form f = NewFlow();
+            AddFiles(f, gone);
+            File.Delete(gone);
+            string sign = Start(f);
+            Ui.Say("上传失败");
+            Assert.Equal(0, Stored(sign, "ftpid"));
+        }
+
+        [Fact]
+        public void PurchaseRequest_AttachedFromTheOrderList()
+        {
+            string id = Order();
+            Form f = NewFlow();
+            AddOrder(f, id);
+            Assert.Equal("采购申请单", Stored(Start(f), "name", id));
+        }
+
+        [Fact]
+        public void PayBill_AttachedFromThePayBillList()
+        {
+            PayBill b = Bill(false);
+            Form f = NewFlow();
+            AddBill(f, b);
+            Assert.Equal("BUS_PayBill", Stored(Start(f), "mapping_table", b.Signid.ToString()));
+        }
+
+        [Fact]
+        public void Open_NextHandlerSeesTheRowsAndOpensEach()
+        {
+            string file = NewFile("附件内容"), id = Order();
+            PayBill b = Bill(false);
+            Form f = NewFlow();
+            AddFiles(f, file);
+            AddOrder(f, id);
+            AddBill(f, b);
+            Form g = OpenAs(Start(f));
+            Assert.Equal(3, Ui.Run(() => Grid(g).Rows.Count));
+            // the file is fetched next to the program; no desktop opener here, so the code's message
+            On(g, 0, "dataAccessories_CellDoubleClick");
+            Ui.Say("未能找到打开此文件的相应软件");
+            Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(Application.StartupPath, Path.GetFileName(file))));
+            On(g, 1, "dataAccessories_CellDoubleClick");
+            Ui.Until(() => Ui.Find("frmPurchaseOrsers") != null && Ui.Get<TextBox>(Ui.Find("frmPurchaseOrsers"), "textPurchaseNo").Text == id);
+            On(g, 2, "OpenMenuItem_Click");
+            Assert.Equal(b.OrderID, Ui.Run(() => Ui.Get<TextBox>(Ui.Find("frmCheque"), "textOrderID").Text));
+            Ui.Run(() => Ui.Find("frmCheque").Close());
+            PayBill.Remove(b.Signid, "");
+            On(g, 2, "OpenMenuItem_Click");
+            Ui.Say("对不起，该单已被人工删除，请联系ERP部！");
+            // another module's document goes to the host
+            Ui.Run(() => Grid(g).Rows.Add("0", "", "业务单据", "出库单", "CK1", DateTime.Now.ToString(), "0", "BUS_OutStorage", "1", ""));
+            On(g, 3, "dataAccessories_CellDoubleClick");
+            Ui.Say("将打开：BUS_OutStorage CK1");
+        }
+
+        [Fact]
+        public void Save_WritesACopyAndEachDownloadIsHandledOnce()
+        {
+            string file = NewFile("另存"), copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            Form f = NewFlow();
+            AddFiles(f, file);
+            Form g = OpenAs(Start(f));
+            On(g, 0, "dataAccessories_CellDoubleClick");
+            Ui.Say("未能找到打开此文件的相应软件");
+            Answer(copy);
+            On(g, 0, "DoloadMenuItem_Click");
+            Ui.Say("下载完成！");
+            Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(copy));
+            Assert.Single(Ui.Messages.FindAll(m => m.Contains("未能找到")));
+        }
+
+        [Fact]
+        public void Edit_FileRefusedPayBillAndPurchaseRequestOpenEditable()
+        {
+            string id = Order();
+            PayBill b = Bill(false);
+            Form f = NewFlow();
+            AddFiles(f, NewFile("x"));
+            AddOrder(f, id);
+            AddBill(f, b);
+            Form g = OpenAs(Start(f));
+            On(g, 0, "修改UToolStripMenuItem_Click");
+            Ui.Say("文件不能被修改!");
+            On(g, 2, "修改UToolStripMenuItem_Click");
+            Ui.Run(() =>
+            {
+                Form c = Ui.Find("frmCheque");
+                Ui.Get<TextBox>(c, "textMoney").Text = "950";
+                Ui.Get<Button>(c, "btnSubmit").PerformClick();
+            });
+            Ui.Say("修改成功!");
+            Assert.Equal(950.0, Ui.Scalar("SELECT moneycount FROM pay_bills WHERE signid = @p0", b.Signid));
+            On(g, 1, "修改UToolStripMenuItem_Click");
+            Ui.Until(() => Ui.Find("frmPurchaseOrsers") != null && Ui.Get<TextBox>(Ui.Find("frmPurchaseOrsers"), "textPurchaseNo").Text == id);
+        }
+
+        [Fact]
+        public void Edit_PurchaseRequestNeedsTheSubmitRight()
+        {
+            string id = Order();
+            Form f = NewFlow("王五");
+            AddOrder(f, id);
+            Form g = OpenAs(Start(f), "1003_0001102");
+            On(g, 0, "修改UToolStripMenuItem_Click");
+            Ui.Say("cgsqd.btnSubmit");
+            Assert.Null(Ui.Find("frmPurchaseOrsers"));
+        }
+
+        [Fact]
+        public void Edit_ApprovedPayBillRefused()
+        {
+            Form f = NewFlow();
+            AddBill(f, Bill(true));
+            Form g = OpenAs(Start(f));
+            On(g, 0, "修改UToolStripMenuItem_Click");
+            Ui.Say("对不起，该单已被批准，不能进行修改!");
+            Assert.Null(Ui.Find("frmCheque"));
+        }
+
+        [Fact]
+        public void Remove_OnlyTheRowAfterConfirming()
+        {
+            string kept = NewFile("b");
+            Form f = NewFlow();
+            AddFiles(f, NewFile("a"), kept);
+            Ui.Answers.Enqueue(DialogResult.No);
+            On(f, 0, "DeleteMenuItem_Click");
+            Assert.Equal(2, Ui.Run(() => Grid(f).Rows.Count));
+            On(f, 0, "DeleteMenuItem_Click");
+            Assert.Equal(kept, Ui.Run(() => Grid(f).Rows[0].Cells[3].Value));
+            Assert.Equal(Path.GetFileName(kept), Stored(Start(f), "name"));
+        }
+    }
+}
