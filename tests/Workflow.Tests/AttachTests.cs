@@ -19,14 +19,6 @@ namespace Workflow.Tests
             return path;
         }
 
-        static string Order()
-        {
-            string id = "CG" + DateTime.Now.Ticks;
-            Ui.Scalar("INSERT INTO purchase_orders (ordersid, startperson, companyid) VALUES (@p0, '1001_0001102', '0001102');"
-                + " INSERT INTO purchase_lines (sign1, ordersid, line_no, productid, productname, amount) VALUES (@p0, @p0, 1, 'P001', '圆钢', 100)", id);
-            return id;
-        }
-
         static PayBill Bill(bool approved)
         {
             PayBill b = new PayBill { StartPersion = "1001_0001102", CompanyID = "0001102", MoneyCount = 800, ProductName = "运费" }.Save();
@@ -159,7 +151,7 @@ namespace Workflow.Tests
             AddFiles(f, NewFile("甲"), NewFile("乙"));
             Assert.Equal(2, Ui.Run(() => Grid(f).Rows.Count));
             string sign = Start(f);
-            Assert.Equal(2L, Stored(sign, "count(*)", "") );
+            Assert.Equal(2L, Stored(sign, "count(*)"));
             Assert.Equal(2L, Ui.Scalar("SELECT count(*) FROM bus_accessories a JOIN workflows w ON w.workflow_id = a.wfguid JOIN ftp_files t ON t.id = a.ftpid"
                 + " WHERE w.wf_sign = @p0 AND a.is_upload = '1' AND a.name = t.name", sign));
         }
@@ -179,7 +171,7 @@ namespace Workflow.Tests
         [Fact]
         public void PurchaseRequest_AttachedFromTheOrderList()
         {
-            string id = Order();
+            string id = PurchaseTests.NewOrder();
             Form f = NewFlow();
             AddOrder(f, id);
             Assert.Equal("采购申请单", Stored(Start(f), "name", id));
@@ -197,7 +189,7 @@ namespace Workflow.Tests
         [Fact]
         public void Open_NextHandlerSeesTheRowsAndOpensEach()
         {
-            string file = NewFile("附件内容"), id = Order();
+            string file = NewFile("附件内容"), id = PurchaseTests.NewOrder();
             PayBill b = Bill(false);
             Form f = NewFlow();
             AddFiles(f, file);
@@ -211,6 +203,7 @@ namespace Workflow.Tests
             Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(Application.StartupPath, Path.GetFileName(file))));
             On(g, 1, "dataAccessories_CellDoubleClick");
             Ui.Until(() => Ui.Find("frmPurchaseOrsers") != null && Ui.Get<TextBox>(Ui.Find("frmPurchaseOrsers"), "textPurchaseNo").Text == id);
+            Assert.False(Ui.Get<bool>(Ui.Find("frmPurchaseOrsers"), "_IsUpdate"));
             On(g, 2, "OpenMenuItem_Click");
             Assert.Equal(b.OrderID, Ui.Run(() => Ui.Get<TextBox>(Ui.Find("frmCheque"), "textOrderID").Text));
             Ui.Run(() => Ui.Find("frmCheque").Close());
@@ -242,7 +235,7 @@ namespace Workflow.Tests
         [Fact]
         public void Edit_FileRefusedPayBillAndPurchaseRequestOpenEditable()
         {
-            string id = Order();
+            string id = PurchaseTests.NewOrder();
             PayBill b = Bill(false);
             Form f = NewFlow();
             AddFiles(f, NewFile("x"));
@@ -262,12 +255,13 @@ namespace Workflow.Tests
             Assert.Equal(950.0, Ui.Scalar("SELECT moneycount FROM pay_bills WHERE signid = @p0", b.Signid));
             On(g, 1, "修改UToolStripMenuItem_Click");
             Ui.Until(() => Ui.Find("frmPurchaseOrsers") != null && Ui.Get<TextBox>(Ui.Find("frmPurchaseOrsers"), "textPurchaseNo").Text == id);
+            Assert.True(Ui.Get<bool>(Ui.Find("frmPurchaseOrsers"), "_IsUpdate"));
         }
 
         [Fact]
         public void Edit_PurchaseRequestNeedsTheSubmitRight()
         {
-            string id = Order();
+            string id = PurchaseTests.NewOrder();
             Form f = NewFlow("王五");
             AddOrder(f, id);
             Form g = OpenAs(Start(f), "1003_0001102");

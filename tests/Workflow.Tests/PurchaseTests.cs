@@ -47,7 +47,7 @@ namespace Workflow.Tests
         }
 
         /// <summary>A saved request of 张三 (one line: 圆钢, 甲钢铁有限公司).</summary>
-        static string NewOrder()
+        internal static string NewOrder()
         {
             PurchaseApplyObject.PurchaseApply p = PurchaseApplyObject.PurchaseApply.Init();
             p.Startperson = Zhang; p.Companyid = "0001102"; p.Startdatet = DateTime.Now; p.Lib_Idcode = "0001103"; p.MonyCount = 25;
