@@ -75,19 +75,9 @@ namespace Workflow
         /// <summary>其它 ERP 模块的单据（OpenOrders、UpdateOrders 等）不在本程序内，只说明将做什么</summary>
         public static void OtherModule(string what, params object[] args)
         {
+            if (args.Length > 0 && args[0] + "" == "nothing")
+                return; // 附件中的本地文件（MappingTable "nothing"），不属于任何模块
             MessageBox.Show("此单据属于其它模块，不在本程序内，将" + what + "：" + string.Join(" ", args), "系统提示");
-        }
-
-        /// <summary>附件的单据（OpenOrders、UpdateOrders）：(表, 单据ID)；"nothing" 为本地文件，不属于任何模块</summary>
-        public static void OpenOrders(object table, object key)
-        {
-            if (table + "" != "nothing")
-                OtherModule("打开", table, key);
-        }
-
-        public static void UpdateOrders(object table, object key)
-        {
-            OtherModule("修改", table, key);
         }
 
         /// <summary>品种负责人：参数为 "$" 连接的人员 jid，返回 (品种ID, 负责人) 表</summary>

@@ -7,9 +7,6 @@ namespace Workflow
 {
     public static class Program
     {
-        /// <summary>附件的 FTP：所有窗体共用一个</summary>
-        public static readonly BoyuFTP.FTPMain Ftp = new BoyuFTP.FTPMain();
-
         /// <summary>
         /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
         /// 画面：clients、delegates、new &lt;业务ID&gt;、purchase、orders [1]
@@ -60,14 +57,14 @@ namespace Workflow
                 case "new":
                     BusinessInfo business = BusinessInfo.GetBusinessInfo(args[2]);
                     OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
-                    frmWorkflow flow = new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, Ftp, user["lib_idcode"].ToString());
+                    frmWorkflow flow = new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, new BoyuFTP.FTPMain(), user["lib_idcode"].ToString());
                     flow.SendAdminInfo += Host.SendAdminInfo;
                     flow.SendInfo += Host.Refurbish;
                     flow.RefurbishList += Host.Refurbish;
                     flow.ValidatedRights += Host.ValidatedRights;
                     flow.GetProductRighsts += Host.GetProductRighsts;
-                    flow.OpenOrders += Host.OpenOrders;
-                    flow.UpdateOrders += Host.UpdateOrders;
+                    flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
+                    flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
                     flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
                     flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
                     flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);

@@ -12,6 +12,8 @@ namespace Workflow.Tests
     {
         public void Dispose() { Ui.CloseAll(); }
 
+        static readonly BoyuFTP.FTPMain Ftp = new BoyuFTP.FTPMain();
+
         static string NewFile(string text)
         {
             string path = Path.Combine(Path.GetTempPath(), "附件" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt");
@@ -120,11 +122,11 @@ namespace Workflow.Tests
                 foreach (WorkflowObject wo in WorkflowObjectList.GetWFList(jid))
                     if (wo.WFSign == sign)
                     {
-                        frmWorkflow f = new frmWorkflow(FlowType.FacilityEstablished, Role.ProductManager, wo, jid, Program.Ftp);
+                        frmWorkflow f = new frmWorkflow(FlowType.FacilityEstablished, Role.ProductManager, wo, jid, Ftp);
                         f.ValidatedRights += Host.ValidatedRights;
                         f.GetProductRighsts += Host.GetProductRighsts;
-                        f.OpenOrders += Host.OpenOrders;
-                        f.UpdateOrders += Host.UpdateOrders;
+                        f.OpenOrders += (t, k) => Host.OtherModule("打开", t, k);
+                        f.UpdateOrders += (t, k) => Host.OtherModule("修改", t, k);
                         f.Show();
                         return f;
                     }
@@ -199,6 +201,7 @@ namespace Workflow.Tests
             Assert.Equal(3, Ui.Run(() => Grid(g).Rows.Count));
             // the file is fetched next to the program; no desktop opener here, so the code's message
             On(g, 0, "dataAccessories_CellDoubleClick");
+            Assert.DoesNotContain(Ui.Messages, m => m.Contains("nothing"));
             Ui.Say("未能找到打开此文件的相应软件");
             Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(Path.Combine(Application.StartupPath, Path.GetFileName(file))));
             On(g, 1, "dataAccessories_CellDoubleClick");
