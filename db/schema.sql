@@ -283,3 +283,7 @@ CREATE TABLE pay_bill_mappings (
     fkcolumnname varchar(50) NOT NULL,
     fkid         varchar(50) NOT NULL
 );
+
+-- ===== approve, return and close (issue 7) =====
+-- 节点固定的处理人（如出纳）：到此节点时不必选送达人
+ALTER TABLE node_config ADD COLUMN person_jid varchar(50) NOT NULL DEFAULT '';
