@@ -12,8 +12,6 @@ namespace Workflow.Tests
     {
         public void Dispose() { Ui.CloseAll(); }
 
-        static readonly BoyuFTP.FTPMain Ftp = new BoyuFTP.FTPMain();
-
         static string NewFile(string text)
         {
             string path = Path.Combine(Path.GetTempPath(), "附件" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt");
@@ -31,11 +29,8 @@ namespace Workflow.Tests
         /// <summary>张三 opens "new 3" (three nodes) for the given recipient.</summary>
         static Form NewFlow(string to = "李四")
         {
-            Form f = Ui.Open<Form>("1001_0001102", "new", "3");
-            Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
-            Ui.Run(() => Ui.Get<DateTimePicker>(f, "dateEndDate").Value = DateTime.Now.AddHours(2));
-            Ui.Call(f, "picComboBox_Click", null, null);
-            Ui.Run(() => { foreach (Control c in Ui.Get<Panel>(f, "palComboBox").Controls) if (c.Text == to) Ui.Call(f, "ComboBox_LinkClicked", c, null); });
+            Form f = FlowTests.OpenNew("3");
+            FlowTests.Quick(f, to);
             return f;
         }
 
@@ -107,31 +102,17 @@ namespace Workflow.Tests
 
         static string Start(Form f)
         {
-            string sign = Ui.Run(() => Ui.Get<Label>(f, "lblwfsign").Text);
-            Ui.Run(() => Ui.Get<Button>(f, "btnStart").PerformClick());
-            Ui.Until(() => Ui.Find("frmWorkflow") == null);
+            string sign = FlowTests.Start(f);
+            Ui.Until(() => f.IsDisposed);
             return sign;
         }
 
-        /// <summary>The next handler opens the flow as frmDocumentList does.</summary>
+        /// <summary>The next handler opens the flow as the flow list does (screen open).</summary>
         static Form OpenAs(string sign, string jid = "1002_0001102")
         {
-            return Ui.Run(() =>
-            {
-                Host.LoginJid = jid;
-                foreach (WorkflowObject wo in WorkflowObjectList.GetWFList(jid))
-                    if (wo.WFSign == sign)
-                    {
-                        frmWorkflow f = new frmWorkflow(FlowType.FacilityEstablished, Role.ProductManager, wo, jid, Ftp);
-                        f.ValidatedRights += Host.ValidatedRights;
-                        f.GetProductRighsts += Host.GetProductRighsts;
-                        f.OpenOrders += (t, k) => Host.OtherModule("打开", t, k);
-                        f.UpdateOrders += (t, k) => Host.OtherModule("修改", t, k);
-                        f.Show();
-                        return f;
-                    }
-                return null;
-            });
+            Form f = Ui.Open<Form>(jid, "open", FlowTests.Row(sign, "workflow_id").ToString());
+            Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
+            return f;
         }
 
         /// <summary>Selects the row and runs the handler on it (double-click or a context menu item).</summary>
@@ -147,15 +128,22 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void LocalFiles_UploadedWhenTheFlowStarts()
+        public void LocalFiles_UploadedWhenTheFlowStartsOrIsApproved()
         {
             Form f = NewFlow();
             AddFiles(f, NewFile("甲"), NewFile("乙"));
             Assert.Equal(2, Ui.Run(() => Grid(f).Rows.Count));
             string sign = Start(f);
-            Assert.Equal(2L, Stored(sign, "count(*)"));
-            Assert.Equal(2L, Ui.Scalar("SELECT count(*) FROM bus_accessories a JOIN workflows w ON w.workflow_id = a.wfguid JOIN ftp_files t ON t.id = a.ftpid"
+            Form g = OpenAs(sign);
+            AddFiles(g, NewFile("丙"));
+            FlowTests.Quick(g, "王五");
+            Ui.Run(() => g.BeginInvoke((Action)Ui.Get<Button>(g, "btnApply").PerformClick));
+            Ui.Until(() => Ui.Find("frmReviewIdea") != null);
+            Ui.Run(() => { Form d = Ui.Find("frmReviewIdea"); Ui.Get<TextBox>(d, "textIdea").Text = "同意"; Ui.Get<Button>(d, "btnSubmit").PerformClick(); });
+            Ui.Until(() => g.IsDisposed);
+            Assert.Equal(3L, Ui.Scalar("SELECT count(*) FROM bus_accessories a JOIN workflows w ON w.workflow_id = a.wfguid JOIN ftp_files t ON t.id = a.ftpid"
                 + " WHERE w.wf_sign = @p0 AND a.is_upload = '1' AND a.name = t.name", sign));
+            Assert.Equal(3L, Stored(sign, "count(*)"));
         }
 
         [Fact]
