@@ -75,6 +75,8 @@ namespace Workflow
         /// <summary>其它 ERP 模块的单据（OpenOrders、UpdateOrders 等）不在本程序内，只说明将做什么</summary>
         public static void OtherModule(string what, params object[] args)
         {
+            if (args.Length > 0 && args[0] + "" == "nothing")
+                return; // 附件中的本地文件（MappingTable "nothing"），不属于任何模块
             MessageBox.Show("此单据属于其它模块，不在本程序内，将" + what + "：" + string.Join(" ", args), "系统提示");
         }
 
