@@ -60,7 +60,7 @@ namespace PurchaseApplyObject
         public string Businessrights { get; set; }
     }
 
-    public class AdminsList : Collection<Admins>
+    public partial class AdminsList : Collection<Admins>
     {
         /// <summary>管理某公司某业务的管理员（'all' 所有公司，'-1' 所有业务）</summary>
         public static AdminsList GetAdminsList(string companyId, string businessId)
@@ -93,7 +93,7 @@ namespace PurchaseApplyObject
     }
 
     /// <summary>流程监控：到期未处理时通知</summary>
-    public static class WorkflowMonitoringStatic
+    public static partial class WorkflowMonitoringStatic
     {
         /// <summary>登记或更新一条流程的监控：当前处理人、到期时间、是否结束、要通知的人</summary>
         public static void SetWorkflowList(string WorkflowID, string historyTransmit, string messageTypes, bool isEnd, string AdminId)

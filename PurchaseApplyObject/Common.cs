@@ -5,7 +5,7 @@ using Npgsql;
 
 namespace PurchaseApplyObject
 {
-    public class Common
+    public partial class Common
     {
         /// <summary>数据库连接串</summary>
         public string ConnectString { get; private set; }

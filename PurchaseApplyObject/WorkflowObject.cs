@@ -15,7 +15,7 @@ namespace PurchaseApplyObject
     }
 
     /// <summary>一条流程（表 workflows），带显示用的对照表与业务定义</summary>
-    public class WorkflowObject
+    public partial class WorkflowObject
     {
         public string ID { get; set; } = "";
         public Guid WorkflowID { get; set; }
@@ -208,7 +208,7 @@ namespace PurchaseApplyObject
     }
 
     /// <summary>流程列表</summary>
-    public class WorkflowObjectList : Collection<WorkflowObject>
+    public partial class WorkflowObjectList : Collection<WorkflowObject>
     {
         /// <summary>取数时数据库服务器的时间</summary>
         public DateTime ServerTime { get; set; }

@@ -157,3 +157,27 @@ CREATE TABLE notices (
     created timestamp NOT NULL DEFAULT now(),
     shown   boolean NOT NULL DEFAULT false
 );
+
+-- ===== admin console (issue 9) =====
+-- 废除的流程（管理员操作 reject）不再列出
+ALTER TABLE workflows ADD COLUMN abolished boolean NOT NULL DEFAULT false;
+-- 管理员的颜色标记：每个流程一条；wfguid 'NotPayBill' 为未付款采购流程的颜色
+CREATE TABLE workflow_colors (
+    wfguid      varchar(50) PRIMARY KEY,
+    workperson  varchar(50) NOT NULL DEFAULT '',
+    color_red   int NOT NULL,
+    color_green int NOT NULL,
+    color_blue  int NOT NULL,
+    remark      varchar(50) NOT NULL DEFAULT '',
+    created     timestamp NOT NULL DEFAULT now()
+);
+-- 管理员操作记录：type 为 luyou/reject/flowtime/clearflow，remark 为理由，param 为新送达人或分钟数
+CREATE TABLE workflow_admin_log (
+    id          serial PRIMARY KEY,
+    workflow_id uuid NOT NULL,
+    jid         varchar(50) NOT NULL,
+    type        varchar(20) NOT NULL,
+    remark      text NOT NULL DEFAULT '',
+    param       text NOT NULL DEFAULT '',
+    logtime     timestamp NOT NULL DEFAULT now()
+);

@@ -26,3 +26,26 @@ INSERT INTO node_config (business_id, node, role_value) VALUES
 INSERT INTO admins (jid, companyid, businessrights) VALUES ('1005_0001102', 'all', '-1');
 INSERT INTO subscribers (business_id, jid) VALUES ('1', '1004_0001102'), ('2', '1004_0001102'), ('3', '1004_0001102'), ('4', '1004_0001102'), ('5', '1004_0001102');
 INSERT INTO small_types VALUES ('01', '日常'), ('02', '紧急'), ('03', '专项');
+
+-- ===== admin console (issue 9) =====
+-- the admin 钱七 may do everything in the console
+INSERT INTO rights (jid, right_name) SELECT '1005_0001102', 'workflow_manage.' || r
+    FROM unnest(ARRAY['AllFlow', 'PhoneMessage', 'InstantMessaging', 'MessageBox', 'Routing', 'Abolish', 'Time', 'Stop', 'Clear']) r;
+INSERT INTO rights (jid, right_name) VALUES ('1005_0001102', 'cgsqd.Reject');
+INSERT INTO workflow_colors (wfguid, color_red, color_green, color_blue, remark) VALUES ('NotPayBill', 255, 228, 196, '未付款');
+-- four flows started by 孙八, one per group of time left, and one ended
+INSERT INTO workflows (workflow_id, workflow_type, state, business_id, company_id, wf_sign, currently_person, from_person, start_person,
+        source_person, next_persion, apply_datetime, end_datetime, product_manager_datetime, general_manager_datetime, financing_datetime) VALUES
+    ('00000000-0000-0000-0000-000000000901', 1, 0, '2', '0001205', 'LC-SEED-1', '1003_0001102', '2001_0001205', '2001_0001205', '1003_0001102', '1003_0001102',
+        localtimestamp - interval '1 hour', localtimestamp + interval '3 hours', localtimestamp + interval '3 hours', NULL, NULL),
+    ('00000000-0000-0000-0000-000000000902', 2, 0, '3', '0001205', 'LC-SEED-2', '1004_0001102', '2001_0001205', '2001_0001205', '1004_0001102', '1004_0001102',
+        localtimestamp - interval '1 hour', localtimestamp + interval '2 hours', localtimestamp + interval '20 minutes', localtimestamp + interval '2 hours', NULL),
+    ('00000000-0000-0000-0000-000000000903', 3, 0, '4', '0001102', 'LC-SEED-3', '<@Many>1003_0001102$1004_0001102$', '2001_0001205', '2001_0001205',
+        '<@Many>1003_0001102$1004_0001102$', '<@Many>1003_0001102$1004_0001102$',
+        localtimestamp - interval '1 day', localtimestamp + interval '1 hour', localtimestamp + interval '5 minutes', localtimestamp + interval '30 minutes', NULL),
+    ('00000000-0000-0000-0000-000000000904', 0, 1, '5', '0001102', 'LC-SEED-4', '1004_0001102', '1003_0001102', '2001_0001205', '1004_0001102', '1004_0001102',
+        localtimestamp - interval '1 day', localtimestamp + interval '1 hour', localtimestamp - interval '3 hours', localtimestamp - interval '1 hour', localtimestamp),
+    ('00000000-0000-0000-0000-000000000905', 1, 1, '2', '0001205', 'LC-SEED-5', '1003_0001102', '1003_0001102', '2001_0001205', '1003_0001102', '1003_0001102',
+        localtimestamp - interval '2 days', localtimestamp - interval '1 day', localtimestamp - interval '1 day', NULL, NULL);
+INSERT INTO workflow_monitoring (workflow_id, work_person, end_time, admin_id) SELECT workflow_id::text, currently_person,
+    COALESCE(product_manager_datetime, end_datetime)::text, '1005_0001102$' FROM workflows WHERE wf_sign LIKE 'LC-SEED-%' AND wf_sign <> 'LC-SEED-5';

@@ -83,5 +83,26 @@ namespace Workflow
         {
             return Query("SELECT product_id, owner FROM product_owners WHERE @p0 LIKE '%' || owner || '$%' ORDER BY product_id", persons + "");
         }
+
+        // ===== 管理员的提醒（frmAdmin，issue 9）=====
+        const string Reminder = "流程管理员提醒：你有待处理的流程，请尽快处理。";
+
+        /// <summary>手机短信提醒：本机没有短信网关，替身存一条标为短信的通知；参数为当前处理人</summary>
+        public static void SendPhoneMessage(object persons)
+        {
+            SendNotice((persons + "").Replace("<@Many>", ""), Reminder, "短信");
+        }
+
+        /// <summary>即时通讯提醒："boyuPurchaseApply::流程ID::Null::收件人::发送人::"</summary>
+        public static void SendInstantMessaging(object message)
+        {
+            SendNotice((message + "").Split(new[] { "::" }, StringSplitOptions.None)[3].Replace("<@Many>", ""), message + "", "MessageQQ");
+        }
+
+        /// <summary>弹出对话框提醒：参数为当前处理人</summary>
+        public static void SendMessageBox(object persons)
+        {
+            SendNotice((persons + "").Replace("<@Many>", ""), Reminder, "Admins");
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Workflow
     {
         /// <summary>
         /// Workflow.exe &lt;登录人jid&gt; &lt;画面&gt; [参数]
-        /// 画面：clients、delegates、new &lt;业务ID&gt;
+        /// 画面：admin、clients、delegates、new &lt;业务ID&gt;
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -18,7 +18,7 @@ namespace Workflow
             Application.SetCompatibleTextRenderingDefault(false);
             if (args.Length < 2)
             {
-                Console.Error.WriteLine("用法: Workflow.exe <jid> clients|delegates|new <业务ID>");
+                Console.Error.WriteLine("用法: Workflow.exe <jid> admin|clients|delegates|new <业务ID>");
                 return 2;
             }
             DataRow user = Host.GetUser(args[0]);
@@ -48,6 +48,17 @@ namespace Workflow
             string jid = user["jid"].ToString();
             switch (args[1])
             {
+                case "admin":
+                    OnlyInstantiated._OnlyList["frmAdmin"] = "true";
+                    frmAdmin admin = new frmAdmin(jid, new BoyuFTP.FTPMain());
+                    admin.ValidatedRights += Host.ValidatedRights;
+                    admin.GetProductRighsts += Host.GetProductRighsts;
+                    admin.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
+                    admin.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
+                    admin.SendPhoneMessage += Host.SendPhoneMessage;
+                    admin.SendInstantMessaging += Host.SendInstantMessaging;
+                    admin.SendMessageBox += Host.SendMessageBox;
+                    return admin;
                 case "clients":
                     OnlyInstantiated._OnlyList["frmAllClient"] = "true";
                     return new frmAllClient(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());

@@ -571,7 +571,7 @@ namespace Workflow
                 int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
                 if (rowCount < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show("为选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("未选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -628,6 +628,8 @@ namespace Workflow
                                 wf.OrdersList += this.OrdersList;
                                 wf.ValidatedRights += ValidatedRights;
                                 wf.GetProductRighsts += GetProductRighsts;
+                                wf.SendAdminInfo += Host.SendAdminInfo;
+                                wf.SendInfo += Host.Refurbish;
                                 #endregion
                                 wf.Show();
 
@@ -1269,7 +1271,7 @@ namespace Workflow
                 // The company table is shown in the same selection window as the category search.
                 DataTable dt =Common.GetCompany().Companys;
                 
-                frmQueryMerchandise fqm = new frmQueryMerchandise(dt, "流程类别");
+                frmQueryMerchandise fqm = new frmQueryMerchandise(dt, "公司名称");
                 fqm.GetInfo += new Del_TwoParam(CompanyGetInfo);
                 fqm.Show();
 
@@ -1666,7 +1668,7 @@ namespace Workflow
                 int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
                 if (rowCount < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show("为选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("未选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 this.pictureBox1.Visible = true;
@@ -1749,7 +1751,7 @@ namespace Workflow
                 int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
                 if (rowCount < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show("为选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("未选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 this.pictureBox1.Visible = true;
@@ -1931,6 +1933,8 @@ namespace Workflow
                             return;
                         }
 
+                        frmReviewIdea fri = new frmReviewIdea();
+                        if (fri.ShowDialog() != DialogResult.OK) return;
                         foreach (WorkflowObject item in this.cfrmAdmin_WFList)
                         {
                             if (item.WorkflowID.ToString() == this.gridStockBillList[rowsIndex, 6].Value+"")
@@ -1941,7 +1945,7 @@ namespace Workflow
                                     != DialogResult.Yes)
                                     {
                                         // Answering No only skips the purchase orders. The case
-                                        // itself still goes on to the reason dialog below.
+                                        // itself is still abolished below.
                                         break;
                                     }
                                     isOK = false;
@@ -1954,8 +1958,8 @@ namespace Workflow
                                     {
                                         if (items.MappingTable == "BUS_PurchaseOrders")
                                         {
-                                            // Orders are rejected here, before the reason dialog.
-                                            // Cancelling that dialog leaves them rejected.
+                                            // Orders are rejected after the reason dialog, so
+                                            // cancelling it leaves them untouched.
                                             PurchaseApplyObject.PurchaseApply.RejectFlow(items.Foreignkey,cfrmAdmin_LoginID);
                                         }
                                     }
@@ -1963,8 +1967,6 @@ namespace Workflow
                                 break;
                             }
                         }
-                        frmReviewIdea fri = new frmReviewIdea();
-                        if (fri.ShowDialog() == DialogResult.OK)
                         {
                             string xs;
                             // The reason is passed through SecurityElement.Escape because it goes
@@ -2057,7 +2059,7 @@ namespace Workflow
                                 this.Refurbish(sender, e);
                             }
                         }
-                        catch
+                        catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                         {
                             System.Windows.Forms.MessageBox.Show("输入的不是整数!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;
