@@ -2268,12 +2268,13 @@ namespace Workflow
         private void MenuItem_View_Click(object sender, EventArgs e)
         {
             // Paints every row that the monitoring store knows in red and lists its recipients in
-            // the tooltip. The lookup uses the value in column 6, which is "ID" in the header row.
+            // the tooltip. The lookup uses the value in column 6, which is "ID" in the header row
+            // and empty in a group row.
             Hashtable all = PurchaseApplyObject.WorkflowMonitoringStatic.GetWorkflowList().WorkflowList;
 
             for (int i = 0; i < this.gridStockBillList.Rows.Count; i++)
             {
-                if (all[this.gridStockBillList[i, 6].Value + ""] != null)
+                if (all[this.gridStockBillList[i, 6]?.Value + ""] != null)
                 {
                     MonitoringParams ms = (MonitoringParams)(all[this.gridStockBillList[i, 6].Value + ""]);
 

@@ -339,6 +339,7 @@ namespace Workflow.Tests
         public void ViewMonitored_PaintsTheRowsAndNamesTheRecipients()
         {
             Form f = Open();
+            Click(f, "btnNow");   // with group rows
             Ui.Call(f, "MenuItem_View_Click", null, null);
             int row = Select(f, S3);
             Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0), Ui.Run(() => ((SourceGrid.Cells.Views.Cell)G(f)[row, 0].View).BackColor));
