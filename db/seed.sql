@@ -37,7 +37,7 @@ INSERT INTO workflow_colors (wfguid, color_red, color_green, color_blue, remark)
 INSERT INTO workflows (workflow_id, workflow_type, state, business_id, company_id, wf_sign, currently_person, from_person, start_person,
         source_person, next_persion, apply_datetime, end_datetime, product_manager_datetime, general_manager_datetime, financing_datetime) VALUES
     ('00000000-0000-0000-0000-000000000901', 1, 0, '2', '0001205', 'LC-SEED-1', '1003_0001102', '2001_0001205', '2001_0001205', '1003_0001102', '1003_0001102',
-        localtimestamp - interval '1 hour', localtimestamp + interval '3 hours', localtimestamp + interval '3 hours', NULL, NULL),
+        localtimestamp - interval '1 minute', localtimestamp + interval '3 hours', localtimestamp + interval '3 hours', NULL, NULL),
     ('00000000-0000-0000-0000-000000000902', 2, 0, '3', '0001205', 'LC-SEED-2', '1004_0001102', '2001_0001205', '2001_0001205', '1004_0001102', '1004_0001102',
         localtimestamp - interval '1 hour', localtimestamp + interval '2 hours', localtimestamp + interval '20 minutes', localtimestamp + interval '2 hours', NULL),
     ('00000000-0000-0000-0000-000000000903', 3, 0, '4', '0001102', 'LC-SEED-3', '<@Many>1003_0001102$1004_0001102$', '2001_0001205', '2001_0001205',

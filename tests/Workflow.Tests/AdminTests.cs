@@ -99,6 +99,9 @@ namespace Workflow.Tests
             Assert.Subset(Col(f).ToHashSet(), new[] { S1, S2, S3, S4 }.ToHashSet());
             Assert.DoesNotContain(S5, Col(f));
             Assert.True(Ui.Run(() => Ui.Get<Timer>(f, "timeRefresh").Enabled && Ui.Get<Timer>(f, "timeRefresh").Interval == 600000));
+            Guid id = NewFlow(3, "1004_0001102");
+            Ui.Call(f, "timeRefresh_Tick", null, null);
+            Ui.Until(() => Col(f).Contains(id.ToString()));
         }
 
         [Fact]
