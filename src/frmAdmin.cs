@@ -1909,9 +1909,9 @@ namespace Workflow
         /// </summary>
         private void MenuAbolish_Click(object sender, EventArgs e)
         {
-            // Requires workflow_manage.Abolish and one selected data row. For a purchase case
-            // ("cgsq") the admin may also reject its purchase orders, which needs the cgsqd.Reject
-            // right. The case is then rejected with the reason from frmReviewIdea, monitoring is
+            // Requires workflow_manage.Abolish, one selected data row and a reason from
+            // frmReviewIdea. For a purchase case ("cgsq") the admin may also reject its purchase
+            // orders, which needs the cgsqd.Reject right. The case is then rejected, monitoring is
             // cleared and the row is removed from the grid.
             try
             {
