@@ -192,15 +192,24 @@ namespace Workflow.Tests
             PickRow("frmQueryMerchandise", 1);
             Ui.Run(() => Ui.Get<Button>(m, "btnSubmit").PerformClick());
             Ui.Until(() => Col(f).Contains(S2) && !Col(f).Contains(S3));
-            Ui.Call(f, "linkMore_LinkClicked", null, null);
-            m = Ui.Find("frmMoreSearch");
-            Ui.Run(() =>
+            foreach (int days in new[] { -1, 365 })
             {
-                Ui.Get<CheckBox>(m, "chbDate").Checked = true;
-                Ui.Get<DateTimePicker>(m, "dateBegin").Value = Ui.Get<DateTimePicker>(m, "dateEnd").Value = DateTime.Today.AddYears(1);
-                Ui.Get<Button>(m, "btnSubmit").PerformClick();
-            });
+                Ui.Call(f, "linkMore_LinkClicked", null, null);
+                m = Ui.Find("frmMoreSearch");
+                Ui.Run(() => { Ui.Get<CheckBox>(m, "chbCompany").Checked = true; Ui.Get<Button>(m, "btnCompany").PerformClick(); });
+                PickRow("frmQueryMerchandise", 1);
+                Ui.Run(() =>
+                {
+                    // the company picked and then unticked does not count
+                    Ui.Get<CheckBox>(m, "chbCompany").Checked = false;
+                    Ui.Get<CheckBox>(m, "chbDate").Checked = true;
+                    Ui.Get<DateTimePicker>(m, "dateBegin").Value = Ui.Get<DateTimePicker>(m, "dateEnd").Value = DateTime.Today.AddDays(days);
+                    Ui.Get<Button>(m, "btnSubmit").PerformClick();
+                });
+            }
             Ui.Say("未找到相关流程");
+            Assert.Contains(S3, Col(f));
+            Assert.DoesNotContain(S5, Col(f));
         }
 
         [Fact]
