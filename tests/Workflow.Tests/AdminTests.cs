@@ -181,7 +181,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void MoreSearch_NeedsAConditionAndSaysWhenNothingIsFound()
+        public void MoreSearch_NeedsAConditionHonoursTheTickedOnesAndSaysWhenNothingIsFound()
         {
             Form f = Open();
             Ui.Call(f, "linkMore_LinkClicked", null, null);
@@ -208,8 +208,7 @@ namespace Workflow.Tests
                 });
             }
             Ui.Say("未找到相关流程");
-            Assert.Contains(S3, Col(f));
-            Assert.DoesNotContain(S5, Col(f));
+            Ui.Until(() => Col(f).Contains(S3) && !Col(f).Contains(S5));
         }
 
         [Fact]
