@@ -284,6 +284,10 @@ CREATE TABLE pay_bill_mappings (
     fkid         varchar(50) NOT NULL
 );
 
+-- ===== approve, return and close (issue 7) =====
+-- 节点固定的处理人（如出纳）：到此节点时不必选送达人
+ALTER TABLE node_config ADD COLUMN person_jid varchar(50) NOT NULL DEFAULT '';
+
 -- ===== admin console (issue 9) =====
 -- 废除的流程（管理员操作 reject）不再列出
 ALTER TABLE workflows ADD COLUMN abolished boolean NOT NULL DEFAULT false;
