@@ -18,7 +18,7 @@ namespace PurchaseApplyObject
     }
 
     /// <summary>一条流程（表 workflows），带显示用的对照表与业务定义</summary>
-    public class WorkflowObject
+    public partial class WorkflowObject
     {
         public string ID { get; set; } = "";
         public Guid WorkflowID { get; set; }
