@@ -98,6 +98,7 @@ namespace Workflow.Tests
             Dialog("frmQuery", d => { Ui.Get<DataGridView>(d, "dataSupplier").Rows[0].Selected = true; Ui.Get<Button>(d, "btnSubmit").PerformClick(); });
             Later(f, "DoubleClick", Ctx(g, 2, 6), EventArgs.Empty);
             Dialog("frmReviewIdea", d => { Ui.Get<TextBox>(d, "textIdea").Text = "含税"; Ui.Get<Button>(d, "btnSubmit").PerformClick(); });
+            Ui.Until(() => g[2, 1].Value + "|" + g[2, 5].Value + "|" + g[2, 6].Value == "角钢|甲钢铁有限公司|含税");
             Fill(g, 2);
             Ui.Run(() => Ui.Get<ComboBox>(f, "comboBox_GuFen").SelectedValue = "0001103");
             Ui.Call(f, "btnSubmit_Click", null, EventArgs.Empty);
