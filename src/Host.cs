@@ -152,7 +152,7 @@ namespace Workflow
                 Notices.FiveParamDelegate += FiveParam;
             }
             string kind = t.Rows[0]["kind"].ToString();
-            Notices.ShowMessage(t.Rows[0]["text"].ToString(), LoginJid, kind, kind == "Admins" ? null : new BoyuFTP.FTPMain());
+            Notices.ShowMessage(t.Rows[0]["text"].ToString(), LoginJid, kind, kind == "Admins" ? null : Program.Ftp);
         }
     }
 }

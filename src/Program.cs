@@ -51,11 +51,11 @@ namespace Workflow
             {
                 case "admin":
                     OnlyInstantiated._OnlyList["frmAdmin"] = "true";
-                    frmAdmin admin = new frmAdmin(jid, new BoyuFTP.FTPMain());
+                    frmAdmin admin = new frmAdmin(jid, Ftp);
                     admin.ValidatedRights += Host.ValidatedRights;
                     admin.GetProductRighsts += Host.GetProductRighsts;
-                    admin.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
-                    admin.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
+                    admin.OpenOrders += Host.OpenOrders;
+                    admin.UpdateOrders += Host.UpdateOrders;
                     admin.SendPhoneMessage += Host.SendPhoneMessage;
                     admin.SendInstantMessaging += Host.SendInstantMessaging;
                     admin.SendMessageBox += Host.SendMessageBox;
@@ -67,7 +67,7 @@ namespace Workflow
                     Role rl = wo.State == 0 ? Role.ProductManager : wo.State == 1 ? Role.GeneralManager : wo.State == 3 ? Role.Finance
                         : wo.State == 5 ? Role.PurchasingManager : wo.State == 10 ? Role.BidReview : Role.Normal;
                     OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
-                    return Wire(new frmWorkflow(types[wo.WorkflowType], rl, wo, jid, new BoyuFTP.FTPMain()));
+                    return Wire(new frmWorkflow(types[wo.WorkflowType], rl, wo, jid, Ftp));
                 case "clients":
                     OnlyInstantiated._OnlyList["frmAllClient"] = "true";
                     return new frmAllClient(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());
@@ -77,21 +77,10 @@ namespace Workflow
                 case "new":
                     BusinessInfo business = BusinessInfo.GetBusinessInfo(args[2]);
                     OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
-                    frmWorkflow flow = new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, new BoyuFTP.FTPMain(), user["lib_idcode"].ToString());
-                    flow.SendAdminInfo += Host.SendAdminInfo;
-                    flow.SendInfo += Host.Refurbish;
-                    flow.RefurbishList += Host.Refurbish;
-                    flow.ValidatedRights += Host.ValidatedRights;
-                    flow.GetProductRighsts += Host.GetProductRighsts;
-                    flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
-                    flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
-                    flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
-                    flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
-                    flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
-                    return flow;
+                    return Wire(new frmWorkflow(jid, (FlowType)int.Parse(business.FolwType), business, Ftp, user["lib_idcode"].ToString()));
                 case "list":
                     OnlyInstantiated._OnlyList["frmDocumentList"] = "true";
-                    frmDocumentList list = new frmDocumentList(jid, new BoyuFTP.FTPMain());
+                    frmDocumentList list = new frmDocumentList(jid, Ftp);
                     list.DRefurbish = Host.Refurbish;
                     list.AdminSendInfo = Host.SendAdminInfo;
                     list.ValidatedRights += Host.ValidatedRights;
@@ -119,7 +108,10 @@ namespace Workflow
             return null;
         }
 
-        /// <summary>打开的流程窗口要的宿主委托（同 new）</summary>
+        /// <summary>附件服务器：每个窗体用同一个</summary>
+        public static readonly BoyuFTP.FTPMain Ftp = new BoyuFTP.FTPMain();
+
+        /// <summary>流程窗口要的宿主委托</summary>
         static frmWorkflow Wire(frmWorkflow flow)
         {
             flow.SendAdminInfo += Host.SendAdminInfo;
@@ -127,11 +119,11 @@ namespace Workflow
             flow.RefurbishList += Host.Refurbish;
             flow.ValidatedRights += Host.ValidatedRights;
             flow.GetProductRighsts += Host.GetProductRighsts;
-            flow.OpenOrders += (table, key) => Host.OtherModule("打开", table, key);
-            flow.UpdateOrders += (table, key) => Host.OtherModule("修改", table, key);
-            flow.OnTheWay += xml => Host.OtherModule("登记在途", xml);
-            flow.FourParamDelegate += (a, b, c, d) => Host.OtherModule("处理", a, b, c, d);
-            flow.FiveParamDelegate += (a, b, c, d, e) => Host.OtherModule("处理", a, b, c, d, e);
+            flow.OpenOrders += Host.OpenOrders;
+            flow.UpdateOrders += Host.UpdateOrders;
+            flow.OnTheWay += Host.OnTheWay;
+            flow.FourParamDelegate += Host.FourParam;
+            flow.FiveParamDelegate += Host.FiveParam;
             return flow;
         }
     }
