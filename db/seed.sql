@@ -86,6 +86,13 @@ INSERT INTO workflows (workflow_id, workflow_type, state, business_id, company_i
         localtimestamp - interval '1 day', localtimestamp + interval '1 hour', localtimestamp - interval '3 hours', localtimestamp - interval '1 hour', localtimestamp),
     ('00000000-0000-0000-0000-000000000905', 1, 1, '2', '0001205', 'LC-SEED-5', '1003_0001102', '1003_0001102', '2001_0001205', '1003_0001102', '1003_0001102',
         localtimestamp - interval '2 days', localtimestamp - interval '1 day', localtimestamp - interval '1 day', NULL, NULL);
+UPDATE workflows SET start_work_person = '孙八' WHERE wf_sign LIKE 'LC-SEED-%';
+-- their waiting workflow instances, so that the handlers can approve them
+INSERT INTO workflow_instances (instance_id, type_name, state, completed) SELECT workflow_id,
+    (ARRAY['PurchaseApply.WFPurchaseApply', 'TellSecret.WFTellSecret', 'CommonlyMode.WFCommonly', 'FourWorkFlow.WFFour'])[workflow_type + 1]
+        || ', Workflow, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null',
+    CASE WHEN state = 0 OR wf_sign = 'LC-SEED-5' THEN 'Node2' ELSE 'Node3' END, wf_sign = 'LC-SEED-5'
+    FROM workflows WHERE wf_sign LIKE 'LC-SEED-%';
 INSERT INTO workflow_monitoring (workflow_id, work_person, end_time, admin_id) SELECT workflow_id::text, currently_person,
     COALESCE(product_manager_datetime, end_datetime)::text, '1005_0001102$' FROM workflows WHERE wf_sign LIKE 'LC-SEED-%' AND wf_sign <> 'LC-SEED-5';
 
