@@ -25,7 +25,7 @@ namespace PurchaseApplyObject
     }
 
     /// <summary>SQL helpers over one connection per call; values always go as parameters.</summary>
-    internal static class Db
+    public static class Db
     {
         static NpgsqlCommand Command(NpgsqlConnection cn, string sql, object[] args)
         {

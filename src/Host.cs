@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Npgsql;
 using PurchaseApplyObject;
 
 namespace Workflow
@@ -13,23 +12,10 @@ namespace Workflow
     {
         public static string LoginJid;
 
-        static DataTable Query(string sql, params object[] args)
-        {
-            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
-            {
-                NpgsqlCommand cmd = new NpgsqlCommand(sql, cn);
-                for (int i = 0; i < args.Length; i++)
-                    cmd.Parameters.AddWithValue("p" + i, args[i]);
-                DataTable table = new DataTable();
-                new NpgsqlDataAdapter(cmd).Fill(table);
-                return table;
-            }
-        }
-
         /// <summary>登录人的用户行：jid, name, lib_idcode, lib_name</summary>
         public static DataRow GetUser(string jid)
         {
-            DataTable t = Query("SELECT u.jid, u.name, u.lib_idcode, c.lib_name FROM users u JOIN companies c ON c.lib_idcode = u.lib_idcode WHERE u.jid = @p0", jid);
+            DataTable t = Db.Table("SELECT u.jid, u.name, u.lib_idcode, c.lib_name FROM users u JOIN companies c ON c.lib_idcode = u.lib_idcode WHERE u.jid = @p0", jid);
             return t.Rows.Count == 0 ? null : t.Rows[0];
         }
 
@@ -48,7 +34,7 @@ namespace Workflow
                 ok = true;
                 return;
             }
-            ok = Query("SELECT 1 FROM rights WHERE jid = @p0 AND right_name = @p1", LoginJid, right).Rows.Count > 0;
+            ok = Db.Table("SELECT 1 FROM rights WHERE jid = @p0 AND right_name = @p1", LoginJid, right).Rows.Count > 0;
             if (!ok && interactive)
                 MessageBox.Show("你没有此操作的权限：" + right, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
@@ -57,7 +43,7 @@ namespace Workflow
         public static void SendNotice(string recipients, string text, string kind)
         {
             foreach (string jid in recipients.Split(new[] { '$' }, StringSplitOptions.RemoveEmptyEntries))
-                Query("INSERT INTO notices (jid, text, kind) VALUES (@p0, @p1, @p2) RETURNING id", jid, text, kind);
+                Db.Execute("INSERT INTO notices (jid, text, kind) VALUES (@p0, @p1, @p2)", jid, text, kind);
         }
 
         /// <summary>给管理员、订阅人的通知（SendAdminInfo）：("$" 分隔的收件人, 内容)</summary>
@@ -83,7 +69,7 @@ namespace Workflow
         /// <summary>品种负责人：参数为 "$" 连接的人员 jid，返回 (品种ID, 负责人) 表</summary>
         public static object GetProductRighsts(object persons)
         {
-            return Query("SELECT product_id, owner FROM product_owners WHERE @p0 LIKE '%' || owner || '$%' ORDER BY product_id", persons + "");
+            return Db.Table("SELECT product_id, owner FROM product_owners WHERE @p0 LIKE '%' || owner || '$%' ORDER BY product_id", persons + "");
         }
 
         // ===== 管理员的提醒（frmAdmin，issue 9）=====
@@ -137,7 +123,7 @@ namespace Workflow
         {
             if (MessageViewControl.QQView || MessageViewControl.ScreensaversView || MessageViewControl._Music)
                 return;
-            DataTable t = Query("UPDATE notices SET shown = true WHERE id = (SELECT min(id) FROM notices WHERE jid = @p0 AND NOT shown) RETURNING text, kind", LoginJid);
+            DataTable t = Db.Table("UPDATE notices SET shown = true WHERE id = (SELECT min(id) FROM notices WHERE jid = @p0 AND NOT shown) RETURNING text, kind", LoginJid);
             if (t.Rows.Count == 0)
                 return;
             if (Notices == null)

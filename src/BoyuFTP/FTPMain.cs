@@ -3,7 +3,6 @@ using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Threading;
-using Npgsql;
 using PurchaseApplyObject;
 
 namespace BoyuFTP
@@ -33,21 +32,10 @@ namespace BoyuFTP
             return r;
         }
 
-        static object Scalar(string sql, params object[] args)
-        {
-            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
-            {
-                cn.Open();
-                NpgsqlCommand cmd = new NpgsqlCommand(sql, cn);
-                for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
-                return cmd.ExecuteScalar();
-            }
-        }
-
         /// <summary>把本地文件传到目录 folder 下，返回文件编号；失败返回 -1</summary>
         public int Upload(string localFile, string folder, string mode)
         {
-            int id = Convert.ToInt32(Scalar("INSERT INTO ftp_files (name) VALUES (@p0) RETURNING id", Path.GetFileName(localFile)));
+            int id = Convert.ToInt32(Db.Scalar("INSERT INTO ftp_files (name) VALUES (@p0) RETURNING id", Path.GetFileName(localFile)));
             string path = folder + "/" + id + "_" + Path.GetFileName(localFile);
             try
             {
@@ -61,10 +49,10 @@ namespace BoyuFTP
             }
             catch (Exception)
             {
-                Scalar("DELETE FROM ftp_files WHERE id = @p0", id);
+                Db.Execute("DELETE FROM ftp_files WHERE id = @p0", id);
                 return -1;
             }
-            Scalar("UPDATE ftp_files SET path = @p1 WHERE id = @p0", id, path);
+            Db.Execute("UPDATE ftp_files SET path = @p1 WHERE id = @p0", id, path);
             return id;
         }
 
@@ -77,7 +65,7 @@ namespace BoyuFTP
                 bool ok = true;
                 try
                 {
-                    string path = Scalar("SELECT path FROM ftp_files WHERE id = @p0", id) as string;
+                    string path = Db.Scalar("SELECT path FROM ftp_files WHERE id = @p0", id) as string;
                     using (WebResponse r = Request(path, WebRequestMethods.Ftp.DownloadFile).GetResponse())
                     using (Stream s = r.GetResponseStream())
                     using (FileStream f = File.Create(localPath))

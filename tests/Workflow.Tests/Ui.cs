@@ -4,7 +4,6 @@ using System.Data;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Npgsql;
 using PurchaseApplyObject;
 
 namespace Workflow.Tests
@@ -123,13 +122,7 @@ namespace Workflow.Tests
 
         public static object Scalar(string sql, params object[] args)
         {
-            using (NpgsqlConnection cn = new NpgsqlConnection(Common.GetConnectString()))
-            {
-                cn.Open();
-                NpgsqlCommand cmd = new NpgsqlCommand(sql, cn);
-                for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("p" + i, args[i]);
-                return cmd.ExecuteScalar();
-            }
+            return Db.Scalar(sql, args);
         }
     }
 }
