@@ -1,28 +1,16 @@
 using System;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 using PurchaseApplyObject;
 
 namespace Workflow
 {
     /// <summary>采购单的工作日志</summary>
-    public class frmPurchaseOrderLog : Form
+    public class frmPurchaseOrderLog : frmLogView
     {
-        private DataGridView dataLog = new DataGridView();
-
         public frmPurchaseOrderLog(string ordersId, string loginJid)
+            : base("详细日志 " + ordersId, "frmPurchaseOrderLog", 560, 300)
         {
-            Text = "详细日志 " + ordersId;
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(560, 300);
-            dataLog.Dock = DockStyle.Fill;
-            dataLog.AllowUserToAddRows = false;
-            dataLog.ReadOnly = true;
-            dataLog.RowHeadersVisible = false;
-            dataLog.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            Controls.Add(dataLog);
-            FormClosed += delegate { OnlyInstantiated._OnlyList.Remove("frmPurchaseOrderLog"); };
             try
             {
                 DataTable t = new DataTable();

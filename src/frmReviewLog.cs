@@ -1,29 +1,17 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 using PurchaseApplyObject;
 
 namespace Workflow
 {
     /// <summary>审批记录：流程每一步的操作人、状态、意见与时间</summary>
-    public class frmReviewLog : Form
+    public class frmReviewLog : frmLogView
     {
-        private DataGridView dataLog = new DataGridView();
-
         public frmReviewLog(Guid paramWorkflowID)
+            : base("审批记录", "frmReviewLog", 560, 300)
         {
-            Text = "审批记录";
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(560, 300);
-            dataLog.Dock = DockStyle.Fill;
-            dataLog.AllowUserToAddRows = false;
-            dataLog.ReadOnly = true;
-            dataLog.RowHeadersVisible = false;
-            dataLog.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            Controls.Add(dataLog);
-            FormClosed += delegate { OnlyInstantiated._OnlyList.Remove("frmReviewLog"); };
             try
             {
                 DataTable log = ReviewLogList.GetReviewLog(paramWorkflowID).Loginfo;

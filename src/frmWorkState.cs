@@ -1,29 +1,17 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 using PurchaseApplyObject;
 
 namespace Workflow
 {
     /// <summary>会签状态：每位会签人是否已批准，批准时选了谁</summary>
-    public class frmWorkState : Form
+    public class frmWorkState : frmLogView
     {
-        private DataGridView dataState = new DataGridView();
-
         public frmWorkState(Guid paramWorkflowID)
+            : base("会签状态", "frmWorkState", 400, 240)
         {
-            Text = "会签状态";
-            StartPosition = FormStartPosition.CenterScreen;
-            ClientSize = new Size(400, 240);
-            dataState.Dock = DockStyle.Fill;
-            dataState.AllowUserToAddRows = false;
-            dataState.ReadOnly = true;
-            dataState.RowHeadersVisible = false;
-            dataState.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
-            Controls.Add(dataState);
-            FormClosed += delegate { OnlyInstantiated._OnlyList.Remove("frmWorkState"); };
             try
             {
                 WorkflowObject wf = WorkflowObject.GetWorkflowObject(paramWorkflowID);
@@ -44,7 +32,7 @@ namespace Workflow
                             to += (to == "" ? "" : "，") + (names[p] ?? p);
                     view.Rows.Add(names[jid] ?? jid, i >= 0 ? "已批准" : "未批准", to);
                 }
-                dataState.DataSource = view;
+                dataLog.DataSource = view;
             }
             catch (Exception ex)
             {

@@ -188,7 +188,7 @@ namespace Workflow.Tests
             Assert.Equal("李四 (采购部):已批准:赵六 (总经办);王五 (财务部):未批准:;", Ui.Run(() =>
             {
                 string r = "";
-                foreach (DataGridViewRow row in Ui.Get<DataGridView>(state, "dataState").Rows) r += row.Cells[0].Value + ":" + row.Cells[1].Value + ":" + row.Cells[2].Value + ";";
+                foreach (DataGridViewRow row in Ui.Get<DataGridView>(state, "dataLog").Rows) r += row.Cells[0].Value + ":" + row.Cells[1].Value + ":" + row.Cells[2].Value + ";";
                 return r;
             }));
             Ui.Run(() => state.Close());
