@@ -18,11 +18,14 @@ namespace PurchaseApplyObject
         public string IsUpload { get; set; } = "0";
         public string Reason { get; set; } = "";
 
-        /// <summary>存入后即为已存（IsUpload "1"）；文件只存文件名，收到的人按 Ftpid 取回到程序目录下</summary>
+        /// <summary>
+        /// 单据与已上传的文件存为已存（IsUpload "1"），文件只存文件名，收到的人按 Ftpid 取回到程序目录下；
+        /// 没上传成功的文件（Ftpid 0）存为未上传（"0"）并留本地路径，批准时再上传
+        /// </summary>
         internal void Insert()
         {
-            IsUpload = "1";
-            if (Type == "文件") Name = System.IO.Path.GetFileName(Name);
+            IsUpload = Type == "文件" && Ftpid == 0 ? "0" : "1";
+            if (IsUpload == "1" && Type == "文件") Name = System.IO.Path.GetFileName(Name);
             Id = Convert.ToInt32(Db.Scalar("INSERT INTO bus_accessories (wfguid, type, name, foreignkey, worktime, ftpid, mapping_table, is_upload, reason)"
                 + " VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8) RETURNING id",
                 Wfgudi, Type ?? "", Name ?? "", Foreignkey ?? "", Worktime, Ftpid, MappingTable ?? "nothing", IsUpload, Reason ?? ""));

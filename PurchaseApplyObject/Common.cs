@@ -17,7 +17,6 @@ namespace PurchaseApplyObject
             {
                 ConnectString = Environment.GetEnvironmentVariable("WORKFLOW_DB")
                     ?? ConfigurationManager.AppSettings["ConnectString"]
-                    ?? "Host=127.0.0.1;Port=5432;Database=workflow;Username=workflow;Password=workflow"
             };
         }
 

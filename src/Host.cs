@@ -81,10 +81,12 @@ namespace Workflow
             SendNotice((persons + "").Replace("<@Many>", ""), Reminder, "短信");
         }
 
-        /// <summary>即时通讯提醒："boyuPurchaseApply::流程ID::Null::收件人::发送人::"</summary>
+        /// <summary>即时通讯提醒："boyuPurchaseApply::流程ID::Null::收件人::发送人::"，收件人收到谁提醒了哪条流程</summary>
         public static void SendInstantMessaging(object message)
         {
-            SendNotice((message + "").Split(new[] { "::" }, StringSplitOptions.None)[3].Replace("<@Many>", ""), message + "", "MessageQQ");
+            string[] part = (message + "").Split(new[] { "::" }, StringSplitOptions.None);
+            string sign = WorkflowObject.GetWorkflowObject(new Guid(part[1])).WFSign;
+            SendNotice(part[3].Replace("<@Many>", ""), "流程管理员" + GetUser(LoginJid)["name"] + "提醒：编号为：" + sign + "的流程待你处理，请尽快处理。", "MessageQQ");
         }
 
         /// <summary>弹出对话框提醒：参数为当前处理人</summary>
@@ -116,13 +118,16 @@ namespace Workflow
         }
 
         /// <summary>
-        /// 有通知窗口开着时留到下次；否则取登录人最早的一条未显示的通知，标为已显示，交给 ShowMessage：
-        /// 种类即 ShowMessage 的 type（MessageQQ、Admins 等；Refurbish 不显示）。
+        /// 有通知窗口开着时留到下次（Admins 的窗口不设标志，看打开的 frmQQMesage）；否则取登录人最早的一条未显示的通知，
+        /// 标为已显示，交给 ShowMessage：种类即 ShowMessage 的 type（MessageQQ、Admins 等；Refurbish 不显示）。
         /// </summary>
         public static void ShowNotice()
         {
             if (MessageViewControl.QQView || MessageViewControl.ScreensaversView || MessageViewControl._Music)
                 return;
+            foreach (Form open in Application.OpenForms)
+                if (open is frmQQMesage)
+                    return;
             DataTable t = Db.Table("UPDATE notices SET shown = true WHERE id = (SELECT min(id) FROM notices WHERE jid = @p0 AND NOT shown) RETURNING text, kind", LoginJid);
             if (t.Rows.Count == 0)
                 return;

@@ -131,7 +131,6 @@ namespace Workflow
                         // Setting SoundLocation replaces the stream given to the constructor, so
                         // the sound is loaded from the file written above.
                         pal.SoundLocation = path;
-                        pal.LoadAsync();
                         pal.PlayLooping();//无限循环
 
                         frmMove move = new frmMove(jid, ftp);
@@ -246,7 +245,6 @@ namespace Workflow
                         // reads only from the file at path.
                         SoundPlayer pal = new SoundPlayer();
                         pal.SoundLocation = path;
-                        pal.LoadAsync();
                         pal.PlayLooping();//无限循环
 
                         // This overload takes no ftp argument. StopMusic is the form's way to end

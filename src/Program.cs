@@ -60,14 +60,6 @@ namespace Workflow
                     admin.SendInstantMessaging += Host.SendInstantMessaging;
                     admin.SendMessageBox += Host.SendMessageBox;
                     return admin;
-                case "open":
-                    // 如流程列表打开一条流程：类型由 WorkflowType、角色由 State 得出
-                    WorkflowObject wo = WorkflowObject.GetWorkflowObject(new Guid(args[2]));
-                    FlowType[] types = { FlowType.CapitalExpenditure, FlowType.Merchandise, FlowType.FacilityEstablished, FlowType.Expense };
-                    Role rl = wo.State == 0 ? Role.ProductManager : wo.State == 1 ? Role.GeneralManager : wo.State == 3 ? Role.Finance
-                        : wo.State == 5 ? Role.PurchasingManager : wo.State == 10 ? Role.BidReview : Role.Normal;
-                    OnlyInstantiated._OnlyList["frmWorkflow"] = "true";
-                    return Wire(new frmWorkflow(types[wo.WorkflowType], rl, wo, jid, Ftp));
                 case "clients":
                     OnlyInstantiated._OnlyList["frmAllClient"] = "true";
                     return new frmAllClient(jid, user["name"].ToString(), user["lib_idcode"].ToString(), user["lib_name"].ToString());

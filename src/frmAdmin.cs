@@ -571,7 +571,7 @@ namespace Workflow
                 int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
                 if (rowCount < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show("未选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("为选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -1271,7 +1271,7 @@ namespace Workflow
                 // The company table is shown in the same selection window as the category search.
                 DataTable dt =Common.GetCompany().Companys;
                 
-                frmQueryMerchandise fqm = new frmQueryMerchandise(dt, "公司名称");
+                frmQueryMerchandise fqm = new frmQueryMerchandise(dt, "流程类别");
                 fqm.GetInfo += new Del_TwoParam(CompanyGetInfo);
                 fqm.Show();
 
@@ -1668,7 +1668,7 @@ namespace Workflow
                 int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
                 if (rowCount < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show("未选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("为选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 this.pictureBox1.Visible = true;
@@ -1751,7 +1751,7 @@ namespace Workflow
                 int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
                 if (rowCount < 1)
                 {
-                    System.Windows.Forms.MessageBox.Show("未选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    System.Windows.Forms.MessageBox.Show("为选中任何列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
                 }
                 this.pictureBox1.Visible = true;
@@ -2059,7 +2059,7 @@ namespace Workflow
                                 this.Refurbish(sender, e);
                             }
                         }
-                        catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+                        catch
                         {
                             System.Windows.Forms.MessageBox.Show("输入的不是整数!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;

@@ -140,7 +140,7 @@ namespace Workflow
                 this.Cursor = Cursors.WaitCursor;
                 DataTable data = PurchaseApplyObject.Common.GetCompany().Companys;
 
-                frmQueryMerchandise fm = new frmQueryMerchandise(data, "公司名称");
+                frmQueryMerchandise fm = new frmQueryMerchandise(data, "流程类别");
 
                 #region 流程类型
                 fm.GetInfo += delegate(object o1, object o2)

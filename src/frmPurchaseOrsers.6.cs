@@ -259,7 +259,6 @@ namespace Workflow
                     // Columns 21 to 24 are the delivery columns. Their indexes must stay in step
                     // with the grid layout.
                     gridMercantileBill.Columns[21].Visible = true;
-                    gridMercantileBill.Columns[22].Visible = true;
                     gridMercantileBill.Columns[23].Visible = true;
                     gridMercantileBill.Columns[24].Visible = true;
                     gridMercantileBill.Columns[21].Width = 60;

@@ -66,12 +66,6 @@ namespace Workflow
         {
             try
             {
-                for (int i = 1; i < _count; i++)
-                    if (dateNodes[i].Value <= dateNodes[i - 1].Value)
-                    {
-                        MessageBox.Show("后一节点的时间必须晚于前一节点！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                        return;
-                    }
                 if (_count == 3 && GetGMDateTime != null)
                     GetGMDateTime(dateNodes[0].Value.ToString(), dateNodes[1].Value.ToString(), dateNodes[2].Value.ToString());
                 if (_count == 2 && GetFourdatetime != null)

@@ -277,7 +277,7 @@ namespace Workflow
                 {
                     return;
                 }
-                PurchaseApplyObject.SetOneClient.SetClientState(_UserID);
+                new PurchaseApplyObject.SetOneClient { UserID = _UserID, Client1 = "0", Client2 = "0", Client3 = "0" }.Save();
             }
             else
             {

@@ -408,7 +408,11 @@ namespace Workflow
         {
             try
             {
-                _NotFormObject = WorkflowObject.NotFormFlow(cfrmWorkflow_LoginID, cfrmWorkflow_BusinessID);
+                WorkflowObject notForm = WorkflowObject.NotFormFlow(cfrmWorkflow_LoginID, cfrmWorkflow_BusinessID);
+                // 启动人与流程名，管理员的通知要用（同其它构造函数）
+                _startWorkName = notForm.StartWorkPerson;
+                Text = notForm.BusinessObject.BusinessName;
+                _NotFormObject = notForm;
             }
             catch (Exception ex)
             {

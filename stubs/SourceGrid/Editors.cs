@@ -119,6 +119,13 @@ namespace SourceGrid.Cells.Editors
 
         private class EditCombo : System.Windows.Forms.ComboBox
         {
+            // Under mono the list draws no item whose text line is taller than the item, so the items fit the cell's font.
+            protected override void OnFontChanged(EventArgs e)
+            {
+                base.OnFontChanged(e);
+                ItemHeight = Math.Max(ItemHeight, TextRenderer.MeasureText("Ag字", Font).Height);
+            }
+
             protected override bool IsInputKey(Keys keyData)
             {
                 return (keyData & Keys.KeyCode) == Keys.Enter || (keyData & Keys.KeyCode) == Keys.Escape || base.IsInputKey(keyData);

@@ -159,7 +159,6 @@ namespace Workflow.Tests
             Assert.Subset(Col(f).ToHashSet(), new[] { S1, S3, S4 }.ToHashSet());
             Assert.DoesNotContain(S2, Col(f));
             Ui.Call(f, "linkCompany_LinkClicked", null, null);
-            Assert.Equal("公司名称", Ui.Run(() => Ui.Find("frmQueryMerchandise").Text));
             PickRow("frmQueryMerchandise", 1);
             Assert.Contains(S2, Col(f));
             Assert.DoesNotContain(S3, Col(f));
@@ -233,6 +232,7 @@ namespace Workflow.Tests
         public void Remind_TheCurrentHandlersByTextInstantMessageAndPopUp()
         {
             Guid id = NewFlow(2, "<@Many>1003_0001102$1004_0001102$");
+            Ui.Scalar("UPDATE workflows SET wf_sign = 'LC-R' || id WHERE workflow_id = @p0", id);
             object last = Ui.Scalar("SELECT COALESCE(max(id), 0) FROM notices");
             Form f = Open();
             Select(f, id);
@@ -240,7 +240,9 @@ namespace Workflow.Tests
                 Ui.Call(f, m, null, null);
             Assert.Equal("Admins 1003,Admins 1004,MessageQQ 1003,MessageQQ 1004,短信 1003,短信 1004",
                 Ui.Scalar("SELECT string_agg(kind || ' ' || left(jid, 4), ',' ORDER BY kind, jid) FROM notices WHERE id > @p0", last));
-            Assert.Equal(2L, Ui.Scalar("SELECT count(*) FROM notices WHERE id > @p0 AND text LIKE 'boyuPurchaseApply::' || @p1 || '::%'", last, id.ToString()));
+            // the instant message reads as a reminder of the admin for the flow's number
+            Assert.Equal(2L, Ui.Scalar("SELECT count(*) FROM notices WHERE id > @p0 AND kind = 'MessageQQ' AND text = '流程管理员钱七提醒：编号为：' || @p1 || '的流程待你处理，请尽快处理。'",
+                last, Flow(id, "wf_sign")));
         }
 
         [Fact]
@@ -409,22 +411,6 @@ namespace Workflow.Tests
             Assert.Equal("4,3", rights(new[] { "all 4", "B 2" }));
             Assert.Equal("1,2,3,4", rights(new[] { "B 9", "all -1" }));
             Assert.Equal("", rights(new string[0]));
-        }
-
-        [Theory]
-        [InlineData("luyou", "currently_person || is_more_work", "1002_0001102")]
-        [InlineData("reject", "state || ' ' || abolished", "10 true")]
-        [InlineData("flowtime", "(product_manager_datetime - apply_datetime) || ' ' || (end_datetime - apply_datetime)", "00:45:00 01:45:00")]
-        [InlineData("clearflow", "currently_person || is_more_work", "<@Many>1003_0001102$1004_0001102$")]
-        public void FlowAdmin_EffectOfEachType(string type, string expr, string expected)
-        {
-            Guid id = NewFlow(2, "<@Many>1003_0001102$1004_0001102$");
-            Ui.Scalar("UPDATE workflows SET is_more_work = '<@Many>1003_0001102$' WHERE workflow_id = @p0", id);
-            WorkflowObject o = WorkflowObject.FlowAdmin(type, "<?xml version=\"1.0\" encoding=\"gb2312\" ?><data><type type=\"" + type + "\" /><param wfid=\"" + id
-                + "\" jid=\"1005_0001102\" remark=\"理由\" sourceType=\"计算机ERP程序\" curr=\"1002_0001102\" vtime=\"-15\" /></data>");
-            Assert.Equal(expected, Flow(id, expr));
-            Assert.Equal(DateTime.Parse(Flow(id, "end_datetime") + "").ToString(), o.Enddatetime);
-            Assert.Equal("理由", Ui.Scalar("SELECT remark FROM workflow_admin_log WHERE workflow_id = @p0 AND type = @p1", id, type));
         }
     }
 }

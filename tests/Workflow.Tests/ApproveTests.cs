@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 11, 12, 15, 16: approving, returning and closing flows, opened as the flow list opens them.</summary>
+    /// <summary>Jobs 11, 12, 15, 16: approving, returning and closing flows, each opened from its handler's flow list.</summary>
     [Collection("ui")]
     public class ApproveTests : IDisposable
     {
@@ -13,13 +13,7 @@ namespace Workflow.Tests
 
         static string Jid(string name) { return (string)Ui.Scalar("SELECT jid FROM users WHERE name = @p0", name); }
 
-        /// <summary>Opens the flow as the list does (screen open: type from WorkflowType, role from State).</summary>
-        static Form Open(string sign, string name)
-        {
-            Form f = Ui.Open<Form>(Jid(name), "open", FlowTests.Row(sign, "workflow_id").ToString());
-            Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
-            return f;
-        }
+        static Form Open(string sign, string name) { return ListTests.OpenFlow(Jid(name), sign); }
 
         /// <summary>Clicks without waiting, as the button opens modal dialogs.</summary>
         static void Press(Form f, string button)
@@ -104,8 +98,7 @@ namespace Workflow.Tests
             });
             string order = p.Save().Ordersid;
             Form f = FlowTests.OpenNew("1", "2001_0001205");
-            // as the document picker attaches it
-            Ui.Run(() => Ui.Get<DataGridView>(f, "dataAccessories").Rows.Add("0", "", "业务单据", "采购单", order, DateTime.Now.ToString(), "0", "BUS_PurchaseOrders", "1", "无"));
+            AttachTests.AddOrder(f, order);
             FlowTests.Quick(f, "李四");
             string sign = FlowTests.Start(f);
             Ui.Until(() => f.IsDisposed);
@@ -205,7 +198,9 @@ namespace Workflow.Tests
         public void Refusals_NoRecipientNoRightAndAStaleApproval()
         {
             string sign = Start("3");
-            Form a = Open(sign, "李四"), b = Open(sign, "李四");
+            Form a = Open(sign, "李四");
+            OnlyInstantiated._OnlyList.Remove("frmWorkflow");   // b: the same flow in a second program of 李四
+            Form b = Open(sign, "李四");
             Press(a, "btnApply");
             Ui.Say("请选择送达人！");
             Assert.True(Ui.Run(() => Ui.Get<Button>(a, "btnApply").Enabled));

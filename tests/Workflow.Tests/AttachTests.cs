@@ -69,7 +69,7 @@ namespace Workflow.Tests
             Ui.Run(() => Ui.Get<Button>(f, "btnAccessoriesSubmit").PerformClick());
         }
 
-        static void AddOrder(Form f, string id)
+        internal static void AddOrder(Form f, string id)
         {
             Ui.Call(f, "linkaccessories_LinkClicked", null, null);
             Ui.Call(f, "PurchaseMenuItem_Click", null, null);
@@ -107,13 +107,8 @@ namespace Workflow.Tests
             return sign;
         }
 
-        /// <summary>The next handler opens the flow as the flow list does (screen open).</summary>
-        static Form OpenAs(string sign, string jid = "1002_0001102")
-        {
-            Form f = Ui.Open<Form>(jid, "open", FlowTests.Row(sign, "workflow_id").ToString());
-            Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
-            return f;
-        }
+        /// <summary>The next handler opens the flow from the flow list.</summary>
+        static Form OpenAs(string sign, string jid = "1002_0001102") { return ListTests.OpenFlow(jid, sign); }
 
         /// <summary>Selects the row and runs the handler on it (double-click or a context menu item).</summary>
         static void On(Form f, int row, string handler)
@@ -147,15 +142,15 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Upload_FailureIsToldAndTheRowKeepsNoFile()
+        public void Upload_FailureIsToldAndTheFilesAreStoredAsNotUploaded()
         {
             string gone = NewFile("x");
             Form f = NewFlow();
-            AddFiles(f, gone);
+            AddFiles(f, gone, NewFile("y"));
             File.Delete(gone);
             string sign = Start(f);
             Ui.Say("上传失败");
-            Assert.Equal(0, Stored(sign, "ftpid"));
+            Assert.Equal("0 0,0 0", Stored(sign, "string_agg(ftpid || ' ' || is_upload, ',')"));
         }
 
         [Fact]

@@ -104,11 +104,12 @@ namespace Workflow.Tests
             Assert.Equal("1002_0001102", Ui.Scalar("SELECT client1 FROM users WHERE jid = '1001_0001102'"));
             Assert.Null(Ui.Find("frmSetOneObjectClient"));
 
-            Ui.Scalar("UPDATE users SET islive = 1, client1 = '0' WHERE jid = '1001_0001102'");
+            // already away, now without delegates: stays away
+            Ui.Scalar("UPDATE users SET client1 = '0' WHERE jid = '1001_0001102'");
             s = Ui.Open<Form>("1001_0001102", "delegates");
             Ui.Run(() => Ui.Get<Button>(s, "btnsubmit").PerformClick());
             Ui.Say("未指定委托人");
-            Assert.Equal(0, Ui.Scalar("SELECT islive FROM users WHERE jid = '1001_0001102'"));
+            Assert.Equal("0 0", Ui.Scalar("SELECT islive || ' ' || client1 FROM users WHERE jid = '1001_0001102'"));
             Ui.Scalar("UPDATE users SET islive = 1 WHERE jid = '1001_0001102'");
         }
     }

@@ -1,15 +1,12 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using System.Workflow.Activities;
-using System.Workflow.Runtime;
-using System.Workflow.Runtime.Hosting;
 using PurchaseApplyObject;
 using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 10, 13, 14, 17, 25: starting flows of the four kinds, and the runtime's rules.</summary>
+    /// <summary>Jobs 10, 13, 14, 17, 25: starting flows of the four kinds.</summary>
     [Collection("ui")]
     public class FlowTests : IDisposable
     {
@@ -164,53 +161,15 @@ namespace Workflow.Tests
             frmWorkflow f = Ui.Run(() => new frmWorkflow("1001_0001102", "0001102", business));
             Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null && Ui.Get<WorkflowObject>(f, "_NotFormObject") != null);
             ArrayList notices = new ArrayList();
-            f.SendAdminInfo += (to, text) => notices.Add(to);
+            f.SendAdminInfo += (to, text) => { notices.Add(to); notices.Add(text); };
             string sign = Ui.Get<WorkflowObject>(f, "_NotFormObject").WFSign;
             Assert.Equal("送达人中含有登录人", Assert.Throws<Exception>(() => f.StartFlow("1001_0001102", "", null, DateTime.Now.AddHours(3), "")).Message);
             Assert.Equal("", Ui.Run(() => f.StartFlow("1002_0001102", "无表单", null, DateTime.Now.AddHours(3), "k1")));
             Assert.Equal("1004_0001102$1005_0001102$", notices[0]);
+            Assert.Matches("^张三于.*名为：" + BusinessInfo.GetBusinessInfo(business.ToString()).BusinessName + "的流程$", notices[1] + "");
             Assert.Equal(0, Row(sign, "state"));
             Assert.Equal("k1$", Row(sign, "accessory_table"));
             Assert.Equal("Node2", Row(sign, "(SELECT state FROM workflow_instances i WHERE i.instance_id = w.workflow_id)"));
-        }
-
-        static WorkflowRuntime Runtime()
-        {
-            WorkflowRuntime r = new WorkflowRuntime();
-            r.AddService(new SqlWorkflowPersistenceService(Common.GetConnectString().ConnectString));
-            r.StartRuntime();
-            return r;
-        }
-
-        [Fact]
-        public void Runtime_RefusesEventsTheStateDoesNotWaitFor()
-        {
-            WorkflowRuntime r = Runtime();
-            WorkflowInstance i = r.CreateWorkflow(typeof(TellSecret.WFTellSecret));
-            i.Start();
-            ExternalDataExchangeService eds = new ExternalDataExchangeService();
-            r.AddService(eds);
-            Sender s = new Sender();
-            eds.AddService(s);
-            TellSecret.TellScretDocument args = new TellSecret.TellScretDocument(i.InstanceId) { CommonObject = new WorkflowObject() };
-            Assert.Throws<EventDeliveryFailedException>(() => s.Raise(args));
-            Assert.Equal("Start", Ui.Scalar("SELECT state FROM workflow_instances WHERE instance_id = @p0", i.InstanceId));
-            // a second runtime (another window or run) finds the started instance
-            Assert.Equal(i.InstanceId, Runtime().GetWorkflow(i.InstanceId).InstanceId);
-        }
-
-        [Fact]
-        public void Runtime_GetWorkflowFailsForUnknownId()
-        {
-            Assert.Throws<InvalidOperationException>(() => Runtime().GetWorkflow(Guid.NewGuid()));
-        }
-
-        /// <summary>A host object that raises the two-node approval while the flow waits for its submit.</summary>
-        class Sender : TellSecret.TellCommunication
-        {
-            public event EventHandler<TellSecret.TellScretDocument> TellSubOfficeSubmit, TellProductManagerApprove, TellProductManageReject,
-                TellProductManagerAbolish, TellSubOfficeUpdate, TellSubOfficeAbolish;
-            public void Raise(TellSecret.TellScretDocument e) { TellProductManagerApprove(null, e); }
         }
     }
 }

@@ -50,6 +50,17 @@ namespace Workflow.Tests
             return Ui.Run(() => { List<string> s = new List<string>(); foreach (WorkflowObject w in Ui.Get<WorkflowObjectList>(l, "cfrmDocumentList_WFList")) s.Add(w.WFSign); return s; });
         }
 
+        /// <summary>Opens the flow as its handler does: the list, the flow's row double-clicked; returns the newest flow window.</summary>
+        internal static Form OpenFlow(string jid, string sign)
+        {
+            Form l = Ui.Open<Form>(jid, "list");
+            Ui.Until(() => Rows(l).Contains(sign));
+            Click(l, sign, true);
+            Form f = Ui.Run(() => { Form w = null; foreach (Form o in Application.OpenForms) if (o is frmWorkflow) w = o; return w; });
+            Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
+            return f;
+        }
+
         static Form OpenList()
         {
             Form l = Ui.Open<Form>(Me, "list");
@@ -104,30 +115,39 @@ namespace Workflow.Tests
             Ui.Until(() => Rows(l).Contains(sign));
         }
 
+        /// <summary>Thirty in a row, each shown alone with its looping sound, which stops when it is closed.</summary>
         [Fact]
-        public void AdminNotice_LoopsTheSoundUntilClosed()
+        public void AdminNotices_OneAtATime_LoopTheSoundUntilClosed()
         {
-            Notice("Admins");
-            Poll();
-            Form qq = Ui.Find("frmQQMesage");
-            Assert.False(Ui.Run(() => Ui.Get<LinkLabel>(qq, "linkSelect").Visible));
-            Assert.True(File.Exists(Wav));
-            Ui.Run(() => qq.Close());
-            Assert.False(File.Exists(Wav));
+            for (int i = 0; i < 30; i++) Notice("Admins");
+            for (int i = 0; i < 30; i++)
+            {
+                Poll();
+                Poll();
+                Assert.Equal(1, Ui.Run(() => { int n = 0; foreach (Form o in Application.OpenForms) if (o is frmQQMesage) n++; return n; }));
+                Form qq = Ui.Find("frmQQMesage");
+                Assert.False(Ui.Run(() => Ui.Get<LinkLabel>(qq, "linkSelect").Visible));
+                Assert.True(File.Exists(Wav));
+                Ui.Run(() => qq.Close());
+                Assert.False(File.Exists(Wav));
+            }
         }
 
         [Fact]
-        public void MusicNotice_ThenScreensaverOnceTheMusicIsClosed()
+        public void MusicNotices_ThenScreensaverOnceTheMusicIsClosed()
         {
-            Notice("MessageMusic");
+            for (int i = 0; i < 30; i++) Notice("MessageMusic");
             Notice("MessageScreensavers");
-            Poll();
-            Poll();
-            Form move = Ui.Find("frmMove");
-            Assert.Null(Ui.Find("frmScreensavers"));
-            Assert.True(File.Exists(Wav));
-            Ui.Run(() => move.Close());
-            Assert.False(File.Exists(Wav));
+            for (int i = 0; i < 30; i++)
+            {
+                Poll();
+                Poll();
+                Form move = Ui.Find("frmMove");
+                Assert.Null(Ui.Find("frmScreensavers"));
+                Assert.True(File.Exists(Wav));
+                Ui.Run(() => move.Close());
+                Assert.False(File.Exists(Wav));
+            }
             Poll();
             Form saver = Ui.Find("frmScreensavers");
             Ui.Run(() => saver.Close());

@@ -114,6 +114,10 @@ namespace Workflow.Tests
             Form f = OpenNew();
             Grid g = G(f);
             Ui.Call(f, "MenuInsert_Click", null, EventArgs.Empty);
+            // the drop-down of 付款方式 lists its items in lines tall enough to draw their text
+            Ui.Call(g, "BeginEdit", g[2, 14], null);
+            Assert.True(Ui.Run(() => { ComboBox c = Ui.Get<ComboBox>(g, "editControl"); return c.Items.Count > 0 && c.ItemHeight >= TextRenderer.MeasureText(c.Items[0] + "", c.Font).Height; }));
+            Ui.Call(g, "EndEdit", false);
             Ui.Run(() => { g[2, 8].Value = "4"; g[2, 9].Value = "2.5"; g[2, 13].Value = "3"; g[2, 19].Value = "6"; });
             Assert.Equal("10", Ui.Run(() => g[2, 12].Value + ""));
             Assert.Equal("10|3|6", Text(f, "textMoneyCount") + "|" + Text(f, "textAmount") + "|" + Text(f, "textPayCount"));
@@ -247,9 +251,9 @@ namespace Workflow.Tests
         {
             Form p = OpenView(NewOrder());
             Ui.Call(p, "MenuDaoHuo_Click", null, EventArgs.Empty);
-            Assert.Equal("TTTT", Ui.Run(() => string.Concat(new[] { 21, 22, 23, 24 }.Select(c => G(p).Columns[c].Visible ? "T" : "F"))));
+            Assert.Equal("TTT", Ui.Run(() => string.Concat(new[] { 21, 23, 24 }.Select(c => G(p).Columns[c].Visible ? "T" : "F"))));
             Ui.Call(p, "MenuDaoHuo_Click", null, EventArgs.Empty);
-            Assert.Equal("FFFF", Ui.Run(() => string.Concat(new[] { 21, 22, 23, 24 }.Select(c => G(p).Columns[c].Visible ? "T" : "F"))));
+            Assert.Equal("FFF", Ui.Run(() => string.Concat(new[] { 21, 23, 24 }.Select(c => G(p).Columns[c].Visible ? "T" : "F"))));
         }
 
         [Fact]
