@@ -87,9 +87,10 @@ namespace Workflow
 
                 lblState.Text = "登陆人:" + LoginName+"  "+companyName+"";
                 // Lookup data is loaded on a separate thread so the form can open without waiting
-                // for it.
+                // for it. It starts when the form loads: by then the opener has handed in the
+                // rights delegates it calls, and the window its BeginInvoke needs exists.
                 _Th = new Thread(new ThreadStart(InitData));
-                _Th.Start();
+                this.Load += delegate { _Th.Start(); };
                 timeInit.Start();
             }
             catch (Exception err)
@@ -131,7 +132,7 @@ namespace Workflow
                 // In edit or approval mode the existing request is loaded on a background thread.
                 // Unlike the other constructor, no timeInit timer is started here.
                 _Th = new Thread(new ThreadStart(AddOFromData));
-                _Th.Start();
+                this.Load += delegate { _Th.Start(); };
                 //读取单据
 
                 btnQueryList.Enabled = false;

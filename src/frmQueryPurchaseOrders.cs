@@ -17,8 +17,9 @@ namespace Workflow
         Thread _Th = null;
 
         /// <summary>
-        /// Category loading starts on a background thread here, so the form shows before the tree
-        /// is filled. chkPZ_CheckedChanged treats a null _Merchandise as "not loaded yet".
+        /// Category loading starts on a background thread when the form loads (SetData's
+        /// BeginInvoke needs the window), so the form shows before the tree is filled.
+        /// chkPZ_CheckedChanged treats a null _Merchandise as "not loaded yet".
         /// </summary>
         public frmQueryPurchaseOrders()
         {
@@ -26,7 +27,7 @@ namespace Workflow
             {
                 InitializeComponent();
                 _Th = new Thread(SetData);
-                _Th.Start();
+                this.Load += delegate { _Th.Start(); };
             }
             catch (Exception ex)
             {

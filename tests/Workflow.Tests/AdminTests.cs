@@ -107,26 +107,28 @@ namespace Workflow.Tests
         [Fact]
         public void Presets_QueryTheirFlowsAndAllNeedsItsRight()
         {
+            // its own flows, due 5 and 20 minutes from now (the seeded deadlines pass while the tests run)
+            string in5 = NewFlow(3, "1004_0001102", 5).ToString(), in20 = NewFlow(2, "1004_0001102", 20).ToString();
             Form f = Open();
             Click(f, "btn10Minute");
-            Assert.Equal(new[] { "", S3 }, Col(f).Where(x => x == "" || x.StartsWith("00000000")));
+            Assert.Equal(new[] { "", in5 }, Col(f).Where(x => x == "" || x == in5 || x == in20));
             Click(f, "btn30Minute");
             Assert.Contains("30分钟之内即将过期", Col(f, 0));
-            Assert.Contains(S2, Col(f));
+            Assert.Contains(in20, Col(f));
             Click(f, "btnHistory");
             Assert.Contains(S5, Col(f));
-            Assert.DoesNotContain(S1, Col(f));
+            Assert.DoesNotContain(in5, Col(f));
             Click(f, "btnNow");
-            Assert.Contains(S4, Col(f));
+            Assert.Contains(in5, Col(f));
             Assert.DoesNotContain(S5, Col(f));
             Click(f, "btnToday");
-            Assert.Contains(S1, Col(f));
+            Assert.Contains(in5, Col(f));
             Assert.DoesNotContain(S3, Col(f));
             Click(f, "btnErrand");
-            Assert.Contains(S3, Col(f));
+            Assert.Contains(in5, Col(f));
             Assert.DoesNotContain(S5, Col(f));
             Click(f, "btnAll");
-            Assert.Subset(Col(f).ToHashSet(), new[] { S1, S5 }.ToHashSet());
+            Assert.Subset(Col(f).ToHashSet(), new[] { in5, S5 }.ToHashSet());
             Click(Open("1001_0001102"), "btnAll");
             Ui.Say("你没有此操作的权限：workflow_manage.AllFlow");
         }

@@ -54,7 +54,7 @@ namespace Workflow.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
-            ready.WaitOne();
+            if (!ready.WaitOne(Bound)) throw new TimeoutException("the UI thread did not start");
             invoker = created;
         }
 
@@ -63,8 +63,30 @@ namespace Workflow.Tests
             foreach (Form f in forms) yield return f;
         }
 
-        public static T Run<T>(Func<T> f) { return (T)Invoker.Invoke(f); }
-        public static void Run(Action a) { Invoker.Invoke(a); }
+        /// <summary>The longest a step may take on the UI thread.</summary>
+        const int Bound = 60000;
+        /// <summary>A step that outlasted the bound: while it still runs, later steps fail at once.</summary>
+        static IAsyncResult stuck;
+        static string stuckStep;
+
+        /// <summary>Runs the step on the UI thread and waits for it, at most Bound; named after its method unless a name is given.</summary>
+        static object Do(Delegate step, string name = null, bool evenIfStuck = false)
+        {
+            Control c = Invoker;
+            if (!c.InvokeRequired) return c.Invoke(step);
+            if (stuck != null && !stuck.IsCompleted && !evenIfStuck) throw new TimeoutException("the UI thread is still in the step " + stuckStep);
+            IAsyncResult r = c.BeginInvoke(step);
+            if (!r.AsyncWaitHandle.WaitOne(Bound))
+            {
+                stuck = r;
+                stuckStep = name ?? step.Method.Name;
+                throw new TimeoutException("the step " + stuckStep + " did not end within " + Bound / 1000 + " s");
+            }
+            return c.EndInvoke(r);
+        }
+
+        public static T Run<T>(Func<T> f) { return (T)Do(f); }
+        public static void Run(Action a) { Do(a); }
 
         /// <summary>Waits (pumping the UI thread) until the condition holds.</summary>
         public static void Until(Func<bool> condition, int timeoutMs = 20000)
@@ -72,7 +94,7 @@ namespace Workflow.Tests
             DateTime end = DateTime.Now.AddMilliseconds(timeoutMs);
             while (!Run(condition))
             {
-                if (DateTime.Now > end) throw new TimeoutException("condition not met");
+                if (DateTime.Now > end) throw new TimeoutException("condition not met: " + condition.Method.Name);
                 Thread.Sleep(50);
             }
         }
@@ -110,14 +132,19 @@ namespace Workflow.Tests
 
         public static object Call(object o, string method, params object[] args)
         {
-            return Run(() => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args));
+            return Do((Func<object>)(() => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args)), method);
         }
 
         public static void CloseAll()
         {
-            Run(() => { foreach (Form f in new List<Form>(Application.OpenForms.Cast())) f.Close(); });
-            lock (Messages) Messages.Clear();
-            Answers.Clear();
+            // tried once after a stuck step, as closing its dialogs may end it
+            Action close = () => { foreach (Form f in new List<Form>(Application.OpenForms.Cast())) f.Close(); };
+            try { Do(close, "CloseAll", stuckStep != "CloseAll"); }
+            finally
+            {
+                lock (Messages) Messages.Clear();
+                Answers.Clear();
+            }
         }
 
         public static object Scalar(string sql, params object[] args)
