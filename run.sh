@@ -41,7 +41,8 @@ setup
 case "$1" in
     test)
         database workflow_test fresh
-        export WORKFLOW_DB="Host=127.0.0.1;Port=5432;Database=workflow_test;Username=workflow;Password=workflow"
+        # Timeout: a busy machine may take longer than the default 15 s for the first connection
+        export WORKFLOW_DB="Host=127.0.0.1;Port=5432;Database=workflow_test;Username=workflow;Password=workflow;Timeout=60"
         xvfb-run -a dotnet test Workflow.sln
         ;;
     start)

@@ -61,6 +61,14 @@ namespace Workflow.Tests
             return id;
         }
 
+        /// <summary>A flow as NewFlow makes it, applied at noon of the day that many days back (the seeded days shift at midnight).</summary>
+        static string AppliedDaysAgo(int days)
+        {
+            Guid id = NewFlow(1, "1003_0001102");
+            Ui.Scalar("UPDATE workflows SET apply_datetime = @p1 WHERE workflow_id = @p0", id, DateTime.Today.AddDays(-days).AddHours(12));
+            return id.ToString();
+        }
+
         static object Flow(Guid id, string expr) { return Ui.Scalar("SELECT (" + expr + ")::text FROM workflows WHERE workflow_id = @p0", id); }
 
         /// <summary>Runs a handler that opens modal dialogs.</summary>
@@ -136,10 +144,11 @@ namespace Workflow.Tests
         [Fact]
         public void ByDayAndByDateRange()
         {
+            string today = AppliedDaysAgo(0), yesterday = AppliedDaysAgo(1), twoDaysAgo = AppliedDaysAgo(2);
             Form f = Open();
             Ui.Run(() => Ui.Get<DateTimePicker>(f, "dateApply").Value = DateTime.Today.AddDays(-1));
-            Assert.Contains(S3, Col(f));
-            Assert.DoesNotContain(S1, Col(f));
+            Assert.Contains(yesterday, Col(f));
+            Assert.DoesNotContain(today, Col(f));
             Ui.Call(f, "linkLabel1_LinkClicked", null, null);
             Ui.Run(() =>
             {
@@ -148,8 +157,8 @@ namespace Workflow.Tests
                 Ui.Get<DateTimePicker>(d, "dateEnd").Value = DateTime.Today.AddDays(-2);
                 Ui.Get<Button>(d, "btnSubmit").PerformClick();
             });
-            Assert.Contains(S5, Col(f));
-            Assert.DoesNotContain(S3, Col(f));
+            Assert.Contains(twoDaysAgo, Col(f));
+            Assert.DoesNotContain(yesterday, Col(f));
         }
 
         [Fact]
@@ -184,6 +193,7 @@ namespace Workflow.Tests
         [Fact]
         public void MoreSearch_NeedsAConditionHonoursTheTickedOnesAndSaysWhenNothingIsFound()
         {
+            string yesterday = AppliedDaysAgo(1), twoDaysAgo = AppliedDaysAgo(2);
             Form f = Open();
             Ui.Call(f, "linkMore_LinkClicked", null, null);
             Form m = Ui.Find("frmMoreSearch");
@@ -209,7 +219,7 @@ namespace Workflow.Tests
                 });
             }
             Ui.Say("未找到相关流程");
-            Ui.Until(() => Col(f).Contains(S3) && !Col(f).Contains(S5));
+            Ui.Until(() => Col(f).Contains(yesterday) && !Col(f).Contains(twoDaysAgo));
         }
 
         [Fact]

@@ -34,15 +34,17 @@ namespace Workflow.Tests
             return f;
         }
 
-        /// <summary>The next file dialog gets this text as its file name and is accepted.</summary>
+        /// <summary>The next file dialog within 20 s gets this text as its file name and is accepted.</summary>
         static void Answer(string text)
         {
             Ui.Run(() =>
             {
                 Timer t = new Timer { Interval = 100 };
+                DateTime end = DateTime.Now.AddSeconds(20);
                 t.Tick += delegate
                 {
                     Form d = Ui.Find("DialogForm");
+                    if (DateTime.Now > end) t.Stop();
                     if (d == null) return;
                     t.Stop();
                     object dialog = Ui.Get<object>(d, "owner");
