@@ -44,8 +44,11 @@ namespace Workflow.Tests
                 t.Tick += delegate
                 {
                     Form d = Ui.Find("DialogForm");
-                    if (DateTime.Now > end) t.Stop();
-                    if (d == null) return;
+                    if (d == null)
+                    {
+                        if (DateTime.Now > end) t.Stop();
+                        return;
+                    }
                     t.Stop();
                     object dialog = Ui.Get<object>(d, "owner");
                     Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = text;
