@@ -124,10 +124,11 @@ namespace Workflow
                 {
                     return;
                 }
-                // All three stored deadlines are parsed with DateTime.Parse. If any of them is
-                // empty, for example after "no deadline" was chosen, a FormatException is thrown.
-                // The catch below logs it and shows the message instead of opening the window.
-                frmSelectDatetime setF1 = new frmSelectDatetime(DateTime.Parse(cfrmWorkflow_WorkflowObject.ProductManagerdatetime), DateTime.Parse(cfrmWorkflow_WorkflowObject.GeneralManagerdatetime), DateTime.Parse(cfrmWorkflow_WorkflowObject.Financingdatetime), cfrmWorkflow_WorkflowType);
+                // Only the deadlines the window shows for this flow type are parsed: a start with
+                // deadlines set by hand stores no others. If a shown one is empty, for example after
+                // "no deadline" was chosen, a FormatException is thrown. The catch below logs it and
+                // shows the message instead of opening the window.
+                frmSelectDatetime setF1 = new frmSelectDatetime(DateTime.Parse(cfrmWorkflow_WorkflowObject.ProductManagerdatetime), cfrmWorkflow_WorkflowType == FlowType.权限申请单 ? DateTime.MinValue : DateTime.Parse(cfrmWorkflow_WorkflowObject.GeneralManagerdatetime), cfrmWorkflow_WorkflowType == FlowType.产品申请流程 ? DateTime.Parse(cfrmWorkflow_WorkflowObject.Financingdatetime) : DateTime.MinValue, cfrmWorkflow_WorkflowType);
 
                 setF1.Show();
                 OnlyInstantiated._OnlyList["frmSelectDatetime"] = "true"; //实例化该属性 使其只实例化一次

@@ -118,6 +118,11 @@ namespace Workflow.Tests
             Assert.Equal(set[0], Row(sign, "product_manager_datetime"));
             Assert.Equal(set[1], Row(sign, "general_manager_datetime"));
             Assert.Equal("02", Row(sign, "small_type"));
+            // its handler's 节点时间 shows the two times set
+            Form h = ListTests.OpenFlow("1003_0001102", sign);
+            Ui.Run(() => Ui.Get<Button>(h, "btnView").PerformClick());
+            DateTimePicker[] shown = Ui.Get<DateTimePicker[]>(Ui.Find("frmSelectDatetime"), "dateNodes");
+            Assert.Equal(set, Ui.Run(() => new[] { shown[0].Value, shown[1].Value }));
         }
 
         [Fact]
