@@ -78,6 +78,8 @@ namespace Workflow
         /// </summary>
         private void GetData(Object o)
         {
+            try
+            {
             if (this._ViewType == "PurchasePayBillLog")
             {
                 this._CommonObject = PaybillList.GetPayBillListOrsersid(Convert.ToString(o));
@@ -102,6 +104,15 @@ namespace Workflow
             // Set last, after _CommonObject and _AllUser are assigned, because the timer reads
             // them as soon as this is true.
             this._IsAddEnd = true;
+            }
+            catch (Exception ex)
+            {
+                // A failed load is logged and shown here, on the worker thread: left unhandled it
+                // would end the program. _IsAddEnd stays false, so nothing half-loaded is shown.
+                new WFMonitoringLog { Methods = "函数名:GetData(Object o),类名：frmCommonLog,登录人:" + this._JID + " )。",
+                    Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message, Field = ex.Source }.Save();
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
         }
 
         private void AddData(Object o)

@@ -32,7 +32,7 @@ namespace Workflow
                                                                  }
                                                                  if (ht.Count > 1)
                                                                  {
-                                                                     int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().Count;
+                                                                     int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
                                                                      if (rowCount != 1)
                                                                      {
                                                                          System.Windows.Forms.MessageBox.Show("请选择查看的行!", "系统提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
@@ -69,7 +69,7 @@ namespace Workflow
                     }
                     if (ht.Count > 1)
                     {
-                        int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().Count;
+                        int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
                         if (rowCount != 1)
                         {
                             System.Windows.Forms.MessageBox.Show("请选择查看的行!", "系统提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
@@ -130,7 +130,7 @@ namespace Workflow
                                                                  }
                                                                  if (ht.Count > 1)
                                                                  {
-                                                                     int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().Count;
+                                                                     int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
                                                                      if (rowCount != 1)
                                                                      {
                                                                          System.Windows.Forms.MessageBox.Show("请选择查看的行!", "系统提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
@@ -167,7 +167,7 @@ namespace Workflow
                     }
                     if (ht.Count > 1)
                     {
-                        int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().Count;
+                        int rowCount = this.gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
                         if (rowCount != 1)
                         {
                             System.Windows.Forms.MessageBox.Show("请选择查看的行!", "系统提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);

@@ -674,6 +674,8 @@ namespace Workflow
 				Loginfo.Exceptions = Err.Message.Length > 950 ? Err.Message.Substring(0,950):Err.Message;
 				Loginfo.Field = Err.Source;
 				Loginfo.Save();
+				this.Cursor = System.Windows.Forms.Cursors.Default;
+				this.btnSubmit.Enabled = true;
 				System.Windows.Forms.MessageBox.Show(Err.Message,"系统提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
 			}
 		}

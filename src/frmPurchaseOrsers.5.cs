@@ -128,7 +128,8 @@ namespace Workflow
 										// The edited memo is matched to the local list by Id, and
 										// only its Remark is copied back. The memo box is
 										// rewritten only when that memo is the one on display.
-										for (int i=0;i<_PurchaseApply.Memos.Count;i++)
+										// With no order loaded there is no local list to update.
+										for (int i=0;_PurchaseApply != null && i<_PurchaseApply.Memos.Count;i++)
 										{
 											if(_Memo.Id == _PurchaseApply.Memos[i].Id)
 											{

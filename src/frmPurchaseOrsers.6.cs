@@ -487,8 +487,9 @@ namespace Workflow
 
 
                 // The selected row count is read here, before the confirmation prompt, and reused
-                // for the loop below.
-                int acc = gridMercantileBill.Selection.GetSelectionRegion().Count;
+                // for the loop below. It counts rows, not selected ranges: one range may span
+                // several rows, and several cells of one row are several ranges.
+                int acc = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
                 if (acc == 0)
                 {
                     MessageBox.Show("请至少选择一行!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

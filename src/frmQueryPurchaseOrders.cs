@@ -64,8 +64,9 @@ namespace Workflow
                     };
                 }
                 // BeginInvoke runs the tree fill on the UI thread, because comboBox1 belongs to
-                // that thread.
-                this.BeginInvoke(p);
+                // that thread. A form closed before the query returned has no window left and
+                // no tree to fill.
+                if (this.IsHandleCreated) this.BeginInvoke(p);
             }
             catch (Exception ex)
             {

@@ -46,12 +46,12 @@ namespace Workflow.Tests
             return f;
         }
 
-        /// <summary>A saved request of 张三 (one line: 圆钢, 甲钢铁有限公司).</summary>
-        internal static string NewOrder()
+        /// <summary>A saved request of 张三 (each line: 圆钢, 甲钢铁有限公司).</summary>
+        internal static string NewOrder(int lines = 1)
         {
             PurchaseApplyObject.PurchaseApply p = PurchaseApplyObject.PurchaseApply.Init();
             p.Startperson = Zhang; p.Companyid = "0001102"; p.Startdatet = DateTime.Now; p.Lib_Idcode = "0001103"; p.MonyCount = 25;
-            p.ProductsDetails.Add(new Products
+            for (int i = 0; i < lines; i++) p.ProductsDetails.Add(new Products
             {
                 Sign1 = Guid.NewGuid().ToString(), Productid = "P001", ProductName = "圆钢", Material = "Q235", Normse = "Φ20", Origin = "唐山",
                 Supplierid = 1, SupplierName = "甲钢铁有限公司", Remark = "", Purchasecount = "10", Oneprice = "2.5", Twoprice = "0", Summoney = 25,
@@ -76,12 +76,12 @@ namespace Workflow.Tests
         }
 
         /// <summary>Opens the request from 采购申请单列表 "查看" (view mode).</summary>
-        static Form OpenView(string id, string jid = Zhang)
+        static Form OpenView(string id, string jid = Zhang, int lines = 1)
         {
             DataGridView d;
             Form w = OpenOrders(jid, id, out d);
             Ui.Call(w, "MenuSelect_Click", null, EventArgs.Empty);
-            Ui.Until(() => Ui.Find("frmPurchaseOrsers") != null && G(Ui.Find("frmPurchaseOrsers")).RowsCount == 3);
+            Ui.Until(() => Ui.Find("frmPurchaseOrsers") != null && G(Ui.Find("frmPurchaseOrsers")).RowsCount == 2 + lines);
             return Ui.Find("frmPurchaseOrsers");
         }
 
@@ -186,6 +186,26 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void Job48_QueryClosedBeforeItsCategoriesCome()
+        {
+            Form f = OpenNew();
+            System.Threading.Thread load;
+            using (Npgsql.NpgsqlConnection cn = new Npgsql.NpgsqlConnection(Common.GetConnectString()))
+            {
+                cn.Open();
+                Npgsql.NpgsqlTransaction slow = cn.BeginTransaction();
+                new Npgsql.NpgsqlCommand("LOCK TABLE merchandise_types", cn, slow).ExecuteNonQuery();    // the categories come late
+                Ui.Call(f, "btnQueryList_Click", null, EventArgs.Empty);
+                Form q = Ui.Find("frmQueryPurchaseOrders");
+                load = Ui.Get<System.Threading.Thread>(q, "_Th");
+                Ui.Run(() => q.Close());
+                slow.Commit();
+            }
+            Assert.True(load.Join(30000));
+            lock (Ui.Messages) Assert.Empty(Ui.Messages);
+        }
+
+        [Fact]
         public void Job49_56_PickLinesAndViewRequest()
         {
             string id = NewOrder();
@@ -225,6 +245,31 @@ namespace Workflow.Tests
             Ui.Call(p, "MenuRejectDocument_Click", null, EventArgs.Empty);
             Ui.Say("作废成功!");
             Assert.Equal(-1, Ui.Scalar("SELECT state FROM purchase_orders WHERE ordersid = @p0", b));
+        }
+
+        [Fact]
+        public void Job50_SaveThatFailsCanBeTriedAgain()
+        {
+            string id = NewOrder();
+            Form p = OpenView(id);
+            Ui.Call(p, "MenuApplyModify_Click", null, EventArgs.Empty);
+            PurchaseApplyObject.PurchaseApply.RemovePurchase(id, "1002_0001102");    // meanwhile deleted in another window
+            Ui.Call(p, "btnSubmit_Click", null, EventArgs.Empty);
+            lock (Ui.Messages) Assert.Contains(Ui.Messages, m => m.Contains("purchase_lines"));
+            Assert.True(Ui.Run(() => Ui.Get<Button>(p, "btnSubmit").Enabled && p.Cursor == Cursors.Default));
+        }
+
+        [Fact]
+        public void Job50_CloseLinesSelectedAsOneRange()
+        {
+            string id = NewOrder(2);
+            Form p = OpenView(id, Zhang, 2);
+            Grid g = G(p);
+            Ui.Run(() => g.Selection.Focus(new Position(2, 1), true));
+            Ui.Call(g.Selection, "ClickSelect", new Position(3, 1), false, true);     // shift+click on the second line
+            Ui.Call(p, "MenuCloseRow_Click", null, EventArgs.Empty);
+            Ui.Say("关闭成功!");
+            Assert.Equal("2|2", Ui.Scalar("SELECT string_agg(state::text, '|') FROM purchase_lines WHERE ordersid = @p0", id));
         }
 
         [Fact]
@@ -275,6 +320,27 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void Job53_EditMemoOfTheNewRequest()
+        {
+            string id = NewOrder();
+            Form f = OpenNew();
+            Ui.Call(f, "linkAddMemo_LinkClicked", null, null);
+            Dialog("frmMemo", d => { Ui.Get<RichTextBox>(d, "ricContent").Text = "先询价"; Ui.Get<Button>(d, "btnSubmit").PerformClick(); });
+            Ui.Call(f, "btnQueryList_Click", null, EventArgs.Empty);
+            Dialog("frmQueryPurchaseOrders", d => Ui.Get<Button>(d, "btnSubmit").PerformClick());
+            ComboBox list = Ui.Get<ComboBox>(f, "cmbProductsList");
+            Ui.Until(() => list.Items.Count > 1);
+            Ui.Run(() => list.SelectedIndex = 1);
+            Ui.Until(() => Text(f, "textPurchaseNo") == id);
+            Ui.Run(() => list.SelectedIndex = 0);    // back to the new request, whose memo is stored
+            Ui.Call(f, "linkMemoList_LinkClicked", null, null);
+            Dialog("frmMemo", d => { Ui.Call(d, "MenuItemUpdate_Click", null, EventArgs.Empty); Ui.Get<RichTextBox>(d, "ricContent").Text = "先询价两家"; Ui.Get<Button>(d, "btnSubmit").PerformClick(); });
+            Ui.Say("修改成功!");
+            Assert.Null(Ui.Find("frmMemo"));
+            lock (Ui.Messages) Assert.All(Ui.Messages, m => Assert.Contains("成功", m));
+        }
+
+        [Fact]
         public void Job54_LogsAndPayBills()
         {
             string id = NewOrder();
@@ -298,6 +364,14 @@ namespace Workflow.Tests
             Ui.Call(log, "MenuItem_Delete_Click", null, EventArgs.Empty);
             Ui.Say("删除成功");
             Assert.Equal(0L, Ui.Scalar("SELECT count(*) FROM pay_bills WHERE signid = @p0", bill.Signid));
+        }
+
+        [Fact]
+        public void Job54_LogThatFailsToLoadSaysSo()
+        {
+            Ui.Run(() => new frmCommonLog("会签状态", Zhang, "0001102", "WorkState", Guid.NewGuid().ToString()).Show());
+            Ui.Say("流程不存在");
+            Assert.NotNull(Ui.Find("frmCommonLog"));
         }
 
         [Fact]
