@@ -266,8 +266,8 @@ namespace Workflow
             }
             catch (Exception ex)
             {
-                // A failure while loading is only logged, and no message is shown to the user. The
-                // grid can then stay partly filled, holding the rows added before the exception.
+                // A failure while loading is logged and shown, since the grid can stay partly
+                // filled, holding the rows added before the exception.
                 new WFMonitoringLog()
                 {
                     // The log records the login id and the order number from the text box, which
@@ -276,6 +276,7 @@ namespace Workflow
                     Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message,
                     Field = ex.Source
                 }.Save();
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
         #endregion

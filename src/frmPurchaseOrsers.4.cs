@@ -203,6 +203,7 @@ namespace Workflow
 				Loginfo.Exceptions = e.Message.Length > 950 ? e.Message.Substring(0,950):e.Message;
 				Loginfo.Field = e.Source;
 				Loginfo.Save();
+				System.Windows.Forms.MessageBox.Show(e.Message,"系统提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
 			}
 		}
 

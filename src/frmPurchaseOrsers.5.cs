@@ -224,9 +224,11 @@ namespace Workflow
                                         cmbProductsList.DataSource = _DT.DefaultView;
                                        
 									}
-                                    catch (System.Exception)    //错误
+                                    catch (System.Exception err)    //错误
 									{
-										MessageBox.Show("数据量太大,请缩短查询日期!","系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                        new PurchaseApplyObject.WFMonitoringLog { Methods = "函数名: GetInfo(object o),类名：frmPurchaseOrsers,登录人:" + _LoginJID + ",单据编号:" + textPurchaseNo.Text,
+                                            Exceptions = err.Message.Length>950?err.Message.Substring(0,950):err.Message, Field = err.Source }.Save();
+										MessageBox.Show(err.Message,"系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 									}
 								};
 				frmQueryPurchaseOrders.Show();
@@ -330,13 +332,13 @@ namespace Workflow
 					return false;
 				}
 				//7
-				if ((this.gridMercantileBill[row, 7].Value == null || this.gridMercantileBill[row, 7].Value == "") )
+				if ((this.gridMercantileBill[row, 7].Value == null || this.gridMercantileBill[row, 7].Value.ToString() == "") )
 				{
 					this.gridMercantileBill[row, 7].Value = "0";
 				}
-                // Only values longer than one character are parsed as numbers. A failed parse
-                // moves focus to the stock cell before the message is shown.
-                if (this.gridMercantileBill[row, 7].Value != null && this.gridMercantileBill[row, 7].Value.ToString().Length >1)
+                // Every value that is not empty is parsed as a number. A failed parse moves focus
+                // to the stock cell before the message is shown.
+                if (this.gridMercantileBill[row, 7].Value != null && this.gridMercantileBill[row, 7].Value.ToString().Length >0)
 				{
 
 					try

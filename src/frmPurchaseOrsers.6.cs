@@ -37,9 +37,8 @@ namespace Workflow
                     }
                 }
 
-                // A length above 999 is rejected, so at most 999 characters pass even though the
-                // message says 1000.
-                if (textRemark.Text.Length > 999)
+                // A length above 1000 is rejected, as the message says.
+                if (textRemark.Text.Length > 1000)
                 {
                     textRemark.Focus();
                     MessageBox.Show("备注最多只能输入1000字", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -175,9 +174,9 @@ namespace Workflow
             log.Worktime = System.DateTime.Now;
             log.Worktype = paramWorkType;
             log.Workcolumns = paramColumns;
-            log.Oldvalue = "";
-            log.Newvalue = "";
-            log.Remark = "";
+            log.Oldvalue = paramOldvalue;
+            log.Newvalue = paramNewValue;
+            log.Remark = paramRemark;
             return log;
         }
         #endregion

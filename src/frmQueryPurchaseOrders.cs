@@ -132,7 +132,7 @@ namespace Workflow
             {
                 // The category box cannot be enabled until the background load has set
                 // _Merchandise.
-                if (_Merchandise == null)
+                if (_Merchandise == null && chkPZ.Checked)
                 {
                     MessageBox.Show("数据初始化尚未完成，请稍候…", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     chkPZ.Checked = false;

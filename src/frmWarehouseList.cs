@@ -226,10 +226,15 @@ namespace Workflow
                 // half-loaded list.
                 this._Isend = true;
             }
+            catch (ThreadAbortException)
+            {
+                // The form is closing (FormClosed aborts this thread): nothing to report.
+            }
             catch (Exception ex)
             {
                 // The flag is raised on failure too, so the wait timer stops and the controls are
-                // re-enabled.
+                // re-enabled. The list is emptied, so a failed filter shows no earlier results.
+                this._DataSource = new PurchaseApplyObject.ProductsList();
                 _Isend = true;
                 new WFMonitoringLog
                 {
@@ -476,8 +481,9 @@ namespace Workflow
         /// <param name="e"></param>
         private void dataAccessories_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
         {
-            // A double-click on a data row submits it. The header row has index -1 and is ignored.
-            if (e.RowIndex > -1)
+            // A double-click on a data row submits it. The header row has index -1 and is ignored,
+            // and so is the order-list variant, whose submit button is hidden.
+            if (e.RowIndex > -1 && btnSubmit.Visible)
             {
                 btnSubmit_Click(sender, e);
             }
