@@ -677,7 +677,7 @@ namespace Workflow
             // so the first view has no group markers.
             try
             {               
-                if (this._thread.ThreadState != System.Threading.ThreadState.Running && this.cfrmAdmin_WFList != null)
+                if (!this._thread.IsAlive && this.cfrmAdmin_WFList != null)
                 {
                     WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList, this._AdminsList);
                     this.AddData(temp);

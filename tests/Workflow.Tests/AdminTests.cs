@@ -113,6 +113,27 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void Watch_TheRefreshWaitsForItsLoad()
+        {
+            Form f = Open();
+            Guid id = NewFlow(3, "1004_0001102");
+            string db = Environment.GetEnvironmentVariable("WORKFLOW_DB");
+            try
+            {
+                // a pool of one connection, held here: the reload waits for it
+                Environment.SetEnvironmentVariable("WORKFLOW_DB", db + ";Maximum Pool Size=1");
+                using (Npgsql.NpgsqlConnection cn = new Npgsql.NpgsqlConnection(Common.GetConnectString()))
+                {
+                    cn.Open();
+                    Ui.Call(f, "timeRefresh_Tick", null, null);
+                    System.Threading.Thread.Sleep(1000);
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("WORKFLOW_DB", db); }
+            Ui.Until(() => Col(f).Contains(id.ToString()));
+        }
+
+        [Fact]
         public void Presets_QueryTheirFlowsAndAllNeedsItsRight()
         {
             // its own flows, due 5 and 20 minutes from now (the seeded deadlines pass while the tests run)
