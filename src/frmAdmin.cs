@@ -1838,6 +1838,9 @@ namespace Workflow
                             return;
                         }
 
+                        // The case is read now: a refresh or query while the picker is open
+                        // rebuilds the grid, and the row index then names another row.
+                        System.Guid idsss = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
                         frmQueryPersion frm = new frmQueryPersion("admin");
                         frm.GetInfo += new Del_OneParam(delegate(object o)
                         {
@@ -1845,7 +1848,6 @@ namespace Workflow
                             {
                                 DataTable d = (DataTable)o;
                                 string currPerson = "";
-                                System.Guid idsss = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
 
                                 if (d.Rows.Count == 1)
                                 {

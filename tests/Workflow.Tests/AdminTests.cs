@@ -289,6 +289,7 @@ namespace Workflow.Tests
             Click(f, "btnNow");
             Select(f, id);
             Ui.Call(f, "MenuRouting_Click", null, null);
+            Click(f, "btnHistory");   // the grid is rebuilt while the picker is open
             DelegatesTests.Pick("李四");
             Ui.Say("节点路由成功！");
             Assert.Equal("1002_0001102", Flow(id, "currently_person"));
