@@ -2035,6 +2035,7 @@ namespace Workflow
                         
                         string time = null;
                         int times = 0;
+                        bool parsed = false;
                         time = Microsoft.VisualBasic.Interaction.InputBox("增加时间输入正数，减少时间输入负数：", "请输入时长(分钟)", "", 300, 300);
 
                         // InputBox returns an empty string on Cancel, which ends the action.
@@ -2044,6 +2045,7 @@ namespace Workflow
                         try
                         {
                             times = int.Parse(time);
+                            parsed = true;
                             frmReviewIdea fri = new frmReviewIdea();
                             if (fri.ShowDialog() == DialogResult.OK)
                             {
@@ -2061,7 +2063,9 @@ namespace Workflow
                                 this.Refurbish(sender, e);
                             }
                         }
-                        catch
+                        // Only a failed parse means the input is no integer; a later failure goes
+                        // on to the handler below, which logs and shows it.
+                        catch when (!parsed)
                         {
                             System.Windows.Forms.MessageBox.Show("输入的不是整数!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;

@@ -337,6 +337,25 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public async Task MoveDeadline_ShowsTheServersError()
+        {
+            Guid id = NewFlow(2, "1003_0001102");
+            Form f = Open();
+            Select(f, id);
+            Ui.Scalar("ALTER TABLE workflow_admin_log RENAME TO workflow_admin_log_gone");   // the server call then fails
+            try
+            {
+                Task t = Async(f, "MenuTime_Click");
+                Fill("请输入时长(分钟)", "30");
+                Fill("审核意见", "延期");
+                await t;
+            }
+            finally { Ui.Scalar("ALTER TABLE workflow_admin_log_gone RENAME TO workflow_admin_log"); }
+            Ui.Say("workflow_admin_log");
+            Assert.DoesNotContain("输入的不是整数!", Ui.Messages);
+        }
+
+        [Fact]
         public void StopMonitoring()
         {
             Guid id = NewFlow(1, "1003_0001102");
