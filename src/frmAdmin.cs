@@ -2419,30 +2419,37 @@ namespace Workflow
             try
             {
                 MoreSearchParam ms = (MoreSearchParam)o;
-                WorkflowObjectList temp = WorkflowObjectList.GetMoreSearch(ms);
-
-                // All grid and field updates stay inside this delegate so they run on the UI
-                // thread.
-                this.BeginInvoke(new Del_NotParam(delegate()
+                WorkflowObjectList temp = null;
+                try
                 {
-                    if (temp.Count > 0)
+                    temp = WorkflowObjectList.GetMoreSearch(ms);
+                }
+                finally
+                {
+                    // All grid and field updates stay inside this delegate so they run on the UI
+                    // thread. It also runs when the query throws (temp stays null), so the
+                    // controls come back; the catch below reports the error.
+                    this.BeginInvoke(new Del_NotParam(delegate()
                     {
-                        this.cfrmAdmin_WFList = temp;
-                        WorkflowObjectList temp2 = this.SetRights(this.cfrmAdmin_WFList, this._AdminsList);
-                        WorkflowObjectList temp3 = this.DataSourceSort(temp2);
-                        this.AddData(temp3);
-                    }
-                    else
-                    {
-                        System.Windows.Forms.MessageBox.Show("未找到相关流程");
-                    }
-                    this.Cursor = Cursors.Default;
-                    this.gridStockBillList.Enabled = true;
-                    this.pictureBox1.Visible = false;
-                    this.label1.Visible = false;
-                    this.StopButton(true);
-                    this.dateApply.Enabled = true;
-                }));
+                        if (temp != null && temp.Count > 0)
+                        {
+                            this.cfrmAdmin_WFList = temp;
+                            WorkflowObjectList temp2 = this.SetRights(this.cfrmAdmin_WFList, this._AdminsList);
+                            WorkflowObjectList temp3 = this.DataSourceSort(temp2);
+                            this.AddData(temp3);
+                        }
+                        else if (temp != null)
+                        {
+                            System.Windows.Forms.MessageBox.Show("未找到相关流程");
+                        }
+                        this.Cursor = Cursors.Default;
+                        this.gridStockBillList.Enabled = true;
+                        this.pictureBox1.Visible = false;
+                        this.label1.Visible = false;
+                        this.StopButton(true);
+                        this.dateApply.Enabled = true;
+                    }));
+                }
             }
             catch (Exception eq)
             {

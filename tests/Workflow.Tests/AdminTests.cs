@@ -244,6 +244,22 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void MoreSearch_GivesTheConsoleBackWhenTheQueryFails()
+        {
+            Form f = Open();
+            Ui.Call(f, "linkMore_LinkClicked", null, null);
+            Form m = Ui.Find("frmMoreSearch");
+            Ui.Scalar("ALTER TABLE small_types RENAME TO small_types_gone");   // the query then fails
+            try
+            {
+                Ui.Run(() => { Ui.Get<CheckBox>(m, "chbDate").Checked = true; Ui.Get<Button>(m, "btnSubmit").PerformClick(); });
+                Ui.Until(() => G(f).Enabled && !Ui.Get<PictureBox>(f, "pictureBox1").Visible && Ui.Get<Button>(f, "btnNow").Enabled);
+            }
+            finally { Ui.Scalar("ALTER TABLE small_types_gone RENAME TO small_types"); }
+            Ui.Say("small_types");
+        }
+
+        [Fact]
         public void Open_ReadOnlyUnlessTheAdminHandlesTheFlow()
         {
             Guid mine = NewFlow(1, Admin);
