@@ -1183,10 +1183,8 @@ namespace Workflow
 
                         //按类型搜索
                         cfrmAdmin_WFList = WorkflowObjectList.GetAllWFList(DateTime.Now + "", DateTime.Now + "", "type", o1.ToString(), cfrmAdmin_LoginID);
+                        this._serverTime = cfrmAdmin_WFList.ServerTime;
                         
-                        // _serverTime is not reloaded in this query, so ResidualTime keeps the
-                        // time from the previous result. The business and company queries behave
-                        // the same way.
                         WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList,this._AdminsList);
                         WorkflowObjectList temp2 = this.DataSourceSort(temp);
                         this.AddData(temp2);
@@ -1232,6 +1230,7 @@ namespace Workflow
                     BusinessInfo bi = ff.WorkflowType;
 
                     cfrmAdmin_WFList = WorkflowObjectList.GetAllWFList(DateTime.Now + "", DateTime.Now + "", "business", bi.ID, this.cfrmAdmin_LoginID);
+                    this._serverTime = cfrmAdmin_WFList.ServerTime;
 
                     WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList,this._AdminsList);
                     WorkflowObjectList temp2 = this.DataSourceSort(temp);
@@ -1301,6 +1300,7 @@ namespace Workflow
                 this.StopButton(false);
 
                 cfrmAdmin_WFList = WorkflowObjectList.GetAllWFList(DateTime.Now + "", DateTime.Now + "", "company", o1.ToString(), cfrmAdmin_LoginID);
+                this._serverTime = cfrmAdmin_WFList.ServerTime;
                 
                 WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList,this._AdminsList);
                 WorkflowObjectList temp2 = this.DataSourceSort(temp);
@@ -2434,6 +2434,7 @@ namespace Workflow
                         if (temp != null && temp.Count > 0)
                         {
                             this.cfrmAdmin_WFList = temp;
+                            this._serverTime = temp.ServerTime;
                             WorkflowObjectList temp2 = this.SetRights(this.cfrmAdmin_WFList, this._AdminsList);
                             WorkflowObjectList temp3 = this.DataSourceSort(temp2);
                             this.AddData(temp3);

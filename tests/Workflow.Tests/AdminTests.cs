@@ -212,6 +212,19 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void ByCompany_MeasuresTimeLeftAtItsOwnQuery()
+        {
+            Guid late = NewFlow(2, "1003_0001102", -30);
+            Form f = Open();
+            // the last query that took the server's time was two hours ago
+            SetServerTime(f, (DateTime)Ui.Scalar("SELECT localtimestamp - interval '2 hours'"));
+            Ui.Call(f, "linkCompany_LinkClicked", null, null);
+            PickRow("frmQueryMerchandise", 0);
+            int row = Select(f, late);
+            Assert.Equal("流程已过期", Ui.Run(() => G(f)[row, 3].Value + ""));
+        }
+
+        [Fact]
         public void MoreSearch_NeedsAConditionHonoursTheTickedOnesAndSaysWhenNothingIsFound()
         {
             string yesterday = AppliedDaysAgo(1), twoDaysAgo = AppliedDaysAgo(2);
