@@ -96,16 +96,20 @@ namespace Workflow.UIClass
 		}
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
+			base.OnMouseMove(e);
 		}
 		
 		protected override void OnMouseLeave(EventArgs e)
 		{
+			base.OnMouseLeave(e);
 		}
 		protected override void OnGotFocus(EventArgs e)
 		{
+			base.OnGotFocus(e);
 		}
 		protected override void OnLostFocus(EventArgs e)
 		{
+			base.OnLostFocus(e);
 		}
 		/// <summary>
 		/// Paints the custom frame on paint, non-client create, child activate and size messages,

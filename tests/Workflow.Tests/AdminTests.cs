@@ -494,5 +494,26 @@ namespace Workflow.Tests
             Assert.Equal("1,2,3,4", rights(new[] { "B 9", "all -1" }));
             Assert.Equal("", rights(new string[0]));
         }
+
+        [Fact]
+        public void FormBase_RaisesMouseAndFocusEvents()
+        {
+            string raised = Ui.Run(() =>
+            {
+                string s = "";
+                using (UIClass.MyForm m = new UIClass.MyForm())
+                {
+                    m.MouseMove += delegate { s += "move "; };
+                    m.MouseLeave += delegate { s += "leave "; };
+                    m.GotFocus += delegate { s += "got "; };
+                    m.LostFocus += delegate { s += "lost"; };
+                    foreach (string on in new[] { "OnMouseMove", "OnMouseLeave", "OnGotFocus", "OnLostFocus" })
+                        typeof(UIClass.MyForm).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(m, new object[] { on == "OnMouseMove" ? new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0) : EventArgs.Empty });
+                }
+                return s;
+            });
+            Assert.Equal("move leave got lost", raised);
+        }
     }
 }
