@@ -283,6 +283,8 @@ namespace Workflow
         {
             try
             {
+                // Starts uncolored even when an earlier rebuild threw before its reset at the end.
+                aj = -1;
                 // Always removing index 1 keeps the header row and avoids indexes shifting under a
                 // forward loop.
                 while (this.gridStockBillList.Rows.Count > 1)
@@ -399,16 +401,22 @@ namespace Workflow
                             }
                         }
 
-                        // The expiry column shows ProductManagerdatetime for state 0 of types 0
-                        // and 2, and GeneralManagerdatetime for state 1 of type 0. All other cases
-                        // show Enddatetime.
-                        if (item.State == 0 && (item.WorkflowType == 0 || item.WorkflowType == 2))
+                        // The expiry column shows the deadline that ResidualTime measures:
+                        // ProductManagerdatetime for state 0 of types 0, 2 and 3,
+                        // GeneralManagerdatetime for state 1 of types 0 and 3, and
+                        // Financingdatetime for state 3 of type 0. All other cases show
+                        // Enddatetime.
+                        if (item.State == 0 && (item.WorkflowType == 0 || item.WorkflowType == 2 || item.WorkflowType == 3))
                         {
                             this.gridStockBillList[u, 4] = new SourceGrid.Cells.Cell(item.ProductManagerdatetime);
                         }
-                        else if (item.State == 1 && item.WorkflowType == 0)
+                        else if (item.State == 1 && (item.WorkflowType == 0 || item.WorkflowType == 3))
                         {
                             this.gridStockBillList[u, 4] = new SourceGrid.Cells.Cell(item.GeneralManagerdatetime);
+                        }
+                        else if (item.State == 3 && item.WorkflowType == 0)
+                        {
+                            this.gridStockBillList[u, 4] = new SourceGrid.Cells.Cell(item.Financingdatetime);
                         }
                         else 
                         {

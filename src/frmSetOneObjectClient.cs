@@ -407,13 +407,13 @@ namespace Workflow
             if (_Client1.Length < 1)
             {
                 #region
-                if (_Client2.Length > 1)
+                if (_Client2.Length > 0)
                 {
                     _Client1 = _Client2;
                     _Client1Name = _Client2Name;
                     _Client2 = "";
                     _Client2Name = "";
-                    if (_Client3.Length > 1)
+                    if (_Client3.Length > 0)
                     {
                         _Client2 = _Client3;
                         _Client2Name = _Client3Name;
@@ -423,7 +423,7 @@ namespace Workflow
                 }
                 else
                 {
-                    if (_Client3.Length > 1)
+                    if (_Client3.Length > 0)
                     {
                         _Client1 = _Client3;
                         _Client1Name = _Client3Name;

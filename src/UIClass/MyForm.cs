@@ -35,7 +35,7 @@ namespace Workflow.UIClass
 		/// </summary>
 		[Category("外观")]
 		[Description("获得一个值，指示当前窗体边框的宽度")]
-		[DefaultValue(true)]
+		[DefaultValue(1f)]
 		public float BorderWidth
 		{
 			get{return _BorderWidth;}
@@ -66,7 +66,7 @@ namespace Workflow.UIClass
 		/// </summary>
 		[Category("外观")]
 		[Description("获得或设置标题栏颜色")]
-		[DefaultValue(typeof(System.Drawing.Color), "#335EA8")]
+		[DefaultValue(typeof(System.Drawing.Color), "#D4D0C8")]
 		public Color HotColor
 		{
 			get { return _HotColor; }
@@ -130,34 +130,37 @@ namespace Workflow.UIClass
 				System.Drawing.Size bottomRight=new Size(rightTop.Width,System.Windows.Forms.SystemInformation.CaptionButtonSize.Height);
 				// The title strip is fixed at 25 pixels tall. The icon at (2,2) sized 20 and the
 				// caption at x=24 sit inside it.
-				g.FillRectangle(new SolidBrush(HotColor),0,0,Width,25);  //画标题栏背景色 
+				using(SolidBrush back=new SolidBrush(HotColor))
+					g.FillRectangle(back,0,0,Width,25);  //画标题栏背景色 
 				if(Icon!=null && ShowIcon)
 				{
 					g.DrawIcon(Icon,new Rectangle(2,2,20,20));  //画图标 
 				}
 					// Width-1 and Height-1 keep the right and bottom edges inside the window; a
 					// 300-wide window draws its right line at x=299.
-					g.DrawRectangle(new System.Drawing.Pen(BorderColor,BorderWidth),
-						0,0,
-						Width-1,
-						Height-1); //画窗体边框线 
+					using(Pen pen=new System.Drawing.Pen(BorderColor,BorderWidth))
+						g.DrawRectangle(pen,
+							0,0,
+							Width-1,
+							Height-1); //画窗体边框线 
    
 				if(this.Text.Length>0)
 				{
-					g.DrawString (this.Text,this.Font,new SolidBrush(ForeColor),24,6);  //画标题 
+					using(SolidBrush text=new SolidBrush(ForeColor))
+						g.DrawString (this.Text,this.Font,text,24,6);  //画标题 
 				}
 				if(_isBackPaint)
 				{
 					// The gradient spans 200 pixels vertically and repeats beyond that on taller
 					// windows.
 					Rectangle rect=new Rectangle(0,0,200,200);
-					LinearGradientBrush brush=new LinearGradientBrush(rect,BackColor,_HotColor,LinearGradientMode.Vertical);
-					
-
-					// The two triangles meet along the diagonal from (0,Height) to (Width,25) and
-					// together fill everything below the title strip.
-					g.FillPolygon(brush,new Point[]{new Point(0,Height),new Point(Width,Height),new Point(Width,25)});
-					g.FillPolygon(brush,new Point[]{new Point(0,25),new Point(Width,25),new Point(0,Height)});
+					using(LinearGradientBrush brush=new LinearGradientBrush(rect,BackColor,_HotColor,LinearGradientMode.Vertical))
+					{
+						// The two triangles meet along the diagonal from (0,Height) to (Width,25) and
+						// together fill everything below the title strip.
+						g.FillPolygon(brush,new Point[]{new Point(0,Height),new Point(Width,Height),new Point(Width,25)});
+						g.FillPolygon(brush,new Point[]{new Point(0,25),new Point(Width,25),new Point(0,Height)});
+					}
 				}
 
 			    // The Graphics wraps hDC, so it is disposed before the DC is released.
