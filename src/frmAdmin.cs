@@ -283,6 +283,8 @@ namespace Workflow
         {
             try
             {
+                // Starts uncolored even when an earlier rebuild threw before its reset at the end.
+                aj = -1;
                 // Always removing index 1 keeps the header row and avoids indexes shifting under a
                 // forward loop.
                 while (this.gridStockBillList.Rows.Count > 1)
@@ -399,16 +401,22 @@ namespace Workflow
                             }
                         }
 
-                        // The expiry column shows ProductManagerdatetime for state 0 of types 0
-                        // and 2, and GeneralManagerdatetime for state 1 of type 0. All other cases
-                        // show Enddatetime.
-                        if (item.State == 0 && (item.WorkflowType == 0 || item.WorkflowType == 2))
+                        // The expiry column shows the deadline that ResidualTime measures:
+                        // ProductManagerdatetime for state 0 of types 0, 2 and 3,
+                        // GeneralManagerdatetime for state 1 of types 0 and 3, and
+                        // Financingdatetime for state 3 of type 0. All other cases show
+                        // Enddatetime.
+                        if (item.State == 0 && (item.WorkflowType == 0 || item.WorkflowType == 2 || item.WorkflowType == 3))
                         {
                             this.gridStockBillList[u, 4] = new SourceGrid.Cells.Cell(item.ProductManagerdatetime);
                         }
-                        else if (item.State == 1 && item.WorkflowType == 0)
+                        else if (item.State == 1 && (item.WorkflowType == 0 || item.WorkflowType == 3))
                         {
                             this.gridStockBillList[u, 4] = new SourceGrid.Cells.Cell(item.GeneralManagerdatetime);
+                        }
+                        else if (item.State == 3 && item.WorkflowType == 0)
+                        {
+                            this.gridStockBillList[u, 4] = new SourceGrid.Cells.Cell(item.Financingdatetime);
                         }
                         else 
                         {
@@ -677,7 +685,7 @@ namespace Workflow
             // so the first view has no group markers.
             try
             {               
-                if (this._thread.ThreadState != System.Threading.ThreadState.Running && this.cfrmAdmin_WFList != null)
+                if (!this._thread.IsAlive && this.cfrmAdmin_WFList != null)
                 {
                     WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList, this._AdminsList);
                     this.AddData(temp);
@@ -1183,10 +1191,8 @@ namespace Workflow
 
                         //按类型搜索
                         cfrmAdmin_WFList = WorkflowObjectList.GetAllWFList(DateTime.Now + "", DateTime.Now + "", "type", o1.ToString(), cfrmAdmin_LoginID);
+                        this._serverTime = cfrmAdmin_WFList.ServerTime;
                         
-                        // _serverTime is not reloaded in this query, so ResidualTime keeps the
-                        // time from the previous result. The business and company queries behave
-                        // the same way.
                         WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList,this._AdminsList);
                         WorkflowObjectList temp2 = this.DataSourceSort(temp);
                         this.AddData(temp2);
@@ -1232,6 +1238,7 @@ namespace Workflow
                     BusinessInfo bi = ff.WorkflowType;
 
                     cfrmAdmin_WFList = WorkflowObjectList.GetAllWFList(DateTime.Now + "", DateTime.Now + "", "business", bi.ID, this.cfrmAdmin_LoginID);
+                    this._serverTime = cfrmAdmin_WFList.ServerTime;
 
                     WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList,this._AdminsList);
                     WorkflowObjectList temp2 = this.DataSourceSort(temp);
@@ -1301,6 +1308,7 @@ namespace Workflow
                 this.StopButton(false);
 
                 cfrmAdmin_WFList = WorkflowObjectList.GetAllWFList(DateTime.Now + "", DateTime.Now + "", "company", o1.ToString(), cfrmAdmin_LoginID);
+                this._serverTime = cfrmAdmin_WFList.ServerTime;
                 
                 WorkflowObjectList temp = this.SetRights(this.cfrmAdmin_WFList,this._AdminsList);
                 WorkflowObjectList temp2 = this.DataSourceSort(temp);
@@ -1838,6 +1846,9 @@ namespace Workflow
                             return;
                         }
 
+                        // The case is read now: a refresh or query while the picker is open
+                        // rebuilds the grid, and the row index then names another row.
+                        System.Guid idsss = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
                         frmQueryPersion frm = new frmQueryPersion("admin");
                         frm.GetInfo += new Del_OneParam(delegate(object o)
                         {
@@ -1845,7 +1856,6 @@ namespace Workflow
                             {
                                 DataTable d = (DataTable)o;
                                 string currPerson = "";
-                                System.Guid idsss = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
 
                                 if (d.Rows.Count == 1)
                                 {
@@ -2033,6 +2043,7 @@ namespace Workflow
                         
                         string time = null;
                         int times = 0;
+                        bool parsed = false;
                         time = Microsoft.VisualBasic.Interaction.InputBox("增加时间输入正数，减少时间输入负数：", "请输入时长(分钟)", "", 300, 300);
 
                         // InputBox returns an empty string on Cancel, which ends the action.
@@ -2042,6 +2053,7 @@ namespace Workflow
                         try
                         {
                             times = int.Parse(time);
+                            parsed = true;
                             frmReviewIdea fri = new frmReviewIdea();
                             if (fri.ShowDialog() == DialogResult.OK)
                             {
@@ -2059,7 +2071,9 @@ namespace Workflow
                                 this.Refurbish(sender, e);
                             }
                         }
-                        catch
+                        // Only a failed parse means the input is no integer; a later failure goes
+                        // on to the handler below, which logs and shows it.
+                        catch when (!parsed)
                         {
                             System.Windows.Forms.MessageBox.Show("输入的不是整数!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                             return;
@@ -2413,30 +2427,38 @@ namespace Workflow
             try
             {
                 MoreSearchParam ms = (MoreSearchParam)o;
-                WorkflowObjectList temp = WorkflowObjectList.GetMoreSearch(ms);
-
-                // All grid and field updates stay inside this delegate so they run on the UI
-                // thread.
-                this.BeginInvoke(new Del_NotParam(delegate()
+                WorkflowObjectList temp = null;
+                try
                 {
-                    if (temp.Count > 0)
+                    temp = WorkflowObjectList.GetMoreSearch(ms);
+                }
+                finally
+                {
+                    // All grid and field updates stay inside this delegate so they run on the UI
+                    // thread. It also runs when the query throws (temp stays null), so the
+                    // controls come back; the catch below reports the error.
+                    this.BeginInvoke(new Del_NotParam(delegate()
                     {
-                        this.cfrmAdmin_WFList = temp;
-                        WorkflowObjectList temp2 = this.SetRights(this.cfrmAdmin_WFList, this._AdminsList);
-                        WorkflowObjectList temp3 = this.DataSourceSort(temp2);
-                        this.AddData(temp3);
-                    }
-                    else
-                    {
-                        System.Windows.Forms.MessageBox.Show("未找到相关流程");
-                    }
-                    this.Cursor = Cursors.Default;
-                    this.gridStockBillList.Enabled = true;
-                    this.pictureBox1.Visible = false;
-                    this.label1.Visible = false;
-                    this.StopButton(true);
-                    this.dateApply.Enabled = true;
-                }));
+                        if (temp != null && temp.Count > 0)
+                        {
+                            this.cfrmAdmin_WFList = temp;
+                            this._serverTime = temp.ServerTime;
+                            WorkflowObjectList temp2 = this.SetRights(this.cfrmAdmin_WFList, this._AdminsList);
+                            WorkflowObjectList temp3 = this.DataSourceSort(temp2);
+                            this.AddData(temp3);
+                        }
+                        else if (temp != null)
+                        {
+                            System.Windows.Forms.MessageBox.Show("未找到相关流程");
+                        }
+                        this.Cursor = Cursors.Default;
+                        this.gridStockBillList.Enabled = true;
+                        this.pictureBox1.Visible = false;
+                        this.label1.Visible = false;
+                        this.StopButton(true);
+                        this.dateApply.Enabled = true;
+                    }));
+                }
             }
             catch (Exception eq)
             {

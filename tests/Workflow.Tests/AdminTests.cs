@@ -113,6 +113,27 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void Watch_TheRefreshWaitsForItsLoad()
+        {
+            Form f = Open();
+            Guid id = NewFlow(3, "1004_0001102");
+            string db = Environment.GetEnvironmentVariable("WORKFLOW_DB");
+            try
+            {
+                // a pool of one connection, held here: the reload waits for it
+                Environment.SetEnvironmentVariable("WORKFLOW_DB", db + ";Maximum Pool Size=1");
+                using (Npgsql.NpgsqlConnection cn = new Npgsql.NpgsqlConnection(Common.GetConnectString()))
+                {
+                    cn.Open();
+                    Ui.Call(f, "timeRefresh_Tick", null, null);
+                    System.Threading.Thread.Sleep(1000);
+                }
+            }
+            finally { Environment.SetEnvironmentVariable("WORKFLOW_DB", db); }
+            Ui.Until(() => Col(f).Contains(id.ToString()));
+        }
+
+        [Fact]
         public void Presets_QueryTheirFlowsAndAllNeedsItsRight()
         {
             // its own flows, due 5 and 20 minutes from now (the seeded deadlines pass while the tests run)
@@ -191,6 +212,19 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void ByCompany_MeasuresTimeLeftAtItsOwnQuery()
+        {
+            Guid late = NewFlow(2, "1003_0001102", -30);
+            Form f = Open();
+            // the last query that took the server's time was two hours ago
+            SetServerTime(f, (DateTime)Ui.Scalar("SELECT localtimestamp - interval '2 hours'"));
+            Ui.Call(f, "linkCompany_LinkClicked", null, null);
+            PickRow("frmQueryMerchandise", 0);
+            int row = Select(f, late);
+            Assert.Equal("流程已过期", Ui.Run(() => G(f)[row, 3].Value + ""));
+        }
+
+        [Fact]
         public void MoreSearch_NeedsAConditionHonoursTheTickedOnesAndSaysWhenNothingIsFound()
         {
             string yesterday = AppliedDaysAgo(1), twoDaysAgo = AppliedDaysAgo(2);
@@ -220,6 +254,22 @@ namespace Workflow.Tests
             }
             Ui.Say("未找到相关流程");
             Ui.Until(() => Col(f).Contains(yesterday) && !Col(f).Contains(twoDaysAgo));
+        }
+
+        [Fact]
+        public void MoreSearch_GivesTheConsoleBackWhenTheQueryFails()
+        {
+            Form f = Open();
+            Ui.Call(f, "linkMore_LinkClicked", null, null);
+            Form m = Ui.Find("frmMoreSearch");
+            Ui.Scalar("ALTER TABLE small_types RENAME TO small_types_gone");   // the query then fails
+            try
+            {
+                Ui.Run(() => { Ui.Get<CheckBox>(m, "chbDate").Checked = true; Ui.Get<Button>(m, "btnSubmit").PerformClick(); });
+                Ui.Until(() => G(f).Enabled && !Ui.Get<PictureBox>(f, "pictureBox1").Visible && Ui.Get<Button>(f, "btnNow").Enabled);
+            }
+            finally { Ui.Scalar("ALTER TABLE small_types_gone RENAME TO small_types"); }
+            Ui.Say("small_types");
         }
 
         [Fact]
@@ -268,6 +318,7 @@ namespace Workflow.Tests
             Click(f, "btnNow");
             Select(f, id);
             Ui.Call(f, "MenuRouting_Click", null, null);
+            Click(f, "btnHistory");   // the grid is rebuilt while the picker is open
             DelegatesTests.Pick("李四");
             Ui.Say("节点路由成功！");
             Assert.Equal("1002_0001102", Flow(id, "currently_person"));
@@ -312,6 +363,25 @@ namespace Workflow.Tests
             await t;
             Assert.Equal("01:30:00 02:30:00", Flow(id, "(product_manager_datetime - apply_datetime) || ' ' || (end_datetime - apply_datetime)"));
             Assert.Equal(Flow(id, "date_trunc('second', end_datetime)"), Ui.Scalar("SELECT end_time::timestamp::text FROM workflow_monitoring WHERE workflow_id = @p0", id.ToString()));
+        }
+
+        [Fact]
+        public async Task MoveDeadline_ShowsTheServersError()
+        {
+            Guid id = NewFlow(2, "1003_0001102");
+            Form f = Open();
+            Select(f, id);
+            Ui.Scalar("ALTER TABLE workflow_admin_log RENAME TO workflow_admin_log_gone");   // the server call then fails
+            try
+            {
+                Task t = Async(f, "MenuTime_Click");
+                Fill("请输入时长(分钟)", "30");
+                Fill("审核意见", "延期");
+                await t;
+            }
+            finally { Ui.Scalar("ALTER TABLE workflow_admin_log_gone RENAME TO workflow_admin_log"); }
+            Ui.Say("workflow_admin_log");
+            Assert.DoesNotContain("输入的不是整数!", Ui.Messages);
         }
 
         [Fact]
@@ -423,6 +493,27 @@ namespace Workflow.Tests
             Assert.Equal("4,3", rights(new[] { "all 4", "B 2" }));
             Assert.Equal("1,2,3,4", rights(new[] { "B 9", "all -1" }));
             Assert.Equal("", rights(new string[0]));
+        }
+
+        [Fact]
+        public void FormBase_RaisesMouseAndFocusEvents()
+        {
+            string raised = Ui.Run(() =>
+            {
+                string s = "";
+                using (UIClass.MyForm m = new UIClass.MyForm())
+                {
+                    m.MouseMove += delegate { s += "move "; };
+                    m.MouseLeave += delegate { s += "leave "; };
+                    m.GotFocus += delegate { s += "got "; };
+                    m.LostFocus += delegate { s += "lost"; };
+                    foreach (string on in new[] { "OnMouseMove", "OnMouseLeave", "OnGotFocus", "OnLostFocus" })
+                        typeof(UIClass.MyForm).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(m, new object[] { on == "OnMouseMove" ? new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0) : EventArgs.Empty });
+                }
+                return s;
+            });
+            Assert.Equal("move leave got lost", raised);
         }
     }
 }
