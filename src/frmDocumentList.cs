@@ -295,8 +295,8 @@ namespace Workflow
                 {
 
                     // The row is matched to its workflow through the hidden ID in column 4. The
-                    // link row has no cell in column 4.
-                    if (wo.WorkflowID.ToString() == Convert.ToString(gridStockBillList[row, 4].Value))
+                    // link row has no cell in column 4, so it matches no workflow.
+                    if (wo.WorkflowID.ToString() == Convert.ToString(gridStockBillList[row, 4]?.Value))
                     {
                         // WorkflowType 0, 2 and 3 map to their own flow types. Any other value, 1
                         // included, stays Merchandise.
@@ -345,9 +345,10 @@ namespace Workflow
                             cfrmDocumentList_LoginID,
                             this._Ftp);
                         // Both SendInfo and RefurbishList lead to beginthread, so the opened form
-                        // can ask for its workflow row to be removed from this list.
-                        this.DRefurbish += new PurchaseApplyObject.Del_OneParam(beginthread);
+                        // can ask for its workflow row to be removed from this list. beginthread
+                        // goes on the form's own SendInfo, so each opened form calls it once.
                         fm.SendInfo += this.DRefurbish;
+                        fm.SendInfo += new PurchaseApplyObject.Del_OneParam(beginthread);
                         fm.SendAdminInfo += this.AdminSendInfo;
                         fm.OrdersList += this.OrdersList;
                         fm.OpenOrders += this.OpenOrders;
@@ -394,10 +395,10 @@ namespace Workflow
                 }
                 // The loop starts at row 0, the header. Its column 4 text is the header caption,
                 // which does not match a numeric ID. Rows without a column 4 cell, such as the
-                // link row, throw and end up in the catch.
+                // link row, match nothing.
                 for (int i = 0; i < gridStockBillList.Rows.Count; i++)
                 {
-                    if (gridStockBillList[i, 4].Value.ToString() == paramWFID.ToString())
+                    if (Convert.ToString(gridStockBillList[i, 4]?.Value) == paramWFID.ToString())
                     {
                         // The grid row is removed before the list entry. A failure in the list
                         // step therefore leaves the row already gone.

@@ -16,12 +16,12 @@ namespace Workflow.Tests
         static Form Open(string sign, string name) { return ListTests.OpenFlow(Jid(name), sign); }
 
         /// <summary>Clicks without waiting, as the button opens modal dialogs.</summary>
-        static void Press(Form f, string button)
+        internal static void Press(Form f, string button)
         {
             Ui.Run(() => f.BeginInvoke((Action)Ui.Get<Button>(f, button).PerformClick));
         }
 
-        static void Idea(string text)
+        internal static void Idea(string text)
         {
             Ui.Until(() => Ui.Find("frmReviewIdea") != null);
             Ui.Run(() =>

@@ -247,6 +247,44 @@ namespace Workflow.Tests
         }
 
         [Fact]
+        public void OpenedInTurn_EachFlowWindowAsksTheListOnce()
+        {
+            string[] signs = { Flow(1, 0, 2), Flow(1, 0, 2) };
+            Form l = OpenList();
+            foreach (string sign in signs)
+            {
+                Click(l, sign, true);
+                Form w = Ui.Find("frmWorkflow");
+                Assert.Single(Ui.Get<Del_OneParam>(w, "SendInfo").GetInvocationList(), d => d.Method.Name == "beginthread");
+                Ui.Run(() => w.Close());
+            }
+        }
+
+        /// <summary>李四 approves his part of an expired joint flow, shown after the link: its row leaves the list.</summary>
+        [Fact]
+        public void JointApproval_ExpiredFlowLeavesTheExpandedList()
+        {
+            Form n = FlowTests.OpenNew("3");
+            Ui.Run(() => Ui.Get<Button>(n, "btnQuery").PerformClick());
+            DelegatesTests.Pick("李四", "王五");
+            string sign = FlowTests.Start(n);
+            Ui.Until(() => n.IsDisposed);
+            Ui.Scalar("UPDATE workflows SET product_manager_datetime = now() - interval '1 hour' WHERE wf_sign = @p0", sign);
+            Form l = Ui.Open<Form>("1002_0001102", "list");
+            Ui.Until(() => Ui.Get<LinkLabel>(l, "linkRefurbish").Visible);
+            Click(l, "查看已结束或过期流程……");
+            Click(l, sign, true);
+            Form f = Ui.Find("frmWorkflow");
+            Ui.Until(() => Ui.Get<AdminsList>(f, "_admins") != null);
+            FlowTests.Quick(f, "赵六");
+            ApproveTests.Press(f, "btnApply");
+            ApproveTests.Idea("同意");
+            Ui.Until(() => f.IsDisposed);
+            Ui.Until(() => !Rows(l).Contains(sign));
+            Assert.DoesNotContain(sign, Signs(l));
+        }
+
+        [Fact]
         public void Open_NothingSelectedRefused_EachStateOpensWithItsRole()
         {
             int[] states = { 0, 1, 3, 5, 2 };
