@@ -259,6 +259,7 @@ namespace Workflow
                   catch (EventDeliveryFailedException ex)
                   {
                       MessageBox.Show(ex.Message + "\n\n");
+                      return;
                   }
               }
                   //总账审核批准
@@ -289,6 +290,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
                       //如果是上一步处理人
@@ -340,6 +342,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
               }
@@ -369,6 +372,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
                       //如果是上一步处理人
@@ -398,6 +402,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
               }
@@ -427,6 +432,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
                       //流程退回上一步状态
@@ -448,6 +454,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
               }
@@ -504,6 +511,7 @@ namespace Workflow
                   catch (EventDeliveryFailedException ex)
                   {
                       MessageBox.Show(ex.Message + "\n\n");
+                      return;
                   }
               }
           }
@@ -558,6 +566,7 @@ namespace Workflow
                   catch (EventDeliveryFailedException ex)
                   {
                       MessageBox.Show(ex.Message + "\n\n");
+                      return;
                   }
               }
 
@@ -585,6 +594,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
                       //如果是上一步处理人
@@ -605,6 +615,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
               }
@@ -659,6 +670,7 @@ namespace Workflow
                   catch (EventDeliveryFailedException ex)
                   {
                       MessageBox.Show(ex.Message + "\n\n");
+                      return;
                   }
               }
 
@@ -686,6 +698,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
                       //如果是上一步处理人
@@ -715,6 +728,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
               }
@@ -743,6 +757,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
                       //如果是上一步处理人
@@ -761,6 +776,7 @@ namespace Workflow
                       catch (EventDeliveryFailedException ex)
                       {
                           MessageBox.Show(ex.Message + "\n\n");
+                          return;
                       }
                   }
               }

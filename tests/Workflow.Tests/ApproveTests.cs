@@ -226,6 +226,26 @@ namespace Workflow.Tests
             Assert.Equal(0, FlowTests.Row(sign, "state"));
         }
 
+        [Fact]
+        public void Return_RefusedByTheFlowKeepsTheWindowAndTellsNoOne()
+        {
+            string sign = Start("3");
+            Form a = Open(sign, "李四");
+            OnlyInstantiated._OnlyList.Remove("frmWorkflow");   // b: the same flow in a second program of 李四
+            Form b = Open(sign, "李四");
+            Press(a, "btnReject");
+            Idea("请修改");
+            Ui.Until(() => a.IsDisposed);
+            // the flow is back with 张三: b's return is not accepted
+            bool done = false;
+            Ui.Run(() => b.BeginInvoke((Action)(() => { Ui.Get<Button>(b, "btnReject").PerformClick(); done = true; })));
+            Idea("再次退回");
+            Ui.Say("is not accepted in state");
+            Ui.Until(() => done);
+            Assert.False(b.IsDisposed);
+            Assert.Equal(1L, FlowTests.Row(sign, "(SELECT count(*) FROM notices n WHERE n.jid = '1005_0001102' AND n.text LIKE '%退回了编号为：' || w.wf_sign || '%')"));
+        }
+
         [Theory]
         [InlineData("", "0", "0", false, "初始修改批准返回")]
         [InlineData("jk3", "1", "0", true, "初审纠正密码")]
