@@ -531,7 +531,11 @@ namespace Workflow
                             }
                             else//此文件不是回收站里已经下载的文件
                             {
-                                cfrmWorkflow_FTP.DownloadSuccess += new BoyuFTP.MyObjectHandler2(OpenFile);
+                                // The FTPMain is shared, so the handler takes only this download's
+                                // end (its path) and then removes itself.
+                                BoyuFTP.MyObjectHandler2 open = null;
+                                cfrmWorkflow_FTP.DownloadSuccess += open = new BoyuFTP.MyObjectHandler2((bool b, string ss) =>
+                                    { if (ss != localPath) return; cfrmWorkflow_FTP.DownloadSuccess -= open; OpenFile(b, ss); });
                                 // Column 6 holds the FTP file ID. A non-numeric value throws and
                                 // is reported as a failed download.
                                 cfrmWorkflow_FTP.Download(int.Parse(this.dataAccessories.Rows[e.RowIndex].Cells[6].Value.ToString()), localPath);
@@ -727,7 +731,6 @@ namespace Workflow
         /// </summary>
         private void OpenFile(bool b, string s)
         {
-            cfrmWorkflow_FTP.DownloadSuccess -= OpenFile; // 每次下载只处理一次
             if (b)
             {
                 Process myProcess = new Process();
@@ -770,9 +773,9 @@ namespace Workflow
                         saveFile.Filter = "所有文件(*.*)|*.*";
                         if (saveFile.ShowDialog() != DialogResult.OK)
                             return;
-                        BoyuFTP.MyObjectHandler2 done = null; // 每次下载只处理一次
+                        BoyuFTP.MyObjectHandler2 done = null; // 只处理这次下载（按路径），处理后移除
                         cfrmWorkflow_FTP.DownloadSuccess += done = new BoyuFTP.MyObjectHandler2((bool b, string ss) =>
-                            { cfrmWorkflow_FTP.DownloadSuccess -= done; MessageBox.Show("下载完成！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
+                            { if (ss != saveFile.FileName) return; cfrmWorkflow_FTP.DownloadSuccess -= done; MessageBox.Show(b ? "下载完成！" : "下载失败！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
                             );
                         cfrmWorkflow_FTP.Download(int.Parse(this.dataAccessories.Rows[index].Cells[6].Value.ToString()), saveFile.FileName);
                     }

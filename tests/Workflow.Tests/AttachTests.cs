@@ -223,6 +223,58 @@ namespace Workflow.Tests
             Assert.Single(Ui.Messages.FindAll(m => m.Contains("未能找到")));
         }
 
+        /// <summary>Adds a row of a file the server no longer has; returns its row.</summary>
+        static int Gone(Form g)
+        {
+            return Ui.Run(() => Grid(g).Rows.Add("0", "", "文件", "不在了" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt", "", DateTime.Now.ToString(), "0", "nothing", "1", ""));
+        }
+
+        /// <summary>Waits until no message box is open: each download's end has been told.</summary>
+        static void Told()
+        {
+            Ui.Until(() => { foreach (Form o in Application.OpenForms) if (o.GetType().Name == "MessageBoxForm" && o.Visible) return false; return true; });
+        }
+
+        [Fact]
+        public void Open_TwoDownloadsAtOnceEachEndsOnce()
+        {
+            Form f = NewFlow();
+            AddFiles(f, NewFile("甲"));
+            Form g = OpenAs(Start(f));
+            int gone = Gone(g);
+            Ui.Run(() =>
+            {
+                Ui.Call(g, "dataAccessories_CellDoubleClick", null, new DataGridViewCellEventArgs(0, 0));
+                Ui.Call(g, "dataAccessories_CellDoubleClick", null, new DataGridViewCellEventArgs(0, gone));
+            });
+            Ui.Say("未能找到打开此文件的相应软件");
+            Ui.Say("下载失败，不能打开");
+            Told();
+            Assert.Single(Ui.Messages.FindAll(m => m.Contains("未能找到")));
+            Assert.Single(Ui.Messages.FindAll(m => m.Contains("下载失败，不能打开")));
+        }
+
+        [Fact]
+        public void Save_WhileAFileOpensEachDownloadTellsItsOwnEnd()
+        {
+            Form f = NewFlow();
+            AddFiles(f, NewFile("甲"));
+            Form g = OpenAs(Start(f));
+            int gone = Gone(g);
+            Answer(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt"));
+            Ui.Run(() =>
+            {
+                Grid(g).ClearSelection();
+                Grid(g).Rows[gone].Selected = true;
+                Ui.Call(g, "DoloadMenuItem_Click", null, null);
+                Ui.Call(g, "dataAccessories_CellDoubleClick", null, new DataGridViewCellEventArgs(0, 0));
+            });
+            Ui.Say("下载失败！");
+            Ui.Say("未能找到打开此文件的相应软件");
+            Told();
+            Assert.DoesNotContain(Ui.Messages, m => m.Contains("下载完成") || m.Contains("下载失败，不能打开"));
+        }
+
         [Fact]
         public void Edit_FileRefusedPayBillAndPurchaseRequestOpenEditable()
         {
