@@ -295,7 +295,7 @@ namespace Workflow
                     List<string> list = new List<string>(oneWorking.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries));  
                     foreach (string s in list)
                     {
-                        working = working.Replace(s + "$", "");
+                        working = working.Replace(">" + s + "$", ">").Replace("$" + s + "$", "$");
                     }
                     if (CharCount(working, "$") == 1)
                     {

@@ -386,7 +386,8 @@ namespace Workflow
                 string[] moreResult = wf.IsMoreWork.Replace("<@Many>", "").Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string s in moreResult)
                 {
-                    CurrPerson = CurrPerson.Replace(s + "$", "");
+                    // Whole entries only: each one follows the marker's ">" or the "$" before it.
+                    CurrPerson = CurrPerson.Replace(">" + s + "$", ">").Replace("$" + s + "$", "$");
                 }
             }
             return CurrPerson;

@@ -246,6 +246,15 @@ namespace Workflow.Tests
             Assert.Equal(1L, FlowTests.Row(sign, "(SELECT count(*) FROM notices n WHERE n.jid = '1005_0001102' AND n.text LIKE '%退回了编号为：' || w.wf_sign || '%')"));
         }
 
+        /// <summary>The handlers still to approve a joint step, as the monitoring stores them: whole jids, one ending another.</summary>
+        [Fact]
+        public void JointApproval_PendingHandlersAreWholeJids()
+        {
+            Form f = FlowTests.OpenNew("3");
+            WorkflowObject w = new WorkflowObject { CurrentlyPerson = "<@Many>11002_0001102$1002_0001102$", IsMoreWork = "<@Many>1002_0001102$" };
+            Assert.Equal("<@Many>11002_0001102$", Ui.Call(f, "GetCurrperson", w));
+        }
+
         [Theory]
         [InlineData("", "0", "0", false, "初始修改批准返回")]
         [InlineData("jk3", "1", "0", true, "初审纠正密码")]
