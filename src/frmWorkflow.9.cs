@@ -131,13 +131,15 @@ namespace Workflow
             }
             catch (Exception ex)
             {
-                // On an exception the list built so far is still returned after logging. Messages
-                // are cut to 950 characters before saving.
+                // On an exception the error is logged and shown, and null stops the caller as a
+                // cancel does. Messages are cut to 950 characters before saving.
                 new WFMonitoringLog
                 {Field = ex.Source,
                     Methods = "函数名:ShowPayBill(PayBillMappingList pbl),类名：frmWorkflow,登录人:" + this.cfrmWorkflow_LoginID + "流程编号:" + this.cfrmWorkflow_WorkflowID.ToString(),
                     Exceptions = (ex.Message.Length <= 950) ? ex.Message : ex.Message.Substring(0, 950)
                 }.Save();
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return null;
             }
             return ac;
         }
