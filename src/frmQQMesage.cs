@@ -175,14 +175,14 @@ namespace Workflow
                 Graphics g = e.Graphics;
                 // The form has no border, so the 25 px blue title strip, the icon and the caption
                 // are painted here. The gradient fills everything below that strip.
-                g.FillRectangle(new SolidBrush(Color.DodgerBlue), 0, 0, Width, 25);
+                using (SolidBrush title = new SolidBrush(Color.DodgerBlue)) g.FillRectangle(title, 0, 0, Width, 25);
                 if (Icon != null && ShowIcon)
                 {
                     g.DrawIcon(Icon, new Rectangle(2, 2, 20, 20));
                 }
                 if (Text.Length > 0)
                 {
-                    g.DrawString(Text, Font, new SolidBrush(ForeColor), 24, 6);
+                    using (SolidBrush text = new SolidBrush(ForeColor)) g.DrawString(Text, Font, text, 24, 6);
                 }
                 Rectangle rect = new Rectangle(0, 25, this.Width, this.Height);
                 System.Drawing.Drawing2D.LinearGradientBrush b = new System.Drawing.Drawing2D.LinearGradientBrush(rect, Color.FromArgb(129, 209, 255), System.Drawing.Color.White, 315f);

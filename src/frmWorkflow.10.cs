@@ -52,6 +52,7 @@ namespace Workflow
                             log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
                             log.Field = ex.Source;
                             log.Save();
+                            MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     }
                     else if ("BUS_PayBill" == dataAccessories.Rows[r].Cells[7].Value.ToString())
@@ -94,6 +95,7 @@ namespace Workflow
                             log.Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message;
                             log.Field = ex.Source;
                             log.Save();
+                            MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     }
                     else
@@ -198,7 +200,7 @@ namespace Workflow
             if ((e.RowIndex >= 0) && (e.Button == System.Windows.Forms.MouseButtons.Right))
             {
                 dataAccessories.ClearSelection();
-                dataAccessories.Rows[e.RowIndex].Cells[e.ColumnIndex].Selected = true;
+                dataAccessories.Rows[e.RowIndex].Cells[Math.Max(e.ColumnIndex, 0)].Selected = true; // 行头的列号为 -1
                 dataAccessories.Rows[e.RowIndex].Selected = true; // mono 整行选择时选中单元格不选中行，右键菜单要 SelectedRows
             }
         }

@@ -166,10 +166,9 @@ namespace Workflow
                                 // table.
                                 if (orderApply.Rolevalue.ToUpper() == "CHZ" && orderApply.Sign1 == "1")
                                 {
-                                    // This is a substring test on the "$" list, so a name
-                                    // contained in a longer name already present is not added
-                                    // again.
-                                    if (receivers.IndexOf(orderApply.Workperson) < 0)
+                                    // The person is looked for as a whole "$" entry, so a name
+                                    // already present is not added again.
+                                    if (("$" + receivers).IndexOf("$" + orderApply.Workperson + "$") < 0)
                                         receivers = receivers + orderApply.Workperson + "$";
 
                                     // Workremark holds either one product id or several separated

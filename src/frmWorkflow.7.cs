@@ -623,13 +623,13 @@ namespace Workflow
                                         // Earlier product-group (CHZ) approvals with Sign1 "1"
                                         // override the mapping. Workremark holds one product id,
                                         // or several separated by "$". The approver is added to
-                                        // the recipient set if not already present, by a substring
-                                        // test.
+                                        // the recipient set if not already present as a whole "$"
+                                        // entry.
                                         foreach (PurchaseOrdersApplyList limit in app.PurchaseOrdersApplyList)
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (what2.IndexOf(limit.Workperson) < 0)
+                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
                                                     what2 = what2 + limit.Workperson + "$";
                                                 }
@@ -1152,7 +1152,7 @@ namespace Workflow
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (what2.IndexOf(limit.Workperson) < 0)
+                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
                                                     what2 = what2 + limit.Workperson + "$";
                                                 }
@@ -1373,7 +1373,7 @@ namespace Workflow
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (what2.IndexOf(limit.Workperson) < 0)
+                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
                                                     what2 = what2 + limit.Workperson + "$";
                                                 }
@@ -1695,7 +1695,7 @@ namespace Workflow
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (what2.IndexOf(limit.Workperson) < 0)
+                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
                                                     what2 = what2 + limit.Workperson + "$";
                                                 }

@@ -665,7 +665,7 @@ namespace Workflow
         }
         private void linkFile_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            openFile.ShowDialog();
+            DialogResult picked = openFile.ShowDialog();
             // The columns match the grid layout, so btnAccessoriesSubmit can copy the rows across
             // unchanged.
             _AccessoriesInfo = new DataTable();
@@ -679,9 +679,9 @@ namespace Workflow
             _AccessoriesInfo.Columns.Add("MappingTable");
             _AccessoriesInfo.Columns.Add("IsUpload");
             _AccessoriesInfo.Columns.Add("相关信息");
-            // A cancelled dialog leaves FileNames empty, so the table stays empty and picRight
-            // stays hidden.
-            string[] fileList = openFile.FileNames;//选择多个文件
+            // A cancelled dialog gives no files (FileNames would still hold the last choice), so
+            // the table stays empty and picRight stays hidden.
+            string[] fileList = picked == DialogResult.OK ? openFile.FileNames : new string[0];//选择多个文件
             if (fileList.Length > 0)
             {
                 for (int i = 0; i < fileList.Length; i++)
