@@ -63,6 +63,25 @@ namespace Workflow.Tests
             return sign;
         }
 
+        /// <summary>张三 starts a flow of business 3 to 李四 and 王五 together; returns its number.</summary>
+        internal static string StartJoint()
+        {
+            Form f = FlowTests.OpenNew("3");
+            Ui.Run(() => Ui.Get<Button>(f, "btnQuery").PerformClick());
+            DelegatesTests.Pick("李四", "王五");
+            string sign = FlowTests.Start(f);
+            Ui.Until(() => f.IsDisposed);
+            return sign;
+        }
+
+        /// <summary>李四 opens the flow twice, as in two programs of his.</summary>
+        static Form[] OpenTwice(string sign)
+        {
+            Form a = Open(sign, "李四");
+            OnlyInstantiated._OnlyList.Remove("frmWorkflow");
+            return new[] { a, Open(sign, "李四") };
+        }
+
         static string Steps(string sign) { return FlowTests.Row(sign, "(SELECT string_agg(state::text, ',' ORDER BY id) FROM review_log r WHERE r.workflow_id = w.workflow_id)") + ""; }
 
         [Theory]
@@ -163,11 +182,7 @@ namespace Workflow.Tests
         [Fact]
         public void JointApproval_ParkedUntilAllHaveApproved()
         {
-            Form f = FlowTests.OpenNew("3");
-            Ui.Run(() => Ui.Get<Button>(f, "btnQuery").PerformClick());
-            DelegatesTests.Pick("李四", "王五");
-            string sign = FlowTests.Start(f);
-            Ui.Until(() => f.IsDisposed);
+            string sign = StartJoint();
             Step(sign, "李四>赵六");
             Assert.Equal(0, FlowTests.Row(sign, "state"));
             Assert.Equal("<@Many>1002_0001102$", FlowTests.Row(sign, "is_more_work"));
@@ -175,7 +190,7 @@ namespace Workflow.Tests
             Assert.Equal("0,9", Steps(sign));
 
             // job 16: 王五 sees who approved and whom each chose
-            f = Open(sign, "王五");
+            Form f = Open(sign, "王五");
             Ui.Run(() => Ui.Get<Button>(f, "btnWorkState").PerformClick());
             Form state = Ui.Find("frmWorkState");
             Assert.Equal("李四 (采购部):已批准:赵六 (总经办);王五 (财务部):未批准:;", Ui.Run(() =>
@@ -198,9 +213,8 @@ namespace Workflow.Tests
         public void Refusals_NoRecipientNoRightAndAStaleApproval()
         {
             string sign = Start("3");
-            Form a = Open(sign, "李四");
-            OnlyInstantiated._OnlyList.Remove("frmWorkflow");   // b: the same flow in a second program of 李四
-            Form b = Open(sign, "李四");
+            Form[] ab = OpenTwice(sign);
+            Form a = ab[0], b = ab[1];
             Press(a, "btnApply");
             Ui.Say("请选择送达人！");
             Assert.True(Ui.Run(() => Ui.Get<Button>(a, "btnApply").Enabled));
@@ -230,13 +244,12 @@ namespace Workflow.Tests
         public void Return_RefusedByTheFlowKeepsTheWindowAndTellsNoOne()
         {
             string sign = Start("3");
-            Form a = Open(sign, "李四");
-            OnlyInstantiated._OnlyList.Remove("frmWorkflow");   // b: the same flow in a second program of 李四
-            Form b = Open(sign, "李四");
-            Press(a, "btnReject");
+            Form[] ab = OpenTwice(sign);
+            Press(ab[0], "btnReject");
             Idea("请修改");
-            Ui.Until(() => a.IsDisposed);
-            // the flow is back with 张三: b's return is not accepted
+            Ui.Until(() => ab[0].IsDisposed);
+            // the flow is back with 张三: the second window's return is not accepted
+            Form b = ab[1];
             bool done = false;
             Ui.Run(() => b.BeginInvoke((Action)(() => { Ui.Get<Button>(b, "btnReject").PerformClick(); done = true; })));
             Idea("再次退回");

@@ -223,10 +223,14 @@ namespace Workflow.Tests
             Assert.Single(Ui.Messages.FindAll(m => m.Contains("未能找到")));
         }
 
-        /// <summary>Adds a row of a file the server no longer has; returns its row.</summary>
-        static int Gone(Form g)
+        /// <summary>李四 opens a flow with one uploaded file (row 0) and a row of a file the server no longer has (gone).</summary>
+        static Form WithAGoneFile(out int gone)
         {
-            return Ui.Run(() => Grid(g).Rows.Add("0", "", "文件", "不在了" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt", "", DateTime.Now.ToString(), "0", "nothing", "1", ""));
+            Form f = NewFlow();
+            AddFiles(f, NewFile("甲"));
+            Form g = OpenAs(Start(f));
+            gone = Ui.Run(() => Grid(g).Rows.Add("0", "", "文件", "不在了" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt", "", DateTime.Now.ToString(), "0", "nothing", "1", ""));
+            return g;
         }
 
         /// <summary>Waits until no message box is open: each download's end has been told.</summary>
@@ -238,10 +242,8 @@ namespace Workflow.Tests
         [Fact]
         public void Open_TwoDownloadsAtOnceEachEndsOnce()
         {
-            Form f = NewFlow();
-            AddFiles(f, NewFile("甲"));
-            Form g = OpenAs(Start(f));
-            int gone = Gone(g);
+            int gone;
+            Form g = WithAGoneFile(out gone);
             Ui.Run(() =>
             {
                 Ui.Call(g, "dataAccessories_CellDoubleClick", null, new DataGridViewCellEventArgs(0, 0));
@@ -257,10 +259,8 @@ namespace Workflow.Tests
         [Fact]
         public void Save_WhileAFileOpensEachDownloadTellsItsOwnEnd()
         {
-            Form f = NewFlow();
-            AddFiles(f, NewFile("甲"));
-            Form g = OpenAs(Start(f));
-            int gone = Gone(g);
+            int gone;
+            Form g = WithAGoneFile(out gone);
             Answer(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt"));
             Ui.Run(() =>
             {

@@ -264,11 +264,7 @@ namespace Workflow.Tests
         [Fact]
         public void JointApproval_ExpiredFlowLeavesTheExpandedList()
         {
-            Form n = FlowTests.OpenNew("3");
-            Ui.Run(() => Ui.Get<Button>(n, "btnQuery").PerformClick());
-            DelegatesTests.Pick("李四", "王五");
-            string sign = FlowTests.Start(n);
-            Ui.Until(() => n.IsDisposed);
+            string sign = ApproveTests.StartJoint();
             Ui.Scalar("UPDATE workflows SET product_manager_datetime = now() - interval '1 hour' WHERE wf_sign = @p0", sign);
             Form l = Ui.Open<Form>("1002_0001102", "list");
             Ui.Until(() => Ui.Get<LinkLabel>(l, "linkRefurbish").Visible);
