@@ -131,13 +131,15 @@ namespace Workflow
             }
             catch (Exception ex)
             {
-                // On an exception the list built so far is still returned after logging. Messages
-                // are cut to 950 characters before saving.
+                // On an exception the error is logged and shown, and null stops the caller as a
+                // cancel does. Messages are cut to 950 characters before saving.
                 new WFMonitoringLog
                 {Field = ex.Source,
                     Methods = "函数名:ShowPayBill(PayBillMappingList pbl),类名：frmWorkflow,登录人:" + this.cfrmWorkflow_LoginID + "流程编号:" + this.cfrmWorkflow_WorkflowID.ToString(),
                     Exceptions = (ex.Message.Length <= 950) ? ex.Message : ex.Message.Substring(0, 950)
                 }.Save();
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return null;
             }
             return ac;
         }
@@ -386,7 +388,8 @@ namespace Workflow
                 string[] moreResult = wf.IsMoreWork.Replace("<@Many>", "").Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string s in moreResult)
                 {
-                    CurrPerson = CurrPerson.Replace(s + "$", "");
+                    // Whole entries only: each one follows the marker's ">" or the "$" before it.
+                    CurrPerson = CurrPerson.Replace(">" + s + "$", ">").Replace("$" + s + "$", "$");
                 }
             }
             return CurrPerson;
@@ -531,7 +534,11 @@ namespace Workflow
                             }
                             else//此文件不是回收站里已经下载的文件
                             {
-                                cfrmWorkflow_FTP.DownloadSuccess += new BoyuFTP.MyObjectHandler2(OpenFile);
+                                // The FTPMain is shared, so the handler takes only this download's
+                                // end (its path) and then removes itself.
+                                BoyuFTP.MyObjectHandler2 open = null;
+                                cfrmWorkflow_FTP.DownloadSuccess += open = new BoyuFTP.MyObjectHandler2((bool b, string ss) =>
+                                    { if (ss != localPath) return; cfrmWorkflow_FTP.DownloadSuccess -= open; OpenFile(b, ss); });
                                 // Column 6 holds the FTP file ID. A non-numeric value throws and
                                 // is reported as a failed download.
                                 cfrmWorkflow_FTP.Download(int.Parse(this.dataAccessories.Rows[e.RowIndex].Cells[6].Value.ToString()), localPath);
@@ -658,7 +665,7 @@ namespace Workflow
         }
         private void linkFile_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            openFile.ShowDialog();
+            DialogResult picked = openFile.ShowDialog();
             // The columns match the grid layout, so btnAccessoriesSubmit can copy the rows across
             // unchanged.
             _AccessoriesInfo = new DataTable();
@@ -672,9 +679,9 @@ namespace Workflow
             _AccessoriesInfo.Columns.Add("MappingTable");
             _AccessoriesInfo.Columns.Add("IsUpload");
             _AccessoriesInfo.Columns.Add("相关信息");
-            // A cancelled dialog leaves FileNames empty, so the table stays empty and picRight
-            // stays hidden.
-            string[] fileList = openFile.FileNames;//选择多个文件
+            // A cancelled dialog gives no files (FileNames would still hold the last choice), so
+            // the table stays empty and picRight stays hidden.
+            string[] fileList = picked == DialogResult.OK ? openFile.FileNames : new string[0];//选择多个文件
             if (fileList.Length > 0)
             {
                 for (int i = 0; i < fileList.Length; i++)
@@ -727,7 +734,6 @@ namespace Workflow
         /// </summary>
         private void OpenFile(bool b, string s)
         {
-            cfrmWorkflow_FTP.DownloadSuccess -= OpenFile; // 每次下载只处理一次
             if (b)
             {
                 Process myProcess = new Process();
@@ -770,9 +776,9 @@ namespace Workflow
                         saveFile.Filter = "所有文件(*.*)|*.*";
                         if (saveFile.ShowDialog() != DialogResult.OK)
                             return;
-                        BoyuFTP.MyObjectHandler2 done = null; // 每次下载只处理一次
+                        BoyuFTP.MyObjectHandler2 done = null; // 只处理这次下载（按路径），处理后移除
                         cfrmWorkflow_FTP.DownloadSuccess += done = new BoyuFTP.MyObjectHandler2((bool b, string ss) =>
-                            { cfrmWorkflow_FTP.DownloadSuccess -= done; MessageBox.Show("下载完成！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
+                            { if (ss != saveFile.FileName) return; cfrmWorkflow_FTP.DownloadSuccess -= done; MessageBox.Show(b ? "下载完成！" : "下载失败！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
                             );
                         cfrmWorkflow_FTP.Download(int.Parse(this.dataAccessories.Rows[index].Cells[6].Value.ToString()), saveFile.FileName);
                     }
