@@ -236,7 +236,7 @@ namespace Workflow.Tests
         /// <summary>Waits until no message box is open: each download's end has been told.</summary>
         static void Told()
         {
-            Ui.Until(() => { foreach (Form o in Application.OpenForms) if (o.GetType().Name == "MessageBoxForm" && o.Visible) return false; return true; });
+            Ui.Until(() => Ui.Find("MessageBoxForm") == null);
         }
 
         [Fact]
