@@ -12,9 +12,12 @@ namespace Workflow.Tests
     {
         public void Dispose() { Ui.CloseAll(); }
 
+        /// <summary>The files that the tests pick or save: a folder of their own, as the file dialog stalls in a folder with pictures.</summary>
+        static readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "workflow-tests")).FullName;
+
         static string NewFile(string text)
         {
-            string path = Path.Combine(Path.GetTempPath(), "附件" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt");
+            string path = Path.Combine(Folder, "附件" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt");
             File.WriteAllText(path, text);
             return path;
         }
@@ -34,7 +37,7 @@ namespace Workflow.Tests
             return f;
         }
 
-        /// <summary>The next file dialog within 20 s gets this text as its file name and is accepted.</summary>
+        /// <summary>The next file dialog within 20 s goes to Folder, gets this text as its file name and is accepted.</summary>
         static void Answer(string text)
         {
             Ui.Run(() =>
@@ -50,7 +53,10 @@ namespace Workflow.Tests
                         return;
                     }
                     t.Stop();
-                    object dialog = Ui.Get<object>(d, "owner");
+                    object dialog = Ui.Get<object>(d, "owner"), view = Ui.Get<object>(dialog, "mwfFileView");
+                    // elsewhere (the virtual desktop when there is no HOME or the last folder is gone) a typed path is not opened
+                    if (Ui.Get<string>(view, "currentRealFolder") != Folder)
+                        view.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(view, new object[] { null, Folder });
                     Ui.Get<ComboBox>(dialog, "fileNameComboBox").Text = text;
                     Ui.Get<Button>(dialog, "openSaveButton").PerformClick();
                 };
@@ -210,7 +216,7 @@ namespace Workflow.Tests
         [Fact]
         public void Save_WritesACopyAndEachDownloadIsHandledOnce()
         {
-            string file = NewFile("另存"), copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            string file = NewFile("另存"), copy = Path.Combine(Folder, Guid.NewGuid() + ".txt");
             Form f = NewFlow();
             AddFiles(f, file);
             Form g = OpenAs(Start(f));
@@ -261,7 +267,7 @@ namespace Workflow.Tests
         {
             int gone;
             Form g = WithAGoneFile(out gone);
-            Answer(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt"));
+            Answer(Path.Combine(Folder, Guid.NewGuid() + ".txt"));
             Ui.Run(() =>
             {
                 Grid(g).ClearSelection();
