@@ -29,7 +29,7 @@ namespace Workflow
                         try
                         {
                             bool blExists1 = false;
-                            this.bp("cgsqd.btnSubmit", ref blExists1, true);
+                            this._validatedRights("cgsqd.btnSubmit", ref blExists1, true);
                             if (!blExists1)
                             {
                                 return;
@@ -40,8 +40,8 @@ namespace Workflow
                             }
                             string accId = dataAccessories.Rows[r].Cells[4].Value.ToString();
                             frmPurchaseOrsers fps = new frmPurchaseOrsers(cfrmWorkflow_LoginID, _CompanyID, accId, true);
-                            fps.ValidatedRights += this.bp;
-                            fps.GetProductRighsts += this.bq;
+                            fps.ValidatedRights += this._validatedRights;
+                            fps.GetProductRighsts += this._getProductRighsts;
                             fps.Show();
                             OnlyInstantiated._OnlyList["frmPurchaseOrsers"] = "true";
 
@@ -71,8 +71,8 @@ namespace Workflow
                                 return;
                             }
                             frmCheque fps = new frmCheque(pb, true, cfrmWorkflow_LoginID);
-                            fps.GetProductRighsts += this.bq;
-                            fps.ValidatedRights += this.bp;
+                            fps.GetProductRighsts += this._getProductRighsts;
+                            fps.ValidatedRights += this._validatedRights;
                             fps.Getinfo += delegate(object o)
                             {
                                 PayBill bills = (PayBill)o;
@@ -105,7 +105,7 @@ namespace Workflow
                             MessageBox.Show("文件不能被修改!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             return;
                         }
-                        bn(dataAccessories.Rows[r].Cells[7].Value.ToString(), dataAccessories.Rows[r].Cells[4].Value.ToString());
+                        _updateOrders(dataAccessories.Rows[r].Cells[7].Value.ToString(), dataAccessories.Rows[r].Cells[4].Value.ToString());
                     }
                 }
             }
@@ -121,8 +121,8 @@ namespace Workflow
                 }
                 frmWarehouseList attr = new frmWarehouseList(_CompanyID, this.cfrmWorkflow_LoginID, false);
                 attr.IsShort = 1;
-                attr.GetProductRighsts += this.bq;
-                attr.ValidatedRights += this.bp;
+                attr.GetProductRighsts += this._getProductRighsts;
+                attr.ValidatedRights += this._validatedRights;
                 attr.GetInfo += new Del_OneParam(SetPurchaseApply);
                 attr.Show();
                 OnlyInstantiated._OnlyList["frmWarehouseList"] = "true";
@@ -166,8 +166,8 @@ namespace Workflow
                 return;
             }
             frmCommonLog fcl = new frmCommonLog("支据列表", cfrmWorkflow_LoginID, this._CompanyID, "PayBillList", "");
-            fcl.GetProductRighsts += this.bq;   // 获取权限
-            fcl.ValidatedRights += this.bp;	// 验证
+            fcl.GetProductRighsts += this._getProductRighsts;   // 获取权限
+            fcl.ValidatedRights += this._validatedRights;	// 验证
             fcl.Getinfo += new Del_OneParam(SetPayBill);
             fcl.Show();
             OnlyInstantiated._OnlyList["frmCommonLog"] = "true";
@@ -242,7 +242,7 @@ namespace Workflow
             if (Isexec)
             {
                 PurchaseApplyObject.PurchaseApply.ApplyFlow(PurchaseApplyXml);
-                this.bo(PurchaseApplyXml);
+                this._onTheWay(PurchaseApplyXml);
             }
         }
         #region 鼠标事件

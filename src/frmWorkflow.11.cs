@@ -13,22 +13,9 @@ namespace Workflow
     /// </summary>
     public partial class frmWorkflow
     {
-        // frmWorkflow.2.cs 的宿主事件的后备字段
-        Del_TwoParam bm, bn;
-        Del_OneParam bo;
-        Del_RefThreeParam bp;
-        Del_OneParamReturnObj bq;
-        Del_FourParam br;
-        Del_FiveParam bs;
         // frmWorkflow.5.cs 的事件的后备字段
         EventHandler<CommonlyDocument> db, dc;
         EventHandler<FourDocument> dd, de, df, dg, dh, di, dj, dk, dl, dm, dn, dp, dq;
-
-        // 权限验证与品种负责人：即 ValidatedRights、GetProductRighsts
-        Del_RefThreeParam _IFlowAction => bp;
-        Del_RefThreeParam Proxy => bp;
-        Del_OneParamReturnObj _bstPersion => bq;
-        Del_OneParamReturnObj ProductGroupProxy => bq;
 
         // 启动
         EventHandler<WfPurchaseDocumentArgs> bt => SubOfficeSubmit;
@@ -81,7 +68,7 @@ namespace Workflow
         /// </summary>
         void WorkflowStatic(string wfid, string typeSign, string direction, string roleValue, string ids)
         {
-            if (bs != null) bs(wfid, typeSign, direction, roleValue, ids);
+            if (_fiveParamDelegate != null) _fiveParamDelegate(wfid, typeSign, direction, roleValue, ids);
         }
 
         void DocumentProcessing(string wfid, string typeSign, string direction, string roleValue, string ids)

@@ -52,13 +52,20 @@ namespace Workflow
 
         private bool _IsSendInfo = true;
 
-        public event Del_TwoParam UpdateOrders { add { bn += value; } remove { bn -= value; } }
-        public event Del_TwoParam OpenOrders { add { bm += value; } remove { bm -= value; } }
-        public event Del_OneParam OnTheWay { add { bo += value; } remove { bo -= value; } }
-        public event Del_RefThreeParam ValidatedRights { add { bp += value; } remove { bp -= value; } }
-        public event Del_OneParamReturnObj GetProductRighsts { add { bq += value; } remove { bq -= value; } }
-        public event Del_FourParam FourParamDelegate { add { br += value; } remove { br -= value; } }
-        public event Del_FiveParam FiveParamDelegate { add { bs += value; } remove { bs -= value; } }
+        private Del_TwoParam _updateOrders;
+        private Del_TwoParam _openOrders;
+        private Del_OneParam _onTheWay;
+        private Del_RefThreeParam _validatedRights;
+        private Del_OneParamReturnObj _getProductRighsts;
+        private Del_FourParam _fourParamDelegate;
+        private Del_FiveParam _fiveParamDelegate;
+        public event Del_TwoParam UpdateOrders { add { _updateOrders += value; } remove { _updateOrders -= value; } }
+        public event Del_TwoParam OpenOrders { add { _openOrders += value; } remove { _openOrders -= value; } }
+        public event Del_OneParam OnTheWay { add { _onTheWay += value; } remove { _onTheWay -= value; } }
+        public event Del_RefThreeParam ValidatedRights { add { _validatedRights += value; } remove { _validatedRights -= value; } }
+        public event Del_OneParamReturnObj GetProductRighsts { add { _getProductRighsts += value; } remove { _getProductRighsts -= value; } }
+        public event Del_FourParam FourParamDelegate { add { _fourParamDelegate += value; } remove { _fourParamDelegate -= value; } }
+        public event Del_FiveParam FiveParamDelegate { add { _fiveParamDelegate += value; } remove { _fiveParamDelegate -= value; } }
 
         private string _startWorkName = "";
 

@@ -98,7 +98,7 @@ namespace Workflow
                         {
                             // The result is cast to DataTable. Anything else will throw, which
                             // lands in the catch below.
-                            productRights = (DataTable)bq(receivers);
+                            productRights = (DataTable)_getProductRighsts(receivers);
                         }
                         catch (Exception ex)
                         {

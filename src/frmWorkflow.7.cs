@@ -45,19 +45,19 @@ namespace Workflow
             switch (cfrmWorkflow_WorkflowObject.State)
             {
                 case 0:
-                    _IFlowAction("workflow.TwoNodeApply", ref applyReturn, true);
+                    _validatedRights("workflow.TwoNodeApply", ref applyReturn, true);
                     if (!applyReturn) return;
                     break;
                 case 1:
-                    _IFlowAction("workflow.ThreeNodeApply", ref applyReturn, true);
+                    _validatedRights("workflow.ThreeNodeApply", ref applyReturn, true);
                     if (!applyReturn) return;
                     break;
                 case 3:
-                    _IFlowAction("workflow.FourNodeApply", ref applyReturn, true);
+                    _validatedRights("workflow.FourNodeApply", ref applyReturn, true);
                     if (!applyReturn) return;
                     break;
                 case 5:
-                    _IFlowAction("workflow.FiveNodeApply", ref applyReturn, true);
+                    _validatedRights("workflow.FiveNodeApply", ref applyReturn, true);
                     if (!applyReturn) return;
                     break;
             }
@@ -70,13 +70,13 @@ namespace Workflow
                 if (cfrmWorkflow_WorkflowObject.RoleValue.ToUpper() == "CHZ")
                 {
                     bool isCloud = false;
-                    _IFlowAction("cgsqd.Apply", ref isCloud, true);
+                    _validatedRights("cgsqd.Apply", ref isCloud, true);
                     if (!isCloud) return;
                 }
                 if (cfrmWorkflow_WorkflowObject.RoleValue.ToUpper() == "CW")
                 {
                     bool isCloud = false;
-                    _IFlowAction("cgsqd.CwApply", ref isCloud, true);
+                    _validatedRights("cgsqd.CwApply", ref isCloud, true);
                     if (!isCloud) return;
                 }
                 // This role needs two rights, checked in order. Lacking either one stops the
@@ -84,9 +84,9 @@ namespace Workflow
                 if (cfrmWorkflow_WorkflowObject.RoleValue.ToUpper() == "YXZJ")
                 {
                     bool isCloud = false;
-                    _IFlowAction("cgsqd.Audit", ref isCloud, true);
+                    _validatedRights("cgsqd.Audit", ref isCloud, true);
                     if (!isCloud) return;
-                    _IFlowAction("paybill.Apply", ref isCloud, true);
+                    _validatedRights("paybill.Apply", ref isCloud, true);
                     if (!isCloud) return;
                 }
             }
@@ -96,7 +96,7 @@ namespace Workflow
             if (cfrmWorkflow_WorkflowObject.BusinessObject.TypeSign.ToLower().IndexOf("jklc") == 0 && cfrmWorkflow_WorkflowObject.RoleValue.ToUpper() == "YXZJ")
             {
                 bool isCloud = false;
-                _IFlowAction("paybill.Apply", ref isCloud, true);
+                _validatedRights("paybill.Apply", ref isCloud, true);
                 if (!isCloud) return;
 
                 string what = "";
@@ -118,7 +118,7 @@ namespace Workflow
                     int ret = PayBill.IsOnePriceQX(what).IsOnePrice;
                     if (ret > 0)
                     {
-                        _IFlowAction("paybill.OnePrice", ref isCloud, false);
+                        _validatedRights("paybill.OnePrice", ref isCloud, false);
                         if (!isCloud)
                         {
                             MessageBox.Show("采购单是一票价格,不应该有运费,没有权限批准!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -559,7 +559,7 @@ namespace Workflow
                                     DataTable dt2 = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_bstPersion(what2);
+                                        dt2 = (DataTable)_getProductRighsts(what2);
                                     }
                                     catch (Exception eqw)
                                     {
@@ -1091,7 +1091,7 @@ namespace Workflow
                                     DataTable dt2 = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_bstPersion(what2);
+                                        dt2 = (DataTable)_getProductRighsts(what2);
                                     }
                                     catch (Exception eqw)
                                     {
@@ -1312,7 +1312,7 @@ namespace Workflow
                                     DataTable dt2 = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_bstPersion(what2);
+                                        dt2 = (DataTable)_getProductRighsts(what2);
                                     }
                                     catch (Exception eqw)
                                     {
@@ -1634,7 +1634,7 @@ namespace Workflow
                                     DataTable dt2 = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_bstPersion(what2);
+                                        dt2 = (DataTable)_getProductRighsts(what2);
                                     }
                                     catch (Exception eqw)
                                     {

@@ -29,7 +29,7 @@ namespace Workflow
       private void PurductOrderApplyLog(string IsApply,string paramRoleType)
       {
           //用于判断产品组是否能修改这张采购单的单价
-          System.Data.DataTable dtMy = (System.Data.DataTable) ProductGroupProxy.Invoke(cfrmWorkflow_LoginID + "$");
+          System.Data.DataTable dtMy = (System.Data.DataTable) _getProductRighsts(cfrmWorkflow_LoginID + "$");
           
           
 
@@ -97,7 +97,7 @@ namespace Workflow
 
               // success is passed by ref and set by the handler; it starts false so an unhandled
               // proxy call counts as a refusal.
-              Proxy.Invoke("cgsqd.OppositionApply", ref success, true);
+              _validatedRights("cgsqd.OppositionApply", ref success, true);
               if (!success)
               {
                   return;
@@ -105,7 +105,7 @@ namespace Workflow
 
               // The same success variable is reused, which is safe only because the previous check
               // returned on false.
-              Proxy.Invoke("paybill.OppositionApply", ref success, true);
+              _validatedRights("paybill.OppositionApply", ref success, true);
               if (!success)
               {
                   return;
@@ -117,7 +117,7 @@ namespace Workflow
           {
               bool success = false;
 
-              Proxy.Invoke("paybill.OppositionApply", ref success, true);
+              _validatedRights("paybill.OppositionApply", ref success, true);
               if (!success)
               {
                   return;
@@ -165,7 +165,7 @@ namespace Workflow
 
                       // The proxy can veto the chosen branch; on failure the click ends before the
                       // cursor or buttons are touched.
-                      Proxy.Invoke("worklfow.ReturnStart", ref success, true);
+                      _validatedRights("worklfow.ReturnStart", ref success, true);
 
                       if (!success)
                       {
@@ -181,7 +181,7 @@ namespace Workflow
                   {
                       bool success = false;
 
-                      Proxy.Invoke("workflow.ReturnBack", ref success, true);
+                      _validatedRights("workflow.ReturnBack", ref success, true);
 
                       if (!success)
                       {

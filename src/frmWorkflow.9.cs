@@ -32,9 +32,9 @@ namespace Workflow
             try
             {
                 bool result = false;
-                // bp sets result to false when the user lacks the "cgsqd.Audit" right, and the
+                // _validatedRights sets result to false when the user lacks the "cgsqd.Audit" right, and the
                 // method then returns null without touching the grid.
-                bp("cgsqd.Audit", ref result, true);
+                _validatedRights("cgsqd.Audit", ref result, true);
                 if (!result)
                     return null;
                 // Keys are the voucher IDs already in the grid (column 4 of rows whose mapping
@@ -561,8 +561,8 @@ namespace Workflow
                             return;
 
                         frmPurchaseOrsers frm = new frmPurchaseOrsers(cfrmWorkflow_LoginID, this._CompanyID, this.dataAccessories.SelectedRows[0].Cells[4].Value.ToString(), false);
-                        frm.ValidatedRights += bp;//通过另外的方式传入权限检查和权限验证，以适应不同业务类型                        
-                        frm.GetProductRighsts += bq;
+                        frm.ValidatedRights += _validatedRights;//通过另外的方式传入权限检查和权限验证，以适应不同业务类型                        
+                        frm.GetProductRighsts += _getProductRighsts;
                         frm.Show();
 
                         OnlyInstantiated._OnlyList["frmPurchaseOrsers"] = "true";
@@ -592,8 +592,8 @@ namespace Workflow
                                     if (OnlyInstantiated._OnlyList["frmCheque"] != null)
                                         return;
                                     frmCheque frms = new frmCheque(_PayBillList[i], false,cfrmWorkflow_LoginID);//对前台所显示的单据进行输出
-                                    frms.ValidatedRights += bp;//通过另外的方式传入权限检查和权限验证，以适应不同业务类型
-                                    frms.GetProductRighsts += bq;
+                                    frms.ValidatedRights += _validatedRights;//通过另外的方式传入权限检查和权限验证，以适应不同业务类型
+                                    frms.GetProductRighsts += _getProductRighsts;
                                     frms.Show();
 
                                     OnlyInstantiated._OnlyList["frmCheque"] = "true";
@@ -628,8 +628,8 @@ namespace Workflow
                                 return;
                             }
                             frmCheque frm = new frmCheque(pb, false, cfrmWorkflow_LoginID);//对数据库中内容进行重新输出
-                            frm.GetProductRighsts += bq;
-                            frm.ValidatedRights += bp;
+                            frm.GetProductRighsts += _getProductRighsts;
+                            frm.ValidatedRights += _validatedRights;
                             frm.Show();
 
                             OnlyInstantiated._OnlyList["frmCheque"] = "true";
@@ -649,8 +649,8 @@ namespace Workflow
                 {
                     try
                     {
-                        // Every other mapping table is passed with its business ID to bm to open.
-                        bm(this.dataAccessories.Rows[e.RowIndex].Cells[7].Value.ToString(), this.dataAccessories.Rows[e.RowIndex].Cells[4].Value.ToString());
+                        // Every other mapping table is passed with its business ID to _openOrders to open.
+                        _openOrders(this.dataAccessories.Rows[e.RowIndex].Cells[7].Value.ToString(), this.dataAccessories.Rows[e.RowIndex].Cells[4].Value.ToString());
                     }
                     catch (Exception ex)
                     {
