@@ -486,7 +486,7 @@ namespace Workflow
                     // 开始工作流
                     try
                     {
-                        dl(null, children);
+                        _fourSubOfficeSubmit(null, children);
                     }
                     catch (Exception ex)
                     {

@@ -13,10 +13,6 @@ namespace Workflow
     /// </summary>
     public partial class frmWorkflow
     {
-        // frmWorkflow.5.cs 的事件的后备字段
-        EventHandler<CommonlyDocument> db, dc;
-        EventHandler<FourDocument> dd, de, df, dg, dh, di, dj, dk, dl, dm, dn, dp, dq;
-
         // 启动
         EventHandler<WfPurchaseDocumentArgs> bt => SubOfficeSubmit;
         EventHandler<TellScretDocument> cn => TellSubOfficeSubmit;
@@ -37,12 +33,6 @@ namespace Workflow
         EventHandler<CommonlyDocument> _initiatingInvoke => CommProductManagerApprove;
         EventHandler<CommonlyDocument> _submmitToFitstApplyInvoke => CommProductManagerAbolish;
         EventHandler<CommonlyDocument> _fromApprovalToCollateInvoke => CommGeneralManagerApprove;
-        EventHandler<FourDocument> _fourFromBranch => dm;
-        EventHandler<FourDocument> _initialInvoke => dk;
-        EventHandler<FourDocument> _fourSubmmitToFitstApplyInvoke => dj;
-        EventHandler<FourDocument> _fourPurApplyToPurCollect => dg;
-        EventHandler<FourDocument> _fourPurCollectToPurApply => df;
-        EventHandler<FourDocument> _fourPurCollectToPurArchive => dd;
 
         // 退回（frmWorkflow.8.cs）
         EventHandler<WfPurchaseDocumentArgs> PurchaseRejectEvent => ProductManageReject;
@@ -55,12 +45,6 @@ namespace Workflow
         EventHandler<TellScretDocument> TellRejectEvent => TellProductManageReject;
         EventHandler<CommonlyDocument> CommonlyRejectEvent => CommProductManageReject;
         EventHandler<CommonlyDocument> CommonlyRejectToStart => CommGeneralManagerReject;
-        EventHandler<CommonlyDocument> CommonlyRejectToBack => dc;
-        EventHandler<FourDocument> FourRejectEvent => di;
-        EventHandler<FourDocument> FourRejectToStart => dh;
-        EventHandler<FourDocument> FourRejectToBack => dp;
-        EventHandler<FourDocument> FourRejectToBoard => de;
-        EventHandler<FourDocument> FourRejectBoardToBack => dq;
 
         /// <summary>
         /// 单据的后处理（批准时 "next"，退回时 "back"），交给宿主的 FiveParamDelegate；

@@ -11,6 +11,8 @@ namespace Workflow
 
     public partial class frmWorkflow : Form, IWfCommunication, TellSecret.TellCommunication, CommonlyMode.CommonlyCommunication, FourWorkFlow.FourInterface
     {
+        private EventHandler<CommonlyMode.CommonlyDocument> _commGeneralManagerAbolish;
+
         /// <summary>
         /// Lock-free subscription: the new delegate list is built from a snapshot and published
         /// with CompareExchange. If another thread changed the field in between, the loop retries
@@ -21,12 +23,12 @@ namespace Workflow
         {
             add
             {
-                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerAbolish = this.db;
+                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerAbolish = this._commGeneralManagerAbolish;
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerAbolish;
                     EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Combine((Delegate) comparand, value);
-                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this.db, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerAbolish, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
                     if (commGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -37,12 +39,12 @@ namespace Workflow
             {
                 // Same retry loop as add. Removing a handler that is not subscribed leaves the
                 // list unchanged.
-                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerAbolish = this.db;
+                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerAbolish = this._commGeneralManagerAbolish;
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerAbolish;
                     EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Remove((Delegate) comparand, value);
-                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this.db, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerAbolish, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
                     if (commGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -51,19 +53,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<CommonlyMode.CommonlyDocument> _commGeneralManagerRejcetBack;
+
         /// <summary>
-        /// Same lock-free add/remove pattern, backed by dc.
+        /// Same lock-free add/remove pattern, backed by _commGeneralManagerRejcetBack.
         /// </summary>
         public event EventHandler<CommonlyMode.CommonlyDocument> CommGeneralManagerRejcetBack
         {
             add
             {
-                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerRejcetBack = this.dc;
+                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerRejcetBack = this._commGeneralManagerRejcetBack;
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerRejcetBack;
                     EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Combine((Delegate) comparand, value);
-                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this.dc, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerRejcetBack, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
                     if (commGeneralManagerRejcetBack == comparand)
                     {
                         return;
@@ -72,12 +76,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerRejcetBack = this.dc;
+                EventHandler<CommonlyMode.CommonlyDocument> commGeneralManagerRejcetBack = this._commGeneralManagerRejcetBack;
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerRejcetBack;
                     EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Remove((Delegate) comparand, value);
-                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this.dc, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerRejcetBack, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
                     if (commGeneralManagerRejcetBack == comparand)
                     {
                         return;
@@ -86,19 +90,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourFinancingApprove;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dd.
+        /// Same lock-free pattern, backed by _fourFinancingApprove.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourFinancingApprove
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourFinancingApprove = this.dd;
+                EventHandler<FourWorkFlow.FourDocument> fourFinancingApprove = this._fourFinancingApprove;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingApprove;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dd, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourFinancingApprove == comparand)
                     {
                         return;
@@ -107,12 +113,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourFinancingApprove = this.dd;
+                EventHandler<FourWorkFlow.FourDocument> fourFinancingApprove = this._fourFinancingApprove;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingApprove;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dd, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourFinancingApprove == comparand)
                     {
                         return;
@@ -121,19 +127,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourFinancingReject;
+
         /// <summary>
-        /// Same lock-free pattern, backed by de.
+        /// Same lock-free pattern, backed by _fourFinancingReject.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourFinancingReject
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourFinancingReject = this.de;
+                EventHandler<FourWorkFlow.FourDocument> fourFinancingReject = this._fourFinancingReject;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingReject;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.de, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourFinancingReject == comparand)
                     {
                         return;
@@ -142,12 +150,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourFinancingReject = this.de;
+                EventHandler<FourWorkFlow.FourDocument> fourFinancingReject = this._fourFinancingReject;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingReject;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.de, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourFinancingReject == comparand)
                     {
                         return;
@@ -156,19 +164,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourGeneralManagerAbolish;
+
         /// <summary>
-        /// Same lock-free pattern, backed by df.
+        /// Same lock-free pattern, backed by _fourGeneralManagerAbolish.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourGeneralManagerAbolish
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerAbolish = this.df;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerAbolish = this._fourGeneralManagerAbolish;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerAbolish;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.df, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -177,12 +187,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerAbolish = this.df;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerAbolish = this._fourGeneralManagerAbolish;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerAbolish;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.df, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -191,19 +201,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourGeneralManagerApprove;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dg.
+        /// Same lock-free pattern, backed by _fourGeneralManagerApprove.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourGeneralManagerApprove
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerApprove = this.dg;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerApprove = this._fourGeneralManagerApprove;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerApprove;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dg, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerApprove == comparand)
                     {
                         return;
@@ -212,12 +224,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerApprove = this.dg;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerApprove = this._fourGeneralManagerApprove;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerApprove;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dg, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerApprove == comparand)
                     {
                         return;
@@ -226,19 +238,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourGeneralManagerReject;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dh.
+        /// Same lock-free pattern, backed by _fourGeneralManagerReject.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourGeneralManagerReject
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerReject = this.dh;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerReject = this._fourGeneralManagerReject;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerReject;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dh, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerReject == comparand)
                     {
                         return;
@@ -247,12 +261,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerReject = this.dh;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerReject = this._fourGeneralManagerReject;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerReject;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dh, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerReject == comparand)
                     {
                         return;
@@ -261,19 +275,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourProductManageReject;
+
         /// <summary>
-        /// Same lock-free pattern, backed by di.
+        /// Same lock-free pattern, backed by _fourProductManageReject.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourProductManageReject
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourProductManageReject = this.di;
+                EventHandler<FourWorkFlow.FourDocument> fourProductManageReject = this._fourProductManageReject;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManageReject;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.di, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManageReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourProductManageReject == comparand)
                     {
                         return;
@@ -282,12 +298,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourProductManageReject = this.di;
+                EventHandler<FourWorkFlow.FourDocument> fourProductManageReject = this._fourProductManageReject;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManageReject;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.di, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManageReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourProductManageReject == comparand)
                     {
                         return;
@@ -296,19 +312,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourProductManagerAbolish;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dj.
+        /// Same lock-free pattern, backed by _fourProductManagerAbolish.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourProductManagerAbolish
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourProductManagerAbolish = this.dj;
+                EventHandler<FourWorkFlow.FourDocument> fourProductManagerAbolish = this._fourProductManagerAbolish;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerAbolish;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dj, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourProductManagerAbolish == comparand)
                     {
                         return;
@@ -317,12 +335,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourProductManagerAbolish = this.dj;
+                EventHandler<FourWorkFlow.FourDocument> fourProductManagerAbolish = this._fourProductManagerAbolish;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerAbolish;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dj, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourProductManagerAbolish == comparand)
                     {
                         return;
@@ -331,19 +349,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourProductManagerApprove;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dk.
+        /// Same lock-free pattern, backed by _fourProductManagerApprove.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourProductManagerApprove
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourProductManagerApprove = this.dk;
+                EventHandler<FourWorkFlow.FourDocument> fourProductManagerApprove = this._fourProductManagerApprove;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerApprove;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dk, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourProductManagerApprove == comparand)
                     {
                         return;
@@ -352,12 +372,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourProductManagerApprove = this.dk;
+                EventHandler<FourWorkFlow.FourDocument> fourProductManagerApprove = this._fourProductManagerApprove;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerApprove;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dk, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourProductManagerApprove == comparand)
                     {
                         return;
@@ -366,19 +386,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourSubOfficeSubmit;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dl.
+        /// Same lock-free pattern, backed by _fourSubOfficeSubmit.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourSubOfficeSubmit
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeSubmit = this.dl;
+                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeSubmit = this._fourSubOfficeSubmit;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeSubmit;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dl, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeSubmit, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourSubOfficeSubmit == comparand)
                     {
                         return;
@@ -387,12 +409,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeSubmit = this.dl;
+                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeSubmit = this._fourSubOfficeSubmit;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeSubmit;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dl, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeSubmit, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourSubOfficeSubmit == comparand)
                     {
                         return;
@@ -401,19 +423,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourSubOfficeUpdate;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dm.
+        /// Same lock-free pattern, backed by _fourSubOfficeUpdate.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourSubOfficeUpdate
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeUpdate = this.dm;
+                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeUpdate = this._fourSubOfficeUpdate;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeUpdate;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dm, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeUpdate, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourSubOfficeUpdate == comparand)
                     {
                         return;
@@ -422,12 +446,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeUpdate = this.dm;
+                EventHandler<FourWorkFlow.FourDocument> fourSubOfficeUpdate = this._fourSubOfficeUpdate;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeUpdate;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dm, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeUpdate, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourSubOfficeUpdate == comparand)
                     {
                         return;
@@ -436,19 +460,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourSubofficeAbolish;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dn.
+        /// Same lock-free pattern, backed by _fourSubofficeAbolish.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourSubofficeAbolish
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourSubofficeAbolish = this.dn;
+                EventHandler<FourWorkFlow.FourDocument> fourSubofficeAbolish = this._fourSubofficeAbolish;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubofficeAbolish;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dn, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubofficeAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourSubofficeAbolish == comparand)
                     {
                         return;
@@ -457,12 +483,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourSubofficeAbolish = this.dn;
+                EventHandler<FourWorkFlow.FourDocument> fourSubofficeAbolish = this._fourSubofficeAbolish;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubofficeAbolish;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dn, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubofficeAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourSubofficeAbolish == comparand)
                     {
                         return;
@@ -471,19 +497,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourGeneralManagerRejectBack;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dp.
+        /// Same lock-free pattern, backed by _fourGeneralManagerRejectBack.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourGeneralManagerRejectBack
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerRejectBack = this.dp;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerRejectBack = this._fourGeneralManagerRejectBack;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerRejectBack;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dp, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerRejectBack == comparand)
                     {
                         return;
@@ -492,12 +520,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerRejectBack = this.dp;
+                EventHandler<FourWorkFlow.FourDocument> fourGeneralManagerRejectBack = this._fourGeneralManagerRejectBack;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerRejectBack;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dp, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourGeneralManagerRejectBack == comparand)
                     {
                         return;
@@ -506,19 +534,21 @@ namespace Workflow
             }
         }
 
+        private EventHandler<FourWorkFlow.FourDocument> _fourFinancingRejectBack;
+
         /// <summary>
-        /// Same lock-free pattern, backed by dq.
+        /// Same lock-free pattern, backed by _fourFinancingRejectBack.
         /// </summary>
         public event EventHandler<FourWorkFlow.FourDocument> FourFinancingRejectBack
         {
             add
             {
-                EventHandler<FourWorkFlow.FourDocument> fourFinancingRejectBack = this.dq;
+                EventHandler<FourWorkFlow.FourDocument> fourFinancingRejectBack = this._fourFinancingRejectBack;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingRejectBack;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dq, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourFinancingRejectBack == comparand)
                     {
                         return;
@@ -527,12 +557,12 @@ namespace Workflow
             }
             remove
             {
-                EventHandler<FourWorkFlow.FourDocument> fourFinancingRejectBack = this.dq;
+                EventHandler<FourWorkFlow.FourDocument> fourFinancingRejectBack = this._fourFinancingRejectBack;
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingRejectBack;
                     EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this.dq, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
                     if (fourFinancingRejectBack == comparand)
                     {
                         return;

@@ -369,7 +369,7 @@ namespace Workflow
                     fourArgs.WaitForIdle = true;
                     try
                     {
-                        dl(null, fourArgs);
+                        _fourSubOfficeSubmit(null, fourArgs);
                     }
                     catch (Exception ex)
                     {

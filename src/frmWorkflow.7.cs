@@ -1757,7 +1757,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             try
                             {
-                                _fourFromBranch(null, workFlowArgsNull);
+                                _fourSubOfficeUpdate(null, workFlowArgsNull);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1822,7 +1822,7 @@ namespace Workflow
                             }
                             #endregion
                             businessObj.State = 1;
-                            try { _initialInvoke(null, workFlowArgsNull); }
+                            try { _fourProductManagerApprove(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1841,7 +1841,7 @@ namespace Workflow
                             // Four-node rejection: state 10, back to the starter.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fourSubmmitToFitstApplyInvoke(null, workFlowArgsNull); }
+                            try { _fourProductManagerAbolish(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1896,7 +1896,7 @@ namespace Workflow
                             #endregion
                             // Four-node first review approved: state 3.
                             businessObj.State = 3;
-                            try { _fourPurApplyToPurCollect(null, workFlowArgsNull); }
+                            try { _fourGeneralManagerApprove(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1914,7 +1914,7 @@ namespace Workflow
                         {
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fourPurCollectToPurApply(null, workFlowArgsNull); }
+                            try { _fourGeneralManagerAbolish(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1933,7 +1933,7 @@ namespace Workflow
                         {
                             // Four-node archive approval: state 5.
                             businessObj.State = 5;
-                            try { _fourPurCollectToPurArchive(null, workFlowArgsNull); }
+                            try { _fourFinancingApprove(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()

@@ -610,7 +610,7 @@ namespace Workflow
 
                       try
                       {
-                          CommonlyRejectToBack(null, args);
+                          _commGeneralManagerRejcetBack(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -665,7 +665,7 @@ namespace Workflow
                   _WorkflowObject.Log = cfrmWorkflow_ReviewIdea;
                   try
                   {
-                      FourRejectEvent(null, args);
+                      _fourProductManageReject(null, args);
                   }
                   catch (EventDeliveryFailedException ex)
                   {
@@ -693,7 +693,7 @@ namespace Workflow
 
                       try
                       {
-                          FourRejectToStart(null, args);
+                          _fourGeneralManagerReject(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -723,7 +723,7 @@ namespace Workflow
 
                       try
                       {
-                          FourRejectToBack(null, args);
+                          _fourGeneralManagerRejectBack(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -752,7 +752,7 @@ namespace Workflow
 
                       try
                       {
-                          FourRejectToBoard(null, args);
+                          _fourFinancingReject(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -771,7 +771,7 @@ namespace Workflow
 
                       try
                       {
-                          FourRejectBoardToBack(null, args);
+                          _fourFinancingRejectBack(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
