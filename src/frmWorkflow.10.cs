@@ -410,7 +410,7 @@ namespace Workflow
                     // 开始工作流
                     try
                     {
-                        bt(null, pargs);
+                        SubOfficeSubmit(null, pargs);
                     }
                     catch (Exception ex)
                     {
@@ -435,7 +435,7 @@ namespace Workflow
                     // 开始工作流
                     try
                     {
-                        cn(null, children);
+                        TellSubOfficeSubmit(null, children);
                     }
                     catch (Exception ex)
                     {
@@ -461,7 +461,7 @@ namespace Workflow
                     // 开始工作流
                     try
                     {
-                        ct(null, children);
+                        CommSubOfficeSubmit(null, children);
                     }
                     catch (Exception ex)
                     {

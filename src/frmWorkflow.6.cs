@@ -282,7 +282,7 @@ namespace Workflow
                     {
                         // If the event fails, the instance has already been started. Only the log
                         // entry and the message follow, and the form stays open.
-                        bt(null, purchaseArgs);
+                        SubOfficeSubmit(null, purchaseArgs);
                     }
                     catch (Exception ex)
                     {
@@ -310,7 +310,7 @@ namespace Workflow
                     tellArgs.WaitForIdle = true;
                     try
                     {
-                        cn(null, tellArgs);
+                        TellSubOfficeSubmit(null, tellArgs);
                     }
                     catch (Exception ex)
                     {
@@ -341,7 +341,7 @@ namespace Workflow
                     commonlyArgs.WaitForIdle = true;
                     try
                     {
-                        ct(null, commonlyArgs);
+                        CommSubOfficeSubmit(null, commonlyArgs);
                     }
                     catch (Exception ex)
                     {

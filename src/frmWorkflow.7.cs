@@ -702,7 +702,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             // Only EventDeliveryFailedException is caught here. Any other
                             // exception from the event is not handled in this method.
-                            try { _fromCollaborateInvoke(null, wfpargsnull); }
+                            try { SubOfficeUpdate(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -772,7 +772,7 @@ namespace Workflow
                             }
                             #endregion
                             businessObj.State = 1;
-                            try { _fromInitialChangeToApprovalInvoke(null, wfpargsnull); }
+                            try { ProductManagerApprove(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -792,7 +792,7 @@ namespace Workflow
                             // its starter.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fromApprovalToInitialChangeInvoke(null, wfpargsnull); }
+                            try { ProductManagerAbolish(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -848,7 +848,7 @@ namespace Workflow
                             #endregion
                             // Approval from the first review to final approval: state 3.
                             businessObj.State = 3;
-                            try { _fromApprovalToFinalApprovalInvoke(null, wfpargsnull); }
+                            try { GeneralManagerApprove(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -867,7 +867,7 @@ namespace Workflow
                             // Reject from final approval: state 10, sent back to the starter.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fromFinalApprovalToApprovalInvoke(null, wfpargsnull); }
+                            try { GeneralManagerAbolish(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -922,7 +922,7 @@ namespace Workflow
                             #endregion
                             // Approval from final approval to post-processing: state 5.
                             businessObj.State = 5;
-                            try { _fromFinalApprovalToPostPrcessInvoke(null, wfpargsnull); }
+                            try { FinancingApprove(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -942,7 +942,7 @@ namespace Workflow
                             // even though the document is being approved.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fromPostPrcessToFinalApprovalInvoke(null, wfpargsnull); }
+                            try { FinancingAbolish(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -963,7 +963,7 @@ namespace Workflow
                             // starter.
                             businessObj.State = 7;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fromPostPrcessApprovalToSimulateApply(null, wfpargsnull); }
+                            try { CashierApprove(null, wfpargsnull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1024,7 +1024,7 @@ namespace Workflow
                             businessObj.Log = cfrmWorkflow_ReviewIdea;
                             try
                             {
-                                _onStartObtainApprovalInvoke(null, workFlowArgsNull);
+                                TellProductManagerApprove(null, workFlowArgsNull);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1215,7 +1215,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             try
                             {
-                                _onFromBranFromCollabOffice(null, workFlowArgsNull);
+                                TellSubOfficeUpdate(null, workFlowArgsNull);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1435,7 +1435,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             try
                             {
-                                _onFromBranch(null, workFlowArgsNull);
+                                CommSubOfficeUpdate(null, workFlowArgsNull);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1501,7 +1501,7 @@ namespace Workflow
                             }
                             #endregion
                             businessObj.State = 1;
-                            try { _initiatingInvoke(null, workFlowArgsNull); }
+                            try { CommProductManagerApprove(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1522,7 +1522,7 @@ namespace Workflow
                             _PayBillIsEncrypt = false;
                             _PurchaseOrderApply = true;
                             businessObj.State = 10;
-                            try { _submmitToFitstApplyInvoke(null, workFlowArgsNull); }
+                            try { CommProductManagerAbolish(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1540,7 +1540,7 @@ namespace Workflow
                         {
                             // Second approval: state 3.
                             businessObj.State = 3;
-                            try { _fromApprovalToCollateInvoke(null, workFlowArgsNull); }
+                            try { CommGeneralManagerApprove(null, workFlowArgsNull); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()

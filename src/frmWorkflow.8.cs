@@ -254,7 +254,7 @@ namespace Workflow
                   _WorkflowObject.Log = cfrmWorkflow_ReviewIdea;
                   try
                   {
-                      PurchaseRejectEvent(null, args);
+                      ProductManageReject(null, args);
                   }
                   catch (EventDeliveryFailedException ex)
                   {
@@ -285,7 +285,7 @@ namespace Workflow
 
                       try
                       {
-                          PurchaseRejectToStart(null, args);
+                          GeneralManagerReject(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -337,7 +337,7 @@ namespace Workflow
 
                       try
                       {
-                          PurchaseRejectToBack(null, args);
+                          GeneralManagerRejectBack(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -367,7 +367,7 @@ namespace Workflow
 
                       try
                       {
-                          PurchaseRejectManagerToStart(null, args);
+                          FinancingReject(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -397,7 +397,7 @@ namespace Workflow
 
                       try
                       {
-                          PurchaseRejectManagerToBack(null, args);
+                          FinancingRejectBack(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -427,7 +427,7 @@ namespace Workflow
 
                       try
                       {
-                          PurchaseRejectApproverToStart(null, args);
+                          CashierReject(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -449,7 +449,7 @@ namespace Workflow
 
                       try
                       {
-                          PurchaseRejectApproverToBack(null, args);
+                          CashierRejectBack(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
@@ -506,7 +506,7 @@ namespace Workflow
                   _WorkflowObject.Log = cfrmWorkflow_ReviewIdea;
                   try
                   {
-                      TellRejectEvent(null, args);
+                      TellProductManageReject(null, args);
                   }
                   catch (EventDeliveryFailedException ex)
                   {
@@ -561,7 +561,7 @@ namespace Workflow
                   _WorkflowObject.Log = cfrmWorkflow_ReviewIdea;
                   try
                   {
-                      CommonlyRejectEvent(null, args);
+                      CommProductManageReject(null, args);
                   }
                   catch (EventDeliveryFailedException ex)
                   {
@@ -589,7 +589,7 @@ namespace Workflow
 
                       try
                       {
-                          CommonlyRejectToStart(null, args);
+                          CommGeneralManagerReject(null, args);
                       }
                       catch (EventDeliveryFailedException ex)
                       {
