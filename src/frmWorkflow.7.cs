@@ -460,7 +460,7 @@ namespace Workflow
                                 {
                                     orderids = orderids + dataAccessories[4, i].Value.ToString() + "$";
                                 }
-                                WorkflowStatic(businessObj.WorkflowID.ToString(), cfrmWorkflow_WorkflowObject.BusinessObject.TypeSign, "next", cfrmWorkflow_WorkflowObject.RoleValue, orderids);
+                                DocumentProcessing(businessObj.WorkflowID.ToString(), cfrmWorkflow_WorkflowObject.BusinessObject.TypeSign, "next", cfrmWorkflow_WorkflowObject.RoleValue, orderids);
                             }
                             this.Close();
                             return;
@@ -2061,7 +2061,7 @@ namespace Workflow
                         {
                             orderids = orderids + dataAccessories[4, i].Value.ToString() + "$";
                         }
-                        WorkflowStatic(businessObj.WorkflowID.ToString(), cfrmWorkflow_WorkflowObject.BusinessObject.TypeSign, "next", cfrmWorkflow_WorkflowObject.RoleValue, orderids);
+                        DocumentProcessing(businessObj.WorkflowID.ToString(), cfrmWorkflow_WorkflowObject.BusinessObject.TypeSign, "next", cfrmWorkflow_WorkflowObject.RoleValue, orderids);
 
                     }
                     #endregion

@@ -434,6 +434,13 @@ namespace Workflow
                 throw new Exception(ex.Message);
             }
         }
+        /// <summary>
+        /// 单据的后处理（批准时 "next"，退回时 "back"），交给宿主的 FiveParamDelegate。
+        /// </summary>
+        private void DocumentProcessing(string wfid, string typeSign, string direction, string roleValue, string ids)
+        {
+            if (_fiveParamDelegate != null) _fiveParamDelegate(wfid, typeSign, direction, roleValue, ids);
+        }
         private void pictureBox6_MouseEnter(object sender, EventArgs e)
         {
             toolInfo.SetToolTip(this.pictureBox6, "1、用户必须规定流程结束时间，否则流程将立即过期" +
