@@ -27,8 +27,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerAbolish;
-                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Combine((Delegate) comparand, value);
-                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerAbolish, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Combine(comparand, value);
+                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerAbolish, left, comparand);
                     if (commGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -43,8 +43,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerAbolish;
-                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Remove((Delegate) comparand, value);
-                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerAbolish, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Remove(comparand, value);
+                    commGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerAbolish, left, comparand);
                     if (commGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -66,8 +66,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerRejcetBack;
-                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Combine((Delegate) comparand, value);
-                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerRejcetBack, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Combine(comparand, value);
+                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerRejcetBack, left, comparand);
                     if (commGeneralManagerRejcetBack == comparand)
                     {
                         return;
@@ -80,8 +80,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<CommonlyMode.CommonlyDocument> comparand = commGeneralManagerRejcetBack;
-                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Remove((Delegate) comparand, value);
-                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerRejcetBack, (EventHandler<CommonlyMode.CommonlyDocument>) left, comparand);
+                    EventHandler<CommonlyMode.CommonlyDocument> left = (EventHandler<CommonlyMode.CommonlyDocument>) Delegate.Remove(comparand, value);
+                    commGeneralManagerRejcetBack = Interlocked.CompareExchange<EventHandler<CommonlyMode.CommonlyDocument>>(ref this._commGeneralManagerRejcetBack, left, comparand);
                     if (commGeneralManagerRejcetBack == comparand)
                     {
                         return;
@@ -103,8 +103,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingApprove;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingApprove, left, comparand);
                     if (fourFinancingApprove == comparand)
                     {
                         return;
@@ -117,8 +117,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingApprove;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourFinancingApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingApprove, left, comparand);
                     if (fourFinancingApprove == comparand)
                     {
                         return;
@@ -140,8 +140,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingReject;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingReject, left, comparand);
                     if (fourFinancingReject == comparand)
                     {
                         return;
@@ -154,8 +154,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingReject;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourFinancingReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingReject, left, comparand);
                     if (fourFinancingReject == comparand)
                     {
                         return;
@@ -177,8 +177,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerAbolish;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerAbolish, left, comparand);
                     if (fourGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -191,8 +191,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerAbolish;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourGeneralManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerAbolish, left, comparand);
                     if (fourGeneralManagerAbolish == comparand)
                     {
                         return;
@@ -214,8 +214,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerApprove;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerApprove, left, comparand);
                     if (fourGeneralManagerApprove == comparand)
                     {
                         return;
@@ -228,8 +228,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerApprove;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourGeneralManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerApprove, left, comparand);
                     if (fourGeneralManagerApprove == comparand)
                     {
                         return;
@@ -251,8 +251,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerReject;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerReject, left, comparand);
                     if (fourGeneralManagerReject == comparand)
                     {
                         return;
@@ -265,8 +265,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerReject;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourGeneralManagerReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerReject, left, comparand);
                     if (fourGeneralManagerReject == comparand)
                     {
                         return;
@@ -288,8 +288,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManageReject;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManageReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManageReject, left, comparand);
                     if (fourProductManageReject == comparand)
                     {
                         return;
@@ -302,8 +302,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManageReject;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManageReject, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourProductManageReject = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManageReject, left, comparand);
                     if (fourProductManageReject == comparand)
                     {
                         return;
@@ -325,8 +325,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerAbolish;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerAbolish, left, comparand);
                     if (fourProductManagerAbolish == comparand)
                     {
                         return;
@@ -339,8 +339,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerAbolish;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourProductManagerAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerAbolish, left, comparand);
                     if (fourProductManagerAbolish == comparand)
                     {
                         return;
@@ -362,8 +362,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerApprove;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerApprove, left, comparand);
                     if (fourProductManagerApprove == comparand)
                     {
                         return;
@@ -376,8 +376,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourProductManagerApprove;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerApprove, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourProductManagerApprove = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourProductManagerApprove, left, comparand);
                     if (fourProductManagerApprove == comparand)
                     {
                         return;
@@ -399,8 +399,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeSubmit;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeSubmit, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeSubmit, left, comparand);
                     if (fourSubOfficeSubmit == comparand)
                     {
                         return;
@@ -413,8 +413,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeSubmit;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeSubmit, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourSubOfficeSubmit = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeSubmit, left, comparand);
                     if (fourSubOfficeSubmit == comparand)
                     {
                         return;
@@ -436,8 +436,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeUpdate;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeUpdate, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeUpdate, left, comparand);
                     if (fourSubOfficeUpdate == comparand)
                     {
                         return;
@@ -450,8 +450,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubOfficeUpdate;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeUpdate, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourSubOfficeUpdate = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubOfficeUpdate, left, comparand);
                     if (fourSubOfficeUpdate == comparand)
                     {
                         return;
@@ -473,8 +473,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubofficeAbolish;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubofficeAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubofficeAbolish, left, comparand);
                     if (fourSubofficeAbolish == comparand)
                     {
                         return;
@@ -487,8 +487,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourSubofficeAbolish;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubofficeAbolish, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourSubofficeAbolish = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourSubofficeAbolish, left, comparand);
                     if (fourSubofficeAbolish == comparand)
                     {
                         return;
@@ -510,8 +510,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerRejectBack;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerRejectBack, left, comparand);
                     if (fourGeneralManagerRejectBack == comparand)
                     {
                         return;
@@ -524,8 +524,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourGeneralManagerRejectBack;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourGeneralManagerRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourGeneralManagerRejectBack, left, comparand);
                     if (fourGeneralManagerRejectBack == comparand)
                     {
                         return;
@@ -547,8 +547,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingRejectBack;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine((Delegate) comparand, value);
-                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Combine(comparand, value);
+                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingRejectBack, left, comparand);
                     if (fourFinancingRejectBack == comparand)
                     {
                         return;
@@ -561,8 +561,8 @@ namespace Workflow
                 while (true)
                 {
                     EventHandler<FourWorkFlow.FourDocument> comparand = fourFinancingRejectBack;
-                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove((Delegate) comparand, value);
-                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingRejectBack, (EventHandler<FourWorkFlow.FourDocument>) left, comparand);
+                    EventHandler<FourWorkFlow.FourDocument> left = (EventHandler<FourWorkFlow.FourDocument>) Delegate.Remove(comparand, value);
+                    fourFinancingRejectBack = Interlocked.CompareExchange<EventHandler<FourWorkFlow.FourDocument>>(ref this._fourFinancingRejectBack, left, comparand);
                     if (fourFinancingRejectBack == comparand)
                     {
                         return;
