@@ -99,23 +99,23 @@ namespace Workflow
                 _validatedRights("paybill.Apply", ref isCloud, true);
                 if (!isCloud) return;
 
-                string what = "";
+                string payBillXml = "";
                 // Grid column 7 holds the attachment's table name and column 4 its record id.
                 // Every grid scan in this method relies on this column layout.
                 foreach (DataGridViewRow row in dataAccessories.Rows)
                 {
                     if (row.Cells[7].Value.ToString() == "BUS_PayBill")
-                        what += "<params ordersid=\"" + row.Cells[4].Value.ToString() + "\"  />";
+                        payBillXml += "<params ordersid=\"" + row.Cells[4].Value.ToString() + "\"  />";
                 }
                 // If no pay bill is attached, the check is skipped entirely.
-                if (what.Trim().Length > 0)
+                if (payBillXml.Trim().Length > 0)
                 {
                     // Wraps the collected <params ordersid=.../> elements in a gb2312 XML document
                     // for the server call. A result greater than 0 requires the extra right
                     // checked below. That call passes false as its third argument, where every
                     // other right check passes true.
-                    what = "<?xml version=\"1.0\" encoding=\"gb2312\" ?><data>" + what + "</data>";
-                    int ret = PayBill.IsOnePriceQX(what).IsOnePrice;
+                    payBillXml = "<?xml version=\"1.0\" encoding=\"gb2312\" ?><data>" + payBillXml + "</data>";
+                    int ret = PayBill.IsOnePriceQX(payBillXml).IsOnePrice;
                     if (ret > 0)
                     {
                         _validatedRights("paybill.OnePrice", ref isCloud, false);
@@ -216,15 +216,15 @@ namespace Workflow
                         Cursor = Cursors.Default; SetButtonEnabled(true); // the returns below leave the form usable
                         if (businessObj.CurrentlyPerson.IndexOf("<@Many>") >= 0)
                         {
-                            string temp = businessObj.CurrentlyPerson;
-                            temp = temp.Replace("<@Many>", "");
-                            string[] person = temp.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
-                            for (int i = 0; i < person.Length; i++)
+                            string receivers = businessObj.CurrentlyPerson;
+                            receivers = receivers.Replace("<@Many>", "");
+                            string[] receiverList = receivers.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
+                            for (int i = 0; i < receiverList.Length; i++)
                             {
                                 // The check is a substring match. Choosing any recipient who is
                                 // also one of the current co-approvers is refused, because the
                                 // flow could not resolve a single next target.
-                                if (cfrmWorkflow_WorkflowObject.CurrentlyPerson.IndexOf(person[i]) >= 0)
+                                if (cfrmWorkflow_WorkflowObject.CurrentlyPerson.IndexOf(receiverList[i]) >= 0)
                                 {
                                     MessageBox.Show("你所选择的送达人中有同级指向，流程将由于不能确定唯一指向而无法流转！", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                     return;
@@ -261,8 +261,8 @@ namespace Workflow
                         // refreshed and the form closes without recording anything.
                         if (oldWorkflowObject.State == 2 || oldWorkflowObject.State == 4 || oldWorkflowObject.State == 6 || oldWorkflowObject.State == 8)
                         {
-                            string temp = @"belretraPurchaseApply::" + businessObj.WorkflowID;
-                            RefurbishList(temp);
+                            string message = @"belretraPurchaseApply::" + businessObj.WorkflowID;
+                            RefurbishList(message);
                             this.Close();
                             return;
                         }
@@ -304,8 +304,8 @@ namespace Workflow
                                     businessObj.SourcePerson = cfrmWorkflow_WorkflowObject.SourcePerson;
                                     businessObj.State = 17;
                                     businessObj.Save(true);
-                                    string temp = @"belretraPurchaseApply::" + businessObj.WorkflowID;
-                                    RefurbishList(temp);
+                                    string message = @"belretraPurchaseApply::" + businessObj.WorkflowID;
+                                    RefurbishList(message);
                                     this.Close();
                                     return;
                                 }
@@ -342,22 +342,22 @@ namespace Workflow
                             // Merges every approver's chosen recipients into a distinct set.
                             // Entries are split on "#" and then on "$".
                             string person = businessObj.MoreWorkMapptingMoreCurrent.Replace("<@Many>", ""); ;
-                            string[] sut = person.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] choices = person.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
                             DataTable dt = new DataTable();
                             dt.Columns.Add("temp");
-                            for (int i = 0; i < sut.Length; i++)
+                            for (int i = 0; i < choices.Length; i++)
                             {
-                                if (sut[i].IndexOf("$") >= 0)
+                                if (choices[i].IndexOf("$") >= 0)
                                 {
-                                    string[] sut2 = sut[i].Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
-                                    for (int j = 0; j < sut2.Length; j++)
+                                    string[] chosen = choices[i].Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
+                                    for (int j = 0; j < chosen.Length; j++)
                                     {
-                                        dt.Rows.Add(new string[] { sut2[j] });
+                                        dt.Rows.Add(new string[] { chosen[j] });
                                     }
                                 }
                                 else
                                 {
-                                    dt.Rows.Add(new string[] { sut[i] });
+                                    dt.Rows.Add(new string[] { choices[i] });
                                 }
                             }
                             DataTable tempDt = new DataTable();
@@ -408,23 +408,23 @@ namespace Workflow
                             #region 通知其他审核人
                             // The message fields are separated by "::". "Null" is passed in the
                             // third position.
-                            string temp = @"belretraPurchaseApply::" + businessObj.WorkflowID + @"::Null::" + businessObj.StartPerson + @"::" + cfrmWorkflow_LoginID;
-                            SendInfo(temp);
-                            string to = "";
+                            string message = @"belretraPurchaseApply::" + businessObj.WorkflowID + @"::Null::" + businessObj.StartPerson + @"::" + cfrmWorkflow_LoginID;
+                            SendInfo(message);
+                            string adminPersons = "";
                             foreach (Admins admin in _admins)
                             {
                                 // Administrator ids are joined as "id$" and reused as the
                                 // monitoring AdminId.
-                                to = to + admin.JID + "$";
+                                adminPersons = adminPersons + admin.JID + "$";
                             }
-                            SendAdminInfo(to, _startWorkName + @"于" + DateTime.Now + "批准了编号为：" + businessObj.WFSign + ",申请人为：" + cfrmWorkflow_WorkflowObject.StartPersonList[businessObj.StartPerson] + ",名为:" + cfrmWorkflow_WorkflowObject.BusinessObject.BusinessName + "的流程");
+                            SendAdminInfo(adminPersons, _startWorkName + @"于" + DateTime.Now + "批准了编号为：" + businessObj.WFSign + ",申请人为：" + cfrmWorkflow_WorkflowObject.StartPersonList[businessObj.StartPerson] + ",名为:" + cfrmWorkflow_WorkflowObject.BusinessObject.BusinessName + "的流程");
                             // Monitoring is updated only when NodeConfig is empty or its first
                             // entry's Sign1 is not "1". On this parked path isEnd is always false.
                             if (cfrmWorkflow_WorkflowObject.NodeConfig.Count <= 0 || cfrmWorkflow_WorkflowObject.NodeConfig[0].Sign1 != @"1")
                             {
                                 string messageTypes = "";
                                 GetFlowEnd(businessObj, out messageTypes);
-                                WorkflowMonitoringStatic.SetWorkflowList(historyTransmit: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), messageTypes: messageTypes, isEnd: false, AdminId: to);
+                                WorkflowMonitoringStatic.SetWorkflowList(historyTransmit: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), messageTypes: messageTypes, isEnd: false, AdminId: adminPersons);
                             }
                             #endregion
                             //审批订单
@@ -546,20 +546,20 @@ namespace Workflow
                                     }
                                     // Recipient ids are normalised to "a$b$". A single id gets a
                                     // trailing "$", and the "<@Many>" prefix is stripped.
-                                    string what2 = "";
+                                    string receivers = "";
                                     if (businessObj.CurrentlyPerson.IndexOf("<@Many>") >= 0)
                                     {
-                                        what2 = businessObj.CurrentlyPerson.Replace("<@Many>", "");
+                                        receivers = businessObj.CurrentlyPerson.Replace("<@Many>", "");
                                     }
                                     else
                                     {
-                                        what2 = businessObj.CurrentlyPerson + "$";
+                                        receivers = businessObj.CurrentlyPerson + "$";
                                     }
 
-                                    DataTable dt2 = null;
+                                    DataTable productRights = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_getProductRighsts(what2);
+                                        productRights = (DataTable)_getProductRighsts(receivers);
                                     }
                                     catch (Exception eqw)
                                     {
@@ -577,7 +577,7 @@ namespace Workflow
                                     // Maps product id (column 0) to responsible person (column 1)
                                     // for the chosen recipients.
                                     var proPurhaseIdea = new Hashtable();
-                                    foreach (DataRow row in dt2.Rows)
+                                    foreach (DataRow row in productRights.Rows)
                                     {
                                         proPurhaseIdea[row[0].ToString()] = row[1].ToString();
                                     }
@@ -629,9 +629,9 @@ namespace Workflow
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
+                                                if (("$" + receivers).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
-                                                    what2 = what2 + limit.Workperson + "$";
+                                                    receivers = receivers + limit.Workperson + "$";
                                                 }
                                                 if (limit.Workremark.IndexOf("$") >= 0)
                                                 {
@@ -666,13 +666,13 @@ namespace Workflow
                                             count++;
                                         }
                                     }
-                                    string[] ssss = what2.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
+                                    string[] receiverList = receivers.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
                                     // Both conditions must hold. Every product needs a person, and
                                     // the number of distinct people must equal the number of
                                     // recipients. For example, P1→A and P2→B with recipients
                                     // "A$B$" gives 2==2 and count 2==2, so it passes. Adding a
                                     // recipient C who owns nothing gives 3≠2, which fails.
-                                    if (ssss.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
+                                    if (receiverList.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
                                     {
                                         Cursor = Cursors.Default;
                                         SetButtonEnabled(true);
@@ -1079,19 +1079,19 @@ namespace Workflow
                                         MessageBox.Show(er.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         return;
                                     }
-                                    string what2 = "";
+                                    string receivers = "";
                                     if (businessObj.CurrentlyPerson.IndexOf("<@Many>") >= 0)
                                     {
-                                        what2 = businessObj.CurrentlyPerson.Replace("<@Many>", "");
+                                        receivers = businessObj.CurrentlyPerson.Replace("<@Many>", "");
                                     }
                                     else
                                     {
-                                        what2 = businessObj.CurrentlyPerson + "$";
+                                        receivers = businessObj.CurrentlyPerson + "$";
                                     }
-                                    DataTable dt2 = null;
+                                    DataTable productRights = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_getProductRighsts(what2);
+                                        productRights = (DataTable)_getProductRighsts(receivers);
                                     }
                                     catch (Exception eqw)
                                     {
@@ -1107,7 +1107,7 @@ namespace Workflow
                                         return;
                                     }
                                     var proPurhaseIdea = new Hashtable();
-                                    foreach (DataRow row in dt2.Rows)
+                                    foreach (DataRow row in productRights.Rows)
                                     {
                                         proPurhaseIdea[row[0].ToString()] = row[1].ToString();
                                     }
@@ -1152,9 +1152,9 @@ namespace Workflow
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
+                                                if (("$" + receivers).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
-                                                    what2 = what2 + limit.Workperson + "$";
+                                                    receivers = receivers + limit.Workperson + "$";
                                                 }
                                                 if (limit.Workremark.IndexOf("$") >= 0)
                                                 {
@@ -1186,8 +1186,8 @@ namespace Workflow
                                             count++;
                                         }
                                     }
-                                    string[] ssss = what2.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
-                                    if (ssss.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
+                                    string[] receiverList = receivers.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
+                                    if (receiverList.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
                                     {
                                         Cursor = Cursors.Default;
                                         SetButtonEnabled(true);
@@ -1300,19 +1300,19 @@ namespace Workflow
                                         MessageBox.Show(er.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         return;
                                     }
-                                    string what2 = "";
+                                    string receivers = "";
                                     if (businessObj.CurrentlyPerson.IndexOf("<@Many>") >= 0)
                                     {
-                                        what2 = businessObj.CurrentlyPerson.Replace("<@Many>", "");
+                                        receivers = businessObj.CurrentlyPerson.Replace("<@Many>", "");
                                     }
                                     else
                                     {
-                                        what2 = businessObj.CurrentlyPerson + "$";
+                                        receivers = businessObj.CurrentlyPerson + "$";
                                     }
-                                    DataTable dt2 = null;
+                                    DataTable productRights = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_getProductRighsts(what2);
+                                        productRights = (DataTable)_getProductRighsts(receivers);
                                     }
                                     catch (Exception eqw)
                                     {
@@ -1328,7 +1328,7 @@ namespace Workflow
                                         return;
                                     }
                                     var proPurhaseIdea = new Hashtable();
-                                    foreach (DataRow row in dt2.Rows)
+                                    foreach (DataRow row in productRights.Rows)
                                     {
                                         proPurhaseIdea[row[0].ToString()] = row[1].ToString();
                                     }
@@ -1373,9 +1373,9 @@ namespace Workflow
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
+                                                if (("$" + receivers).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
-                                                    what2 = what2 + limit.Workperson + "$";
+                                                    receivers = receivers + limit.Workperson + "$";
                                                 }
                                                 if (limit.Workremark.IndexOf("$") >= 0)
                                                 {
@@ -1407,8 +1407,8 @@ namespace Workflow
                                             count++;
                                         }
                                     }
-                                    string[] ssss = what2.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
-                                    if (ssss.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
+                                    string[] receiverList = receivers.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
+                                    if (receiverList.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
                                     {
                                         Cursor = Cursors.Default;
                                         SetButtonEnabled(true);
@@ -1622,19 +1622,19 @@ namespace Workflow
                                         MessageBox.Show(er.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                         return;
                                     }
-                                    string what2 = "";
+                                    string receivers = "";
                                     if (businessObj.CurrentlyPerson.IndexOf("<@Many>") >= 0)
                                     {
-                                        what2 = businessObj.CurrentlyPerson.Replace("<@Many>", "");
+                                        receivers = businessObj.CurrentlyPerson.Replace("<@Many>", "");
                                     }
                                     else
                                     {
-                                        what2 = businessObj.CurrentlyPerson + "$";
+                                        receivers = businessObj.CurrentlyPerson + "$";
                                     }
-                                    DataTable dt2 = null;
+                                    DataTable productRights = null;
                                     try
                                     {
-                                        dt2 = (DataTable)_getProductRighsts(what2);
+                                        productRights = (DataTable)_getProductRighsts(receivers);
                                     }
                                     catch (Exception eqw)
                                     {
@@ -1650,7 +1650,7 @@ namespace Workflow
                                         return;
                                     }
                                     var proPurhaseIdea = new Hashtable();
-                                    foreach (DataRow row in dt2.Rows)
+                                    foreach (DataRow row in productRights.Rows)
                                     {
                                         proPurhaseIdea[row[0].ToString()] = row[1].ToString();
                                     }
@@ -1695,9 +1695,9 @@ namespace Workflow
                                         {
                                             if (limit.Rolevalue.ToUpper() == "CHZ" && limit.Sign1 == "1")
                                             {
-                                                if (("$" + what2).IndexOf("$" + limit.Workperson + "$") < 0)
+                                                if (("$" + receivers).IndexOf("$" + limit.Workperson + "$") < 0)
                                                 {
-                                                    what2 = what2 + limit.Workperson + "$";
+                                                    receivers = receivers + limit.Workperson + "$";
                                                 }
                                                 if (limit.Workremark.IndexOf("$") >= 0)
                                                 {
@@ -1729,8 +1729,8 @@ namespace Workflow
                                             count++;
                                         }
                                     }
-                                    string[] ssss = what2.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
-                                    if (ssss.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
+                                    string[] receiverList = receivers.Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
+                                    if (receiverList.Length != proPurhasePerson.Count || count != forLimitProduct.Count)
                                     {
                                         Cursor = Cursors.Default;
                                         SetButtonEnabled(true);
@@ -1952,14 +1952,14 @@ namespace Workflow
                     #region 通知管理员新批准的流程
                     // The workflow event has already been raised at this point. Notification
                     // failures are only logged, and they do not undo the approval.
-                    string to2 = "";
+                    string admins = "";
                     try
                     {
                         foreach (Admins admin in _admins)
                         {
-                            to2 = to2 + admin.JID + "$";
+                            admins = admins + admin.JID + "$";
                         }
-                        SendAdminInfo(to2, _startWorkName + @"于" + DateTime.Now + "批准了编号为：" + businessObj.WFSign + ",申请人为：" + cfrmWorkflow_WorkflowObject.StartPersonList[businessObj.StartPerson] + ",名为:" + cfrmWorkflow_WorkflowObject.BusinessObject.BusinessName + "的流程");
+                        SendAdminInfo(admins, _startWorkName + @"于" + DateTime.Now + "批准了编号为：" + businessObj.WFSign + ",申请人为：" + cfrmWorkflow_WorkflowObject.StartPersonList[businessObj.StartPerson] + ",名为:" + cfrmWorkflow_WorkflowObject.BusinessObject.BusinessName + "的流程");
                     }
                     catch (Exception er)
                     {
@@ -1978,7 +1978,7 @@ namespace Workflow
                         {
                             string messageTypes = "";
                             bool isEnd = GetFlowEnd(businessObj, out messageTypes);
-                            WorkflowMonitoringStatic.SetWorkflowList(historyTransmit: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), messageTypes: messageTypes, isEnd: isEnd, AdminId: to2);
+                            WorkflowMonitoringStatic.SetWorkflowList(historyTransmit: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), messageTypes: messageTypes, isEnd: isEnd, AdminId: admins);
                         }
                     }
                     catch (Exception er)
