@@ -89,14 +89,14 @@ namespace Workflow
       private void btnReject_Click(object sender, System.EventArgs e)
       {
           // Cashier (CHUNA) rejection of a cgsq-prefixed flow must first have both the
-          // purchase-application and the pay-bill proxies agree; if either reports failure,
+          // purchase-application and the pay-bill rights checks pass; if either reports failure,
           // nothing below runs and the flow stays where it is.
           if (cfrmWorkflow_WorkflowObject.BusinessObject.TypeSign.ToLower().IndexOf("cgsq") == 0 && cfrmWorkflow_WorkflowObject.RoleValue.ToUpper() == "CHUNA")
           {
               bool success = false;
 
               // success is passed by ref and set by the handler; it starts false so an unhandled
-              // proxy call counts as a refusal.
+              // rights check counts as a refusal.
               _validatedRights("cgsqd.OppositionApply", ref success, true);
               if (!success)
               {
@@ -112,7 +112,7 @@ namespace Workflow
               }
           }
 
-          // jklc-prefixed flows rejected by the cashier need only the pay-bill proxy to agree.
+          // jklc-prefixed flows rejected by the cashier need only the pay-bill rights check to pass.
           if (cfrmWorkflow_WorkflowObject.BusinessObject.TypeSign.ToLower().IndexOf("jklc") == 0 && cfrmWorkflow_WorkflowObject.RoleValue.ToUpper() == "CHUNA")
           {
               bool success = false;
@@ -163,7 +163,7 @@ namespace Workflow
                   {
                       bool success = false;
 
-                      // The proxy can veto the chosen branch; on failure the click ends before the
+                      // The rights check can veto the chosen branch; on failure the click ends before the
                       // cursor or buttons are touched.
                       _validatedRights("worklfow.ReturnStart", ref success, true);
 
