@@ -263,7 +263,7 @@ namespace Workflow
                 palComboBox.Visible = false;
                 return;
             }
-            try { AnimateWindow(palComboBox.Handle, 100, 4); } catch (EntryPointNotFoundException) { } // mono 没有 user32
+            try { AnimateWindow(palComboBox.Handle, 100, AW_VER_POSITIVE); } catch (EntryPointNotFoundException) { } // mono 没有 user32
             palComboBox.Visible = true;
         }
         #endregion

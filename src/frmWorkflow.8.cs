@@ -941,9 +941,9 @@ namespace Workflow
 
       private void linkaccessories_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
       {
-          // The panel is animated in over 500 ms with flag 1, and its child controls are repainted
+          // The panel is animated in over 500 ms with AW_HOR_POSITIVE, and its child controls are repainted
           // before it is marked visible.
-          try { AnimateWindow(panel1.Handle, 500, 1); } catch (EntryPointNotFoundException) { } // mono 没有 user32
+          try { AnimateWindow(panel1.Handle, 500, AW_HOR_POSITIVE); } catch (EntryPointNotFoundException) { } // mono 没有 user32
           label6.Refresh();
           line1.Refresh();
           linkFile.Refresh();
