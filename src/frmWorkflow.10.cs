@@ -320,13 +320,13 @@ namespace Workflow
                 {
                     throw new Exception("送达人中含有登录人");
                 }
-                WorkflowObject wkj = new WorkflowObject();
-                wkj.CurrentlyPerson = paramNextPerson; // 表示传递下一个
-                wkj.FromPerson = cfrmWorkflow_LoginID;
-                wkj.StartPerson = cfrmWorkflow_LoginID;  // 表示启动流程人 
-                wkj.StartWorkPerson = _NotFormObject.StartWorkPerson;  // 表示启动流程人 
-                wkj.SourcePerson = cfrmWorkflow_LoginID;  // 表示启动流程原始人 
-                wkj.AccessoryTableNmae = paramFKID == null ? "$" : paramFKID + "$";  // 附件相关表名字
+                WorkflowObject wfObject = new WorkflowObject();
+                wfObject.CurrentlyPerson = paramNextPerson; // 表示传递下一个
+                wfObject.FromPerson = cfrmWorkflow_LoginID;
+                wfObject.StartPerson = cfrmWorkflow_LoginID;  // 表示启动流程人 
+                wfObject.StartWorkPerson = _NotFormObject.StartWorkPerson;  // 表示启动流程人 
+                wfObject.SourcePerson = cfrmWorkflow_LoginID;  // 表示启动流程原始人 
+                wfObject.AccessoryTableNmae = paramFKID == null ? "$" : paramFKID + "$";  // 附件相关表名字
                 // 附件列表
                 if (paramContent != null)
                 {
@@ -334,83 +334,83 @@ namespace Workflow
                     for (int i = 0; i < paramContent.Count; i++)
                     {
                         string[] strCont = (string[])paramContent[i];
-                        Accessories temp = new Accessories();
-                        temp.Type = strCont[0];
-                        temp.Name = strCont[1];
-                        temp.Foreignkey = strCont[2];
-                        temp.Worktime = DateTime.Now;
-                        temp.Ftpid = 0;
-                        temp.MappingTable = strCont[3];
-                        temp.IsUpload = "0";
-                        temp.Reason = strCont[4];
-                        alList.Add(temp);
+                        Accessories accessory = new Accessories();
+                        accessory.Type = strCont[0];
+                        accessory.Name = strCont[1];
+                        accessory.Foreignkey = strCont[2];
+                        accessory.Worktime = DateTime.Now;
+                        accessory.Ftpid = 0;
+                        accessory.MappingTable = strCont[3];
+                        accessory.IsUpload = "0";
+                        accessory.Reason = strCont[4];
+                        alList.Add(accessory);
                     }
-                    wkj.AccessoriesLists = alList;
+                    wfObject.AccessoriesLists = alList;
                 }
-                wkj.Remark = paramRemark == null ? "" : paramRemark; // 内容
-                wkj.ApplyDatetime = DateTime.Now.ToString(); // 申请起点时间
-                wkj.ApplyUpdatedatetime = DateTime.Now.ToString(); // 申请修改时间时间
-                wkj.Enddatetime = paramEndTime.ToString(); // 结束时间
+                wfObject.Remark = paramRemark == null ? "" : paramRemark; // 内容
+                wfObject.ApplyDatetime = DateTime.Now.ToString(); // 申请起点时间
+                wfObject.ApplyUpdatedatetime = DateTime.Now.ToString(); // 申请修改时间时间
+                wfObject.Enddatetime = paramEndTime.ToString(); // 结束时间
                 // 根据业务来判断各级审批时间
                 if (_NotFormObject.BusinessObject.FolwType == "0")
                 {
                     // 每个节点的持续时间
                     double dbTotalTime = (paramEndTime - DateTime.Now).TotalMinutes / 4;
                     // 第一级审批时间
-                    wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
+                    wfObject.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
                     // 第二级审批时间
-                    wkj.GeneralManagerdatetime = DateTime.Parse(wkj.ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    wfObject.GeneralManagerdatetime = DateTime.Parse(wfObject.ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
                     // 第三级审批时间
-                    wkj.Financingdatetime = DateTime.Parse(wkj.GeneralManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    wfObject.Financingdatetime = DateTime.Parse(wfObject.GeneralManagerdatetime).AddMinutes(dbTotalTime).ToString();
                 }
                 else if (_NotFormObject.BusinessObject.FolwType == "2")
                 {
                     // 每个节点的持续时间
                     double dbTotalTime = (paramEndTime - DateTime.Now).TotalMinutes / 2;
-                    wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
-                    wkj.GeneralManagerdatetime = DateTime.Now.ToString();
-                    wkj.Financingdatetime = DateTime.Now.ToString();
+                    wfObject.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
+                    wfObject.GeneralManagerdatetime = DateTime.Now.ToString();
+                    wfObject.Financingdatetime = DateTime.Now.ToString();
                 }
                 else if (_NotFormObject.BusinessObject.FolwType == "3")
                 {
                     // 每个节点的持续时间
                     double dbTotalTime = (paramEndTime - DateTime.Now).TotalMinutes / 3;
-                    wkj.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
-                    wkj.GeneralManagerdatetime = DateTime.Parse(wkj.ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
-                    wkj.Financingdatetime = DateTime.Now.ToString();
+                    wfObject.ProductManagerdatetime = DateTime.Now.AddMinutes(dbTotalTime).ToString();
+                    wfObject.GeneralManagerdatetime = DateTime.Parse(wfObject.ProductManagerdatetime).AddMinutes(dbTotalTime).ToString();
+                    wfObject.Financingdatetime = DateTime.Now.ToString();
                 }
                 else if (_NotFormObject.BusinessObject.FolwType == "1")
                 {
-                    wkj.Enddatetime = paramEndTime.ToString(); // 结束时间
+                    wfObject.Enddatetime = paramEndTime.ToString(); // 结束时间
                     // 第一级审批时间
-                    wkj.ProductManagerdatetime = paramEndTime.ToString();
+                    wfObject.ProductManagerdatetime = paramEndTime.ToString();
                     // 第二级审批时间
-                    wkj.GeneralManagerdatetime = DateTime.Now.ToString();
+                    wfObject.GeneralManagerdatetime = DateTime.Now.ToString();
                     // 第三级审批时间
-                    wkj.Financingdatetime = DateTime.Now.ToString();
+                    wfObject.Financingdatetime = DateTime.Now.ToString();
                 }
-                wkj.BusinessID = cfrmWorkflow_BusinessID;
-                wkj.CompanyID = this._CompanyID;
-                wkj.NextPersion = paramNextPerson;
-                wkj.LoginID = cfrmWorkflow_LoginID;
-                wkj.WFSign = _NotFormObject.WFSign;
-                wkj.State = 0;
-                wkj.WorkflowType = int.Parse(_NotFormObject.BusinessObject.FolwType);
+                wfObject.BusinessID = cfrmWorkflow_BusinessID;
+                wfObject.CompanyID = this._CompanyID;
+                wfObject.NextPersion = paramNextPerson;
+                wfObject.LoginID = cfrmWorkflow_LoginID;
+                wfObject.WFSign = _NotFormObject.WFSign;
+                wfObject.State = 0;
+                wfObject.WorkflowType = int.Parse(_NotFormObject.BusinessObject.FolwType);
                 if (_NotFormObject.BusinessObject.FolwType == "0")
                 {
                     // 初始化工作流参数
-                    Type wtKPI = typeof(WFPurchaseApply);
-                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    Type type = typeof(WFPurchaseApply);
+                    workflowinstance = workflowruntime.CreateWorkflow(type);
                     // 初始化工作流参数
-                    WfPurchaseDocumentArgs pargs = new WfPurchaseDocumentArgs(workflowinstance.InstanceId);
-                    wkj.WorkflowID = workflowinstance.InstanceId;
-                    pargs.CommonObject = wkj;
+                    WfPurchaseDocumentArgs purchaseArgs = new WfPurchaseDocumentArgs(workflowinstance.InstanceId);
+                    wfObject.WorkflowID = workflowinstance.InstanceId;
+                    purchaseArgs.CommonObject = wfObject;
                     workflowinstance.Start();
-                    pargs.WaitForIdle = true;
+                    purchaseArgs.WaitForIdle = true;
                     // 开始工作流
                     try
                     {
-                        SubOfficeSubmit(null, pargs);
+                        SubOfficeSubmit(null, purchaseArgs);
                     }
                     catch (Exception ex)
                     {
@@ -424,18 +424,18 @@ namespace Workflow
                 else if (_NotFormObject.BusinessObject.FolwType == "1")
                 {
                     // 初始化工作流参数
-                    Type wtKPI = typeof(WFTellSecret);
-                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    Type type = typeof(WFTellSecret);
+                    workflowinstance = workflowruntime.CreateWorkflow(type);
                     // 初始化工作流参数
-                    TellScretDocument children = new TellScretDocument(workflowinstance.InstanceId);
-                    wkj.WorkflowID = workflowinstance.InstanceId;
-                    children.CommonObject = wkj;
+                    TellScretDocument tellArgs = new TellScretDocument(workflowinstance.InstanceId);
+                    wfObject.WorkflowID = workflowinstance.InstanceId;
+                    tellArgs.CommonObject = wfObject;
                     workflowinstance.Start();
-                    children.WaitForIdle = true;
+                    tellArgs.WaitForIdle = true;
                     // 开始工作流
                     try
                     {
-                        TellSubOfficeSubmit(null, children);
+                        TellSubOfficeSubmit(null, tellArgs);
                     }
                     catch (Exception ex)
                     {
@@ -449,19 +449,19 @@ namespace Workflow
                 else if (_NotFormObject.BusinessObject.FolwType == "2")
                 {
                     // 初始化工作流参数
-                    Type wtKPI = typeof(CommonlyMode.WFCommonly);
-                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    Type type = typeof(CommonlyMode.WFCommonly);
+                    workflowinstance = workflowruntime.CreateWorkflow(type);
                     // 初始化工作流参数
-                    CommonlyMode.CommonlyDocument children = new CommonlyDocument(workflowinstance.InstanceId);
-                    wkj.WorkflowID = workflowinstance.InstanceId;
-                    children.CommonObject = wkj;
-                    wkj.GeneralManagerdatetime = wkj.Enddatetime;
+                    CommonlyMode.CommonlyDocument commonlyArgs = new CommonlyDocument(workflowinstance.InstanceId);
+                    wfObject.WorkflowID = workflowinstance.InstanceId;
+                    commonlyArgs.CommonObject = wfObject;
+                    wfObject.GeneralManagerdatetime = wfObject.Enddatetime;
                     workflowinstance.Start();
-                    children.WaitForIdle = true;
+                    commonlyArgs.WaitForIdle = true;
                     // 开始工作流
                     try
                     {
-                        CommSubOfficeSubmit(null, children);
+                        CommSubOfficeSubmit(null, commonlyArgs);
                     }
                     catch (Exception ex)
                     {
@@ -475,18 +475,18 @@ namespace Workflow
                 else if (_NotFormObject.BusinessObject.FolwType == "3")
                 {
                     // 初始化工作流参数
-                    Type wtKPI = typeof(FourWorkFlow.WFFour);
-                    workflowinstance = workflowruntime.CreateWorkflow(wtKPI);
+                    Type type = typeof(FourWorkFlow.WFFour);
+                    workflowinstance = workflowruntime.CreateWorkflow(type);
                     // 初始化工作流参数
-                    FourWorkFlow.FourDocument children = new FourDocument(workflowinstance.InstanceId);
-                    wkj.WorkflowID = workflowinstance.InstanceId;
-                    children.CommonObject = wkj;
+                    FourWorkFlow.FourDocument fourArgs = new FourDocument(workflowinstance.InstanceId);
+                    wfObject.WorkflowID = workflowinstance.InstanceId;
+                    fourArgs.CommonObject = wfObject;
                     workflowinstance.Start();
-                    children.WaitForIdle = true;
+                    fourArgs.WaitForIdle = true;
                     // 开始工作流
                     try
                     {
-                        _fourSubOfficeSubmit(null, children);
+                        _fourSubOfficeSubmit(null, fourArgs);
                     }
                     catch (Exception ex)
                     {
@@ -499,7 +499,7 @@ namespace Workflow
                 }
                 try
                 {
-                    SubscriberList sl = SubscriberList.GetSubscriberList(wkj.BusinessID, wkj.StartPerson, _CompanyID, wkj.WFSign);
+                    SubscriberList sl = SubscriberList.GetSubscriberList(wfObject.BusinessID, wfObject.StartPerson, _CompanyID, wfObject.WFSign);
                     string toAdmin = "";
                     // 发送短信通知所有管理自己
                     foreach (Subscriber so in sl)
@@ -511,13 +511,13 @@ namespace Workflow
                         toAdmin = toAdmin + kc.JID + "$";
                     }
 
-                    SendAdminInfo(toAdmin, _startWorkName + "于" + wkj.ApplyDatetime + "启动了一条编号为：" + wkj.WFSign + "，名为：" + this.Text + "的流程");
+                    SendAdminInfo(toAdmin, _startWorkName + "于" + wfObject.ApplyDatetime + "启动了一条编号为：" + wfObject.WFSign + "，名为：" + this.Text + "的流程");
 
-                    string NotTime = wkj.WorkflowType == 1 ? wkj.Enddatetime : wkj.ProductManagerdatetime;
+                    string NotTime = wfObject.WorkflowType == 1 ? wfObject.Enddatetime : wfObject.ProductManagerdatetime;
 
                     if (IsMonitoring)
                     {
-                        WorkflowMonitoringStatic.SetWorkflowList(wkj.WorkflowID.ToString(), wkj.CurrentlyPerson, NotTime, false, toAdmin);
+                        WorkflowMonitoringStatic.SetWorkflowList(wfObject.WorkflowID.ToString(), wfObject.CurrentlyPerson, NotTime, false, toAdmin);
                     }
                     Close();
                 }
