@@ -477,11 +477,11 @@ namespace Workflow
                         // loads the instance by ID, and if that throws, no event is raised and
                         // nothing is saved.
                         workflowinstance = workflowruntime.CreateWorkflow(type);
-                        WfPurchaseDocumentArgs wfpargsnull = new WfPurchaseDocumentArgs(businessObj.WorkflowID);
-                        wfpargsnull.CommonObject = businessObj;
+                        WfPurchaseDocumentArgs purchaseArgs = new WfPurchaseDocumentArgs(businessObj.WorkflowID);
+                        purchaseArgs.CommonObject = businessObj;
                         // WaitForIdle is set on every event argument here, so the event waits for
                         // the workflow to settle before the form goes on.
-                        wfpargsnull.WaitForIdle = true;
+                        purchaseArgs.WaitForIdle = true;
                         try
                         {
                             workflowruntime.GetWorkflow(businessObj.WorkflowID);
@@ -702,7 +702,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             // Only EventDeliveryFailedException is caught here. Any other
                             // exception from the event is not handled in this method.
-                            try { SubOfficeUpdate(null, wfpargsnull); }
+                            try { SubOfficeUpdate(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -772,7 +772,7 @@ namespace Workflow
                             }
                             #endregion
                             businessObj.State = 1;
-                            try { ProductManagerApprove(null, wfpargsnull); }
+                            try { ProductManagerApprove(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -792,7 +792,7 @@ namespace Workflow
                             // its starter.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { ProductManagerAbolish(null, wfpargsnull); }
+                            try { ProductManagerAbolish(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -848,7 +848,7 @@ namespace Workflow
                             #endregion
                             // Approval from the first review to final approval: state 3.
                             businessObj.State = 3;
-                            try { GeneralManagerApprove(null, wfpargsnull); }
+                            try { GeneralManagerApprove(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -867,7 +867,7 @@ namespace Workflow
                             // Reject from final approval: state 10, sent back to the starter.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { GeneralManagerAbolish(null, wfpargsnull); }
+                            try { GeneralManagerAbolish(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -922,7 +922,7 @@ namespace Workflow
                             #endregion
                             // Approval from final approval to post-processing: state 5.
                             businessObj.State = 5;
-                            try { FinancingApprove(null, wfpargsnull); }
+                            try { FinancingApprove(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -942,7 +942,7 @@ namespace Workflow
                             // even though the document is being approved.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { FinancingAbolish(null, wfpargsnull); }
+                            try { FinancingAbolish(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -963,7 +963,7 @@ namespace Workflow
                             // starter.
                             businessObj.State = 7;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { CashierApprove(null, wfpargsnull); }
+                            try { CashierApprove(null, purchaseArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -983,9 +983,9 @@ namespace Workflow
                     {
                         Type type = typeof(WFTellSecret);
                         workflowinstance = workflowruntime.CreateWorkflow(type);
-                        TellScretDocument workFlowArgsNull = new TellScretDocument(businessObj.WorkflowID);
-                        workFlowArgsNull.CommonObject = businessObj;
-                        workFlowArgsNull.WaitForIdle = true;
+                        TellScretDocument tellArgs = new TellScretDocument(businessObj.WorkflowID);
+                        tellArgs.CommonObject = businessObj;
+                        tellArgs.WaitForIdle = true;
                         try
                         {
                             workflowruntime.GetWorkflow(businessObj.WorkflowID);
@@ -1024,7 +1024,7 @@ namespace Workflow
                             businessObj.Log = cfrmWorkflow_ReviewIdea;
                             try
                             {
-                                TellProductManagerApprove(null, workFlowArgsNull);
+                                TellProductManagerApprove(null, tellArgs);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1215,7 +1215,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             try
                             {
-                                TellSubOfficeUpdate(null, workFlowArgsNull);
+                                TellSubOfficeUpdate(null, tellArgs);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1237,9 +1237,9 @@ namespace Workflow
                     {
                         Type type = typeof(WFCommonly);
                         workflowinstance = workflowruntime.CreateWorkflow(type);
-                        CommonlyDocument workFlowArgsNull = new CommonlyDocument(businessObj.WorkflowID);
-                        workFlowArgsNull.CommonObject = businessObj;
-                        workFlowArgsNull.WaitForIdle = true;
+                        CommonlyDocument commonlyArgs = new CommonlyDocument(businessObj.WorkflowID);
+                        commonlyArgs.CommonObject = businessObj;
+                        commonlyArgs.WaitForIdle = true;
                         try
                         {
                             workflowruntime.GetWorkflow(businessObj.WorkflowID);
@@ -1435,7 +1435,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             try
                             {
-                                CommSubOfficeUpdate(null, workFlowArgsNull);
+                                CommSubOfficeUpdate(null, commonlyArgs);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1501,7 +1501,7 @@ namespace Workflow
                             }
                             #endregion
                             businessObj.State = 1;
-                            try { CommProductManagerApprove(null, workFlowArgsNull); }
+                            try { CommProductManagerApprove(null, commonlyArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1522,7 +1522,7 @@ namespace Workflow
                             _PayBillIsEncrypt = false;
                             _PurchaseOrderApply = true;
                             businessObj.State = 10;
-                            try { CommProductManagerAbolish(null, workFlowArgsNull); }
+                            try { CommProductManagerAbolish(null, commonlyArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1540,7 +1540,7 @@ namespace Workflow
                         {
                             // Second approval: state 3.
                             businessObj.State = 3;
-                            try { CommGeneralManagerApprove(null, workFlowArgsNull); }
+                            try { CommGeneralManagerApprove(null, commonlyArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1561,9 +1561,9 @@ namespace Workflow
                     {
                         Type type = typeof(WFFour);
                         workflowinstance = workflowruntime.CreateWorkflow(type);
-                        FourDocument workFlowArgsNull = new FourDocument(businessObj.WorkflowID);
-                        workFlowArgsNull.CommonObject = businessObj;
-                        workFlowArgsNull.WaitForIdle = true;
+                        FourDocument fourArgs = new FourDocument(businessObj.WorkflowID);
+                        fourArgs.CommonObject = businessObj;
+                        fourArgs.WaitForIdle = true;
                         try
                         {
                             workflowruntime.GetWorkflow(businessObj.WorkflowID);
@@ -1757,7 +1757,7 @@ namespace Workflow
                             businessObj.Log = businessObj.Remark;
                             try
                             {
-                                _fourSubOfficeUpdate(null, workFlowArgsNull);
+                                _fourSubOfficeUpdate(null, fourArgs);
                             }
                             catch (EventDeliveryFailedException ex)
                             {
@@ -1822,7 +1822,7 @@ namespace Workflow
                             }
                             #endregion
                             businessObj.State = 1;
-                            try { _fourProductManagerApprove(null, workFlowArgsNull); }
+                            try { _fourProductManagerApprove(null, fourArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1841,7 +1841,7 @@ namespace Workflow
                             // Four-node rejection: state 10, back to the starter.
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fourProductManagerAbolish(null, workFlowArgsNull); }
+                            try { _fourProductManagerAbolish(null, fourArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1896,7 +1896,7 @@ namespace Workflow
                             #endregion
                             // Four-node first review approved: state 3.
                             businessObj.State = 3;
-                            try { _fourGeneralManagerApprove(null, workFlowArgsNull); }
+                            try { _fourGeneralManagerApprove(null, fourArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1914,7 +1914,7 @@ namespace Workflow
                         {
                             businessObj.State = 10;
                             businessObj.CurrentlyPerson = businessObj.StartPerson;
-                            try { _fourGeneralManagerAbolish(null, workFlowArgsNull); }
+                            try { _fourGeneralManagerAbolish(null, fourArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
@@ -1933,7 +1933,7 @@ namespace Workflow
                         {
                             // Four-node archive approval: state 5.
                             businessObj.State = 5;
-                            try { _fourFinancingApprove(null, workFlowArgsNull); }
+                            try { _fourFinancingApprove(null, fourArgs); }
                             catch (EventDeliveryFailedException ex)
                             {
                                 new WFMonitoringLog()
