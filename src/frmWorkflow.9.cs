@@ -285,21 +285,21 @@ namespace Workflow
         {
             try
             {
-                string _CompanyID = "";
-                string _BusinessID = "";
+                string companyId = "";
+                string businessId = "";
                 // Without a loaded workflow object, the business and company IDs come from the
                 // form's own fields.
                 if (cfrmWorkflow_WorkflowObject == null)
                 {
-                    _BusinessID = cfrmWorkflow_BusinessID;
-                    _CompanyID = this._CompanyID;
+                    businessId = cfrmWorkflow_BusinessID;
+                    companyId = this._CompanyID;
                 }
                 else
                 {
-                    _BusinessID = cfrmWorkflow_WorkflowObject.BusinessID;
-                    _CompanyID = cfrmWorkflow_WorkflowObject.CompanyID;
+                    businessId = cfrmWorkflow_WorkflowObject.BusinessID;
+                    companyId = cfrmWorkflow_WorkflowObject.CompanyID;
                 }
-                _admins = AdminsList.GetAdminsList(_CompanyID, _BusinessID);
+                _admins = AdminsList.GetAdminsList(companyId, businessId);
             }
             catch (Exception ex)
             {                
