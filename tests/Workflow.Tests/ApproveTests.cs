@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 11, 12, 15, 16: approving, returning and closing flows, each opened from its handler's flow list.</summary>
+    /// <summary>Approving, returning and closing flows, each opened from its handler's flow list.</summary>
     [Collection("ui")]
     public class ApproveTests : IDisposable
     {
@@ -189,7 +189,7 @@ namespace Workflow.Tests
             Assert.Equal("1004_0001102#", FlowTests.Row(sign, "more_work_mapping"));
             Assert.Equal("0,9", Steps(sign));
 
-            // job 16: 王五 sees who approved and whom each chose
+            // 王五 sees who approved and whom each chose
             Form f = Open(sign, "王五");
             Ui.Run(() => Ui.Get<Button>(f, "btnWorkState").PerformClick());
             Form state = Ui.Find("frmWorkState");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 18-24: attachments of a flow (files over FTP, purchase requests, pay bills).</summary>
+    /// <summary>Attachments of a flow (files over FTP, purchase requests, pay bills).</summary>
     [Collection("ui")]
     public class AttachTests : IDisposable
     {

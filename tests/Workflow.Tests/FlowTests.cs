@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 10, 13, 14, 17, 25: starting flows of the four kinds.</summary>
+    /// <summary>Starting flows of the four kinds.</summary>
     [Collection("ui")]
     public class FlowTests : IDisposable
     {
