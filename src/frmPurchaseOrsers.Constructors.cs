@@ -273,13 +273,13 @@ namespace Workflow
         //验证权限根据验证结果来改变按钮状态
         public event PurchaseApplyObject.Del_RefThreeParam ValidatedRights
         {
-            add { ed += value; }
-            remove { ed -= value; }
+            add { _validatedRights += value; }
+            remove { _validatedRights -= value; }
         }
         public event PurchaseApplyObject.Del_OneParamReturnObj GetProductRighsts
         {
-            add { ee += value; }
-            remove { ee -= value; }
+            add { _getProductRighsts += value; }
+            remove { _getProductRighsts -= value; }
         }
 
         #endregion

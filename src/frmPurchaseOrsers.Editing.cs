@@ -76,15 +76,15 @@ namespace Workflow
 				this.Combobox_Motive = new SourceGrid.Cells.Editors.ComboBox(typeof(string), motive, false);
 				this.Combobox_Motive.EditableMode  = SourceGrid.EditableMode.Focus | SourceGrid.EditableMode.SingleClick | SourceGrid.EditableMode.AnyKey;
 
-				System.Data.DataTable dt_Breed = (System.Data.DataTable) ee(_LoginJID+"$");
+				System.Data.DataTable dt_Breed = (System.Data.DataTable) _getProductRighsts(_LoginJID+"$");
 				foreach(System.Data.DataRow dr in 	dt_Breed.Rows)
 				{
 					// Repeated keys overwrite, so _BreedList keeps the last name for each code.
 					this._BreedList[dr[0].ToString()] = dr[1].ToString();
 				}
-				ed("cgsqd.Apply",ref this._IsApplyRight,false);
-				ed("cgsqd.Audit",ref this._IsAuditingRight,false);
-				ed("cgsqd.CwApply",ref this._IsCwApply,false);
+				_validatedRights("cgsqd.Apply",ref this._IsApplyRight,false);
+				_validatedRights("cgsqd.Audit",ref this._IsAuditingRight,false);
+				_validatedRights("cgsqd.CwApply",ref this._IsCwApply,false);
 
 				// Set last, so an exception above leaves _b false and row adding stays blocked.
 				this._b = true;
@@ -109,14 +109,14 @@ namespace Workflow
 				// the editors from its lists, not from Init.
 				this._PurchaseApply = PurchaseApplyObject.PurchaseApply.GetPurchaseApply(this._Ordersid,this._LoginJID);
 
-				System.Data.DataTable dt_Breed = (System.Data.DataTable) ee(_LoginJID+"$");
+				System.Data.DataTable dt_Breed = (System.Data.DataTable) _getProductRighsts(_LoginJID+"$");
 				foreach(System.Data.DataRow dr in 	dt_Breed.Rows)
 				{
 					this._BreedList[dr[0].ToString()] = dr[1].ToString();
 				}
-				ed("cgsqd.Apply",ref this._IsApplyRight,false);
-				ed("cgsqd.Audit",ref this._IsAuditingRight,false);
-				ed("cgsqd.CwApply",ref this._IsCwApply,false);
+				_validatedRights("cgsqd.Apply",ref this._IsApplyRight,false);
+				_validatedRights("cgsqd.Audit",ref this._IsAuditingRight,false);
+				_validatedRights("cgsqd.CwApply",ref this._IsCwApply,false);
 
 				SetAttribute();
 			}
@@ -303,7 +303,7 @@ namespace Workflow
 				{
 					bool isCloseRow = false;
 					//权限判断
-					ed("cgsqd.CloseRow",ref isCloseRow,true);
+					_validatedRights("cgsqd.CloseRow",ref isCloseRow,true);
 					if(!isCloseRow)
 					{
 						// Without the right, the click is undone by flipping the checkbox back to
@@ -564,7 +564,7 @@ namespace Workflow
 			{
 				bool isSave = false;
 				//权限判断
-				ed("cgsqd.btnSubmit",ref isSave,true);
+				_validatedRights("cgsqd.btnSubmit",ref isSave,true);
 				if(!isSave)
 				{
 					return;
@@ -614,7 +614,7 @@ namespace Workflow
 								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].State == 2 && ((System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails)[i].State != 2)
 								{
 									bool isClose = false;
-									ed("<@Close>$" + pa.Companyid,ref isClose,false);
+									_validatedRights("<@Close>$" + pa.Companyid,ref isClose,false);
 								}
 							}
 							else
@@ -624,7 +624,7 @@ namespace Workflow
 								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].State == 0 && this._State == 1)
 								{
 									bool isClose = false;
-									ed("<@Close>$" + pa.Companyid,ref isClose,false);
+									_validatedRights("<@Close>$" + pa.Companyid,ref isClose,false);
 								}
 							}
 						

@@ -54,7 +54,7 @@ namespace Workflow
                                                                      lib_idcode = this._PurchaseApply.Lib_Idcode;
                                                                      isgu = "1";
                                                                  }
-                                                                 this.ed("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref sea, false);
+                                                                 this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref sea, false);
                                                              });
                     f.Show();
                 }
@@ -91,7 +91,7 @@ namespace Workflow
                         lib_idcode = this._PurchaseApply.Lib_Idcode;
                         isgu = "1";
                     }
-                    this.ed("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref sea, false);
+                    this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref sea, false);
                 }
             }
             catch (System.Exception ex)
@@ -152,7 +152,7 @@ namespace Workflow
                                                                      lib_idcode = this._PurchaseApply.Lib_Idcode;
                                                                      isgu = "1";
                                                                  }
-                                                                 this.ed("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref sea, false);
+                                                                 this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref sea, false);
                                                              });
                     f.Show();
                 }
@@ -189,7 +189,7 @@ namespace Workflow
                         lib_idcode = this._PurchaseApply.Lib_Idcode;
                         isgu = "1";
                     }
-                    this.ed("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref sea, false);
+                    this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref sea, false);
                 }
             }
             catch (System.Exception ex)

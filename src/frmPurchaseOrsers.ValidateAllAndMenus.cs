@@ -478,7 +478,7 @@ namespace Workflow
                 bool tmpHandled = false;
                 // The call with true acts as the rights check. The action goes ahead only if the
                 // handler sets tmpHandled to true.
-                this.ed(tmpEvent, ref tmpHandled, true);
+                this._validatedRights(tmpEvent, ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -522,7 +522,7 @@ namespace Workflow
                                 tmpHandled = false;
                                 // The call with false comes after the action and passes it on.
                                 // Here it is not a rights check.
-                                this.ed(tmpEvent, ref tmpHandled, false);
+                                this._validatedRights(tmpEvent, ref tmpHandled, false);
                             }
                             else
                             {
@@ -562,7 +562,7 @@ namespace Workflow
             {
                 bool tmpHandled = false;
                 // The reject right must be granted before the confirmation prompt appears.
-                this.ed("cgsqd.Reject", ref tmpHandled, true);
+                this._validatedRights("cgsqd.Reject", ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -601,7 +601,7 @@ namespace Workflow
             {
                 bool tmpHandled = false;
                 // The approve right must be granted before the confirmation prompt appears.
-                this.ed("cgsqd.Audit", ref tmpHandled, true);
+                this._validatedRights("cgsqd.Audit", ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -634,7 +634,7 @@ namespace Workflow
                     PurchaseApplyObject.PurchaseApply.ApplyFlow(signConfirm);
 
                     bool handled = false;
-                    ed("<@Apply>$" + signConfirm, ref handled, false);
+                    _validatedRights("<@Apply>$" + signConfirm, ref handled, false);
                     this.Close();
                     MessageBox.Show("批准成功!", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
@@ -657,7 +657,7 @@ namespace Workflow
             {
                 bool tmpHandled = false;
                 // The un-approve right must be granted before the confirmation prompt appears.
-                this.ed("cgsqd.OppositionApply", ref tmpHandled, true);
+                this._validatedRights("cgsqd.OppositionApply", ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -708,7 +708,7 @@ namespace Workflow
             bool tmpHandled = false;
             // The force-edit right is checked first. Declining the prompt turns off both edit
             // flags and hides Submit.
-            this.ed("cgsqd.ForceModify", ref tmpHandled, true);
+            this._validatedRights("cgsqd.ForceModify", ref tmpHandled, true);
             if (tmpHandled == false)
             {
                 return;
@@ -797,8 +797,8 @@ namespace Workflow
             Workflow.frmCommonLog flog = new frmCommonLog("支据列表", _LoginJID, _CompanyID, "PurchasePayBillLog", textPurchaseNo.Text);
             // The payment list is wired to this form's rights handlers, so actions taken from it
             // go through the same rights checks.
-            flog.GetProductRighsts += ee;
-            flog.ValidatedRights += ed;
+            flog.GetProductRighsts += _getProductRighsts;
+            flog.ValidatedRights += _validatedRights;
             flog.Show();
             OnlyInstantiated._OnlyList["frmCommonLog"] = "true";
         }

@@ -77,8 +77,8 @@ namespace Workflow
 		private System.Windows.Forms.ToolStripMenuItem MenuItem_yf;
 
 		#region
-		private Del_RefThreeParam ed = null;
-		private Del_OneParamReturnObj ee = null;
+		private Del_RefThreeParam _validatedRights = null;
+		private Del_OneParamReturnObj _getProductRighsts = null;
 		EditorBase Editor_int = null;
 
 		EditorBase Combobox_Transport = null;
