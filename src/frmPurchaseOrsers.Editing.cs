@@ -86,8 +86,8 @@ namespace Workflow
 				_validatedRights("cgsqd.Audit",ref this._IsAuditingRight,false);
 				_validatedRights("cgsqd.CwApply",ref this._IsCwApply,false);
 
-				// Set last, so an exception above leaves _b false and row adding stays blocked.
-				this._b = true;
+				// Set last, so an exception above leaves _IsInitialized false and row adding stays blocked.
+				this._IsInitialized = true;
 			}
 			catch(Exception Err)
 			{
@@ -188,9 +188,9 @@ namespace Workflow
 				this.Combobox_PayWay.EditableMode  = SourceGrid.EditableMode.Focus | SourceGrid.EditableMode.SingleClick | SourceGrid.EditableMode.AnyKey;
 				this.Combobox_Motive = new SourceGrid.Cells.Editors.ComboBox(typeof(string), motive, false);
 				this.Combobox_Motive.EditableMode  = SourceGrid.EditableMode.Focus | SourceGrid.EditableMode.SingleClick | SourceGrid.EditableMode.AnyKey;
-				// _b turns true only once every choice list and editor has been built.
+				// _IsInitialized turns true only once every choice list and editor has been built.
 				// Column_DoubleClick refuses to add rows until then.
-				this._b = true;
+				this._IsInitialized = true;
 				// SetData is queued with BeginInvoke, so it runs on the UI thread after the
 				// current message finishes, not inside this call. It needs the form's handle to
 				// exist already.
@@ -212,7 +212,7 @@ namespace Workflow
 		{
 			try
 			{
-				if(!this._b)
+				if(!this._IsInitialized)
 				{
 					System.Windows.Forms.MessageBox.Show("页面数据正在初始化，请稍候……","系统提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
 					return;

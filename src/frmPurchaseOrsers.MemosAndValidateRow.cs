@@ -255,9 +255,9 @@ namespace Workflow
 		{
 			try
 			{
-                // The timer keeps polling until _b is set. It then stops, so the order number and
+                // The timer keeps polling until _IsInitialized is set. It then stops, so the order number and
                 // branch list are filled once only.
-                if (_b)
+                if (_IsInitialized)
 				{
 					this.textPurchaseNo.Text = Init.Ordersid;
 					this.timeInit.Stop();	

@@ -102,7 +102,7 @@ namespace Workflow
 		PurchaseApplyObject.PurchaseApply Init = null;
 
 		private System.Threading.Thread _Th = null;
-		private bool _b = false;
+		private bool _IsInitialized = false;
 		private DataTable _Gufen = null;
 		private DataTable _MerchandiseDataSource = null;
 
