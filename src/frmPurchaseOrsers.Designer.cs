@@ -22,7 +22,7 @@ namespace Workflow {
 
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
-            ComponentResourceManager offsetCalculatorClass = new ComponentResourceManager(typeof(frmPurchaseOrsers));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(frmPurchaseOrsers));
             this.lblPurchaseNo = new System.Windows.Forms.Label();
             this.picBlacLine = new System.Windows.Forms.PictureBox();
             this.picBlacLine5 = new System.Windows.Forms.PictureBox();
@@ -172,7 +172,7 @@ namespace Workflow {
             // 
             // MenuInsert
             // 
-            this.MenuInsert.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuInsert.Image")));
+            this.MenuInsert.Image = ((System.Drawing.Image)(resources.GetObject("MenuInsert.Image")));
             this.MenuInsert.Name = "MenuInsert";
             this.MenuInsert.Size = new System.Drawing.Size(160, 22);
             this.MenuInsert.Text = "新增品种(&I)";
@@ -180,7 +180,7 @@ namespace Workflow {
             // 
             // MenuDelete
             // 
-            this.MenuDelete.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuDelete.Image")));
+            this.MenuDelete.Image = ((System.Drawing.Image)(resources.GetObject("MenuDelete.Image")));
             this.MenuDelete.Name = "MenuDelete";
             this.MenuDelete.Size = new System.Drawing.Size(160, 22);
             this.MenuDelete.Text = "删除品种(&D)";
@@ -195,7 +195,7 @@ namespace Workflow {
             // 
             // MenuDaoHuo
             // 
-            this.MenuDaoHuo.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuDaoHuo.Image")));
+            this.MenuDaoHuo.Image = ((System.Drawing.Image)(resources.GetObject("MenuDaoHuo.Image")));
             this.MenuDaoHuo.Name = "MenuDaoHuo";
             this.MenuDaoHuo.Size = new System.Drawing.Size(160, 22);
             this.MenuDaoHuo.Text = "查看到货情况(&S)";
@@ -212,7 +212,7 @@ namespace Workflow {
             // 
             // imglComboBoxItem
             // 
-            this.imglComboBoxItem.ImageStream = ((System.Windows.Forms.ImageListStreamer)(offsetCalculatorClass.GetObject("imglComboBoxItem.ImageStream")));
+            this.imglComboBoxItem.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imglComboBoxItem.ImageStream")));
             this.imglComboBoxItem.TransparentColor = System.Drawing.Color.Transparent;
             this.imglComboBoxItem.Images.AddRange(new Image[] { new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16) });
             this.imglComboBoxItem.Images.SetKeyName(0, "85.gif");
@@ -325,7 +325,7 @@ namespace Workflow {
             // 
             // btnNext
             // 
-            this.btnNext.BackgroundImage = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("btnNext.BackgroundImage")));
+            this.btnNext.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("btnNext.BackgroundImage")));
             this.btnNext.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.btnNext.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btnNext.Location = new System.Drawing.Point(452, 412);
@@ -338,7 +338,7 @@ namespace Workflow {
             // 
             // btnBack
             // 
-            this.btnBack.BackgroundImage = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("btnBack.BackgroundImage")));
+            this.btnBack.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("btnBack.BackgroundImage")));
             this.btnBack.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.btnBack.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btnBack.Location = new System.Drawing.Point(442, 412);
@@ -390,7 +390,7 @@ namespace Workflow {
             // 
             // picApply
             // 
-            this.picApply.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("picApply.Image")));
+            this.picApply.Image = ((System.Drawing.Image)(resources.GetObject("picApply.Image")));
             this.picApply.Location = new System.Drawing.Point(613, 156);
             this.picApply.Name = "picApply";
             this.picApply.Size = new System.Drawing.Size(170, 115);
@@ -419,7 +419,7 @@ namespace Workflow {
             // 
             // imgComboBoxItem
             // 
-            this.imgComboBoxItem.ImageStream = ((System.Windows.Forms.ImageListStreamer)(offsetCalculatorClass.GetObject("imgComboBoxItem.ImageStream")));
+            this.imgComboBoxItem.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgComboBoxItem.ImageStream")));
             this.imgComboBoxItem.TransparentColor = System.Drawing.Color.Transparent;
             this.imgComboBoxItem.Images.Add(new Bitmap(16, 16));
             this.imgComboBoxItem.Images.SetKeyName(0, "belretra2.jpg");
@@ -453,7 +453,7 @@ namespace Workflow {
             // MenuDeleteDocument
             // 
             this.MenuDeleteDocument.Enabled = false;
-            this.MenuDeleteDocument.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuDeleteDocument.Image")));
+            this.MenuDeleteDocument.Image = ((System.Drawing.Image)(resources.GetObject("MenuDeleteDocument.Image")));
             this.MenuDeleteDocument.Name = "MenuDeleteDocument";
             this.MenuDeleteDocument.Size = new System.Drawing.Size(148, 22);
             this.MenuDeleteDocument.Text = "删除(&D)";
@@ -468,7 +468,7 @@ namespace Workflow {
             // 
             // MenuRejectDocument
             // 
-            this.MenuRejectDocument.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuRejectDocument.Image")));
+            this.MenuRejectDocument.Image = ((System.Drawing.Image)(resources.GetObject("MenuRejectDocument.Image")));
             this.MenuRejectDocument.Name = "MenuRejectDocument";
             this.MenuRejectDocument.Size = new System.Drawing.Size(148, 22);
             this.MenuRejectDocument.Text = "作废(&R)";
@@ -476,7 +476,7 @@ namespace Workflow {
             // 
             // MenuApplyDocument
             // 
-            this.MenuApplyDocument.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuApplyDocument.Image")));
+            this.MenuApplyDocument.Image = ((System.Drawing.Image)(resources.GetObject("MenuApplyDocument.Image")));
             this.MenuApplyDocument.Name = "MenuApplyDocument";
             this.MenuApplyDocument.Size = new System.Drawing.Size(148, 22);
             this.MenuApplyDocument.Text = "批准(&A)";
@@ -492,7 +492,7 @@ namespace Workflow {
             // 
             // MenuApplyModify
             // 
-            this.MenuApplyModify.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuApplyModify.Image")));
+            this.MenuApplyModify.Image = ((System.Drawing.Image)(resources.GetObject("MenuApplyModify.Image")));
             this.MenuApplyModify.Name = "MenuApplyModify";
             this.MenuApplyModify.Size = new System.Drawing.Size(148, 22);
             this.MenuApplyModify.Text = "强制修改(&Q)";
@@ -512,7 +512,7 @@ namespace Workflow {
             // 
             // ToolStripMenuItem_WorkLog
             // 
-            this.ToolStripMenuItem_WorkLog.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("ToolStripMenuItem_WorkLog.Image")));
+            this.ToolStripMenuItem_WorkLog.Image = ((System.Drawing.Image)(resources.GetObject("ToolStripMenuItem_WorkLog.Image")));
             this.ToolStripMenuItem_WorkLog.Name = "ToolStripMenuItem_WorkLog";
             this.ToolStripMenuItem_WorkLog.Size = new System.Drawing.Size(152, 22);
             this.ToolStripMenuItem_WorkLog.Text = "详细日志(&W)";
@@ -527,7 +527,7 @@ namespace Workflow {
             // 
             // ToolStripMenuItem_PayBill
             // 
-            this.ToolStripMenuItem_PayBill.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("ToolStripMenuItem_PayBill.Image")));
+            this.ToolStripMenuItem_PayBill.Image = ((System.Drawing.Image)(resources.GetObject("ToolStripMenuItem_PayBill.Image")));
             this.ToolStripMenuItem_PayBill.Name = "ToolStripMenuItem_PayBill";
             this.ToolStripMenuItem_PayBill.Size = new System.Drawing.Size(152, 22);
             this.ToolStripMenuItem_PayBill.Text = "支据列表(&P)";
@@ -538,7 +538,7 @@ namespace Workflow {
             this.MenuItem_YSYF.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.MenuItem_ys,
             this.MenuItem_yf});
-            this.MenuItem_YSYF.Image = ((System.Drawing.Image)(offsetCalculatorClass.GetObject("MenuItem_YSYF.Image")));
+            this.MenuItem_YSYF.Image = ((System.Drawing.Image)(resources.GetObject("MenuItem_YSYF.Image")));
             this.MenuItem_YSYF.Name = "MenuItem_YSYF";
             this.MenuItem_YSYF.Size = new System.Drawing.Size(152, 22);
             this.MenuItem_YSYF.Text = "应收应付(&Y)";
@@ -743,7 +743,7 @@ namespace Workflow {
             this.Controls.Add(this.picBlacLine);
             this.Controls.Add(this.lblBalance);
             this.Controls.Add(this.textPurchaseNo);
-            this.Icon = ((System.Drawing.Icon)(offsetCalculatorClass.GetObject("$this.Icon")));
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MainMenuStrip = this.menuMain;
             this.Name = "frmPurchaseOrsers";
             this.Text = "采购申请单";
