@@ -172,7 +172,7 @@ namespace Workflow
 				}
 
 				this._MerchandiseDataSource = this._PurchaseApply.MerchandiseDataSource;
-				foreach(Products product in (System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails)
+				foreach(Products product in this._PurchaseApply.ProductsDetails)
 				{
 					// These maps let saved rows resolve product and supplier ids the same way
 					// newly picked rows do.
@@ -275,7 +275,7 @@ namespace Workflow
 				this.gridMercantileBill[row, 27] = new MyCell(Guid.NewGuid().ToString());
 				// Every cell in the row shares one CustomEvents instance, so the same
 				// ValueChanged, DoubleClick and Click handlers fire for any column.
-				foreach(SourceGrid.Grid.GridColumn c in (SourceGrid.ColumnInfoCollection) this.gridMercantileBill.Columns)
+				foreach(SourceGrid.Grid.GridColumn c in this.gridMercantileBill.Columns)
 				{
 					this.gridMercantileBill[row, c.Index].AddController(SourceGrid.Cells.Controllers.ToolTipText.Default);
 					this.gridMercantileBill[row, c.Index].AddController(customEvents);
@@ -308,7 +308,7 @@ namespace Workflow
 					{
 						// Without the right, the click is undone by flipping the checkbox back to
 						// its previous value.
-						this.gridMercantileBill[cellContext.Position.Row , 26].Value = (bool)(!(bool)this.gridMercantileBill[cellContext.Position.Row , 26].Value);
+						this.gridMercantileBill[cellContext.Position.Row , 26].Value = !(bool)this.gridMercantileBill[cellContext.Position.Row , 26].Value;
 					}
 				}
 			}
@@ -579,7 +579,7 @@ namespace Workflow
 
 						if(!_IsForceUpdate)
 						{
-							foreach(PurchaseOrdersApplyList applyItem in (System.Collections.ObjectModel.Collection<PurchaseOrdersApplyList>)this._PurchaseApply.PurchaseOrdersApplyList)
+							foreach(PurchaseOrdersApplyList applyItem in this._PurchaseApply.PurchaseOrdersApplyList)
 							{
 								// An approved record blocks editing only for users with none of
 								// the three rights. Forced updates skip this check.
@@ -591,27 +591,27 @@ namespace Workflow
 						}
 						PurchaseApplyObject.PurchaseApply pa = this.GetData();
 						//是否修改借款金额
-						for(int i=0; i <((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails).Count; i++)
+						for(int i=0; i <pa.ProductsDetails.Count; i++)
 						{
-							if(i < ((System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails).Count)
+							if(i < this._PurchaseApply.ProductsDetails.Count)
 							{
-								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].Amount != ((System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails)[i].Amount)
+								if(pa.ProductsDetails[i].Amount != this._PurchaseApply.ProductsDetails[i].Amount)
 								{
 									// The question is asked only when a line's amount changed. The
 									// answer goes onto that line as IsUpdatePayBill.
 									System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show("你修改了第"+ (i + 1) +"行的借款金额，是否同时修改借款单?","系统提示",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question);
 									if(result == System.Windows.Forms.DialogResult.Yes)
 									{
-										((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].IsUpdatePayBill = true;
+										pa.ProductsDetails[i].IsUpdatePayBill = true;
 									}
 									else
 									{
-										((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].IsUpdatePayBill = false;
+										pa.ProductsDetails[i].IsUpdatePayBill = false;
 									}
 								}
 								// Only a change into state 2, not a line that was already 2,
 								// triggers this call.
-								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].State == 2 && ((System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails)[i].State != 2)
+								if(pa.ProductsDetails[i].State == 2 && this._PurchaseApply.ProductsDetails[i].State != 2)
 								{
 									bool isClose = false;
 									_validatedRights("<@Close>$" + pa.Companyid,ref isClose,false);
@@ -619,9 +619,9 @@ namespace Workflow
 							}
 							else
 							{
-								((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].IsUpdatePayBill = true;
+								pa.ProductsDetails[i].IsUpdatePayBill = true;
 
-								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].State == 0 && this._State == 1)
+								if(pa.ProductsDetails[i].State == 0 && this._State == 1)
 								{
 									bool isClose = false;
 									_validatedRights("<@Close>$" + pa.Companyid,ref isClose,false);
