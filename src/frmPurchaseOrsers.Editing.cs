@@ -223,8 +223,7 @@ namespace Workflow
 				// Otherwise the last row must pass validateRow before a new one is added.
 				if(row != 2)
 				{
-					bool b = this.validateRow(row - 1);
-					if(!b)
+					if(!this.validateRow(row - 1))
 					{
 						return;
 					}
@@ -352,8 +351,7 @@ namespace Workflow
 					{
 						// Null or blank cells count as zero. Text that does not parse throws,
 						// which ends the whole total and shows the error.
-						double Amount = (this.gridMercantileBill[i,13].Value == null) ? 0 : (this.gridMercantileBill[i,13].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,13].Value.ToString()) : 0;
-						_Amount +=Amount;
+						_Amount +=(this.gridMercantileBill[i,13].Value == null) ? 0 : (this.gridMercantileBill[i,13].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,13].Value.ToString()) : 0;
 					}
 					this.textAmount.Text = _Amount.ToString();
 				}
@@ -471,8 +469,7 @@ namespace Workflow
 					double _PayCount = 0;
 					for(int i=2;i<this.gridMercantileBill.Rows.Count;i++)
 					{
-						double PayCount = (this.gridMercantileBill[i,19].Value == null) ? 0 : (this.gridMercantileBill[i,19].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,19].Value.ToString()) : 0;
-						_PayCount +=PayCount;
+						_PayCount +=(this.gridMercantileBill[i,19].Value == null) ? 0 : (this.gridMercantileBill[i,19].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,19].Value.ToString()) : 0;
 					}
 					this.textPayCount.Text = _PayCount.ToString();
 				}
