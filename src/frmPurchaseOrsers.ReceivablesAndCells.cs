@@ -43,7 +43,7 @@ namespace Workflow
                                                                      fpcid = _purveyIDs[this.gridMercantileBill[ro, 5].Value.ToString()].ToString();
                                                                      fname = this.gridMercantileBill[ro, 5].Value.ToString();
                                                                  }
-                                                                 bool sea = false;
+                                                                 bool handled = false;
                                                                  if (this._PurchaseApply.Lib_Idcode.Trim() == "-1" || this._PurchaseApply.Lib_Idcode.Trim() == "")
                                                                  {
                                                                      lib_idcode = this._PurchaseApply.Companyid;
@@ -54,7 +54,7 @@ namespace Workflow
                                                                      lib_idcode = this._PurchaseApply.Lib_Idcode;
                                                                      isgu = "1";
                                                                  }
-                                                                 this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref sea, false);
+                                                                 this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref handled, false);
                                                              });
                     f.Show();
                 }
@@ -80,7 +80,7 @@ namespace Workflow
                         fpcid = _purveyIDs[this.gridMercantileBill[ro, 5].Value.ToString()].ToString();
                         fname = this.gridMercantileBill[ro, 5].Value.ToString();
                     }
-                    bool sea = false;
+                    bool handled = false;
                     if (this._PurchaseApply.Lib_Idcode.Trim() == "-1" || this._PurchaseApply.Lib_Idcode.Trim() == "")
                     {
                         lib_idcode = this._PurchaseApply.Companyid;
@@ -91,7 +91,7 @@ namespace Workflow
                         lib_idcode = this._PurchaseApply.Lib_Idcode;
                         isgu = "1";
                     }
-                    this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref sea, false);
+                    this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应收", ref handled, false);
                 }
             }
             catch (System.Exception ex)
@@ -141,7 +141,7 @@ namespace Workflow
                                                                      fpcid = _purveyIDs[this.gridMercantileBill[ro, 5].Value.ToString()].ToString();
                                                                      fname = this.gridMercantileBill[ro, 5].Value.ToString();
                                                                  }
-                                                                 bool sea = false;
+                                                                 bool handled = false;
                                                                  if (this._PurchaseApply.Lib_Idcode.Trim() == "-1" || this._PurchaseApply.Lib_Idcode.Trim() == "")
                                                                  {
                                                                      lib_idcode = this._PurchaseApply.Companyid;
@@ -152,7 +152,7 @@ namespace Workflow
                                                                      lib_idcode = this._PurchaseApply.Lib_Idcode;
                                                                      isgu = "1";
                                                                  }
-                                                                 this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref sea, false);
+                                                                 this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref handled, false);
                                                              });
                     f.Show();
                 }
@@ -178,7 +178,7 @@ namespace Workflow
                         fpcid = _purveyIDs[this.gridMercantileBill[ro, 5].Value.ToString()].ToString();
                         fname = this.gridMercantileBill[ro, 5].Value.ToString();
                     }
-                    bool sea = false;
+                    bool handled = false;
                     if (this._PurchaseApply.Lib_Idcode.Trim() == "-1" || this._PurchaseApply.Lib_Idcode.Trim() == "")
                     {
                         lib_idcode = this._PurchaseApply.Companyid;
@@ -189,7 +189,7 @@ namespace Workflow
                         lib_idcode = this._PurchaseApply.Lib_Idcode;
                         isgu = "1";
                     }
-                    this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref sea, false);
+                    this._validatedRights("@ysyf@:" + lib_idcode + "#" + ztid + "#" + fpcid + "#" + fname + "#" + isgu + "#应付", ref handled, false);
                 }
             }
             catch (System.Exception ex)

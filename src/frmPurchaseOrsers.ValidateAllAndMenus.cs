@@ -488,8 +488,8 @@ namespace Workflow
                 // The selected row count is read here, before the confirmation prompt, and reused
                 // for the loop below. It counts rows, not selected ranges: one range may span
                 // several rows, and several cells of one row are several ranges.
-                int acc = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
-                if (acc == 0)
+                int rowCount = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
+                if (rowCount == 0)
                 {
                     MessageBox.Show("请至少选择一行!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -497,9 +497,9 @@ namespace Workflow
                 if (MessageBox.Show("是否确认关闭选中行?", "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     string tempCloseRowID = "";
-                    for (int ord = 0; ord < acc; ord++)
+                    for (int i = 0; i < rowCount; i++)
                     {
-                        int index = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex()[ord];
+                        int index = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex()[i];
                         // Column 27 holds each row's identifier. The identifiers are joined with a
                         // trailing "$" each, so rows 5 and 7 give "5$7$". A row with a null value
                         // in that column throws here and is caught by the outer handler.
