@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 45-56: the purchase request (采购申请单) and its dialogs.</summary>
+    /// <summary>The purchase request (采购申请单) and its dialogs.</summary>
     [Collection("ui")]
     public class PurchaseTests : IDisposable
     {
@@ -86,7 +86,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job45_CreateWithPickersAndSave()
+        public void CreateWithPickersAndSave()
         {
             Form f = OpenNew();
             string no = Text(f, "textPurchaseNo");
@@ -109,7 +109,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job46_EditLinesRecomputesTotalsAndDeletes()
+        public void EditLinesRecomputesTotalsAndDeletes()
         {
             Form f = OpenNew();
             Grid g = G(f);
@@ -139,7 +139,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job47_ValidationMessages()
+        public void ValidationMessages()
         {
             Form f = OpenNew();
             Grid g = G(f);
@@ -167,7 +167,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job48_LoadEarlierRequestAndSaveAsUpdate()
+        public void LoadEarlierRequestAndSaveAsUpdate()
         {
             string id = NewOrder();
             Form f = OpenNew();
@@ -186,7 +186,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job48_QueryClosedBeforeItsCategoriesCome()
+        public void QueryClosedBeforeItsCategoriesCome()
         {
             Form f = OpenNew();
             System.Threading.Thread load;
@@ -206,7 +206,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job49_56_PickLinesAndViewRequest()
+        public void PickLinesAndViewRequest()
         {
             string id = NewOrder();
             DataGridView d;
@@ -227,7 +227,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job50_DocumentOperations()
+        public void DocumentOperations()
         {
             string a = NewOrder(), b = NewOrder();
             Form p = OpenView(a);
@@ -248,7 +248,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job50_SaveThatFailsCanBeTriedAgain()
+        public void SaveThatFailsCanBeTriedAgain()
         {
             string id = NewOrder();
             Form p = OpenView(id);
@@ -260,7 +260,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job50_CloseLinesSelectedAsOneRange()
+        public void CloseLinesSelectedAsOneRange()
         {
             string id = NewOrder(2);
             Form p = OpenView(id, Zhang, 2);
@@ -273,7 +273,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job51_CloseLineCheckboxNeedsTheRight()
+        public void CloseLineCheckboxNeedsTheRight()
         {
             string id = NewOrder();
             Form p = OpenView(id, "1002_0001102");      // 李四 lacks cgsqd.CloseRow
@@ -292,7 +292,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job52_ShowAndHideArrivalColumns()
+        public void ShowAndHideArrivalColumns()
         {
             Form p = OpenView(NewOrder());
             Ui.Call(p, "MenuDaoHuo_Click", null, EventArgs.Empty);
@@ -302,7 +302,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job53_AddAndBrowseMemos()
+        public void AddAndBrowseMemos()
         {
             string id = NewOrder();
             Form p = OpenView(id);
@@ -320,7 +320,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job53_EditMemoOfTheNewRequest()
+        public void EditMemoOfTheNewRequest()
         {
             string id = NewOrder();
             Form f = OpenNew();
@@ -341,7 +341,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job54_LogsAndPayBills()
+        public void LogsAndPayBills()
         {
             string id = NewOrder();
             new PurchaseOrdersApplyList { Ordersid = id, Rolevalue = "CHZ", Workperson = "1002_0001102", Workremark = "P001", Sign1 = "1", Sign2 = "cgsq" }.Save();
@@ -367,7 +367,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job54_LogThatFailsToLoadSaysSo()
+        public void LogThatFailsToLoadSaysSo()
         {
             Ui.Run(() => new frmCommonLog("会签状态", Zhang, "0001102", "WorkState", Guid.NewGuid().ToString()).Show());
             Ui.Say("流程不存在");
@@ -375,7 +375,7 @@ namespace Workflow.Tests
         }
 
         [Fact]
-        public void Job55_ReceivablesGoToTheHost()
+        public void ReceivablesGoToTheHost()
         {
             Form p = OpenView(NewOrder());
             Ui.Call(p, "MenuItem_ys_Click", null, EventArgs.Empty);
