@@ -164,8 +164,8 @@ namespace Workflow
                 }
                 this.dataAccessories.DataSource = this._datasource;
                 //打开菜单
-                ToolStripMenuItem ChangOOrder = new ToolStripMenuItem("查看");
-                ChangOOrder.Click += (sender, e) =>
+                ToolStripMenuItem menuOpen = new ToolStripMenuItem("查看");
+                menuOpen.Click += (sender, e) =>
                     {
                         try
                         {
@@ -182,8 +182,8 @@ namespace Workflow
                                 MessageBox.Show("不能选择多列!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return;
                             }
-                            int id = this.dataAccessories.SelectedRows[0].Index;
-                            if (id >= 0)
+                            int rowIndex = this.dataAccessories.SelectedRows[0].Index;
+                            if (rowIndex >= 0)
                             {
                                 PaybillList _bills = (PaybillList)_CommonObject;
                                 foreach (PayBill pbl in _bills)
@@ -216,7 +216,7 @@ namespace Workflow
                             MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     };
-                this.Menu_Right.Items.Add(ChangOOrder);
+                this.Menu_Right.Items.Add(menuOpen);
                 this.dataAccessories.ContextMenuStrip = this.Menu_Right;//右键菜单
             }
             if (this._ViewType == "PurchaseApplyLog")
@@ -231,18 +231,18 @@ namespace Workflow
                 this._datasource.Columns.Add("操作类别");
                 foreach (PurchaseOrdersApplyList pal in _lists)
                 {
-                    String obj = "";
+                    String category = "";
                     // Sign1 "1" is shown as 批准 and "-1" as 退回; any other value leaves the category
                     // blank.
-                    if (pal.Sign1 == "1") obj = "批准";
-                    if (pal.Sign1 == "-1") obj = "退回";
+                    if (pal.Sign1 == "1") category = "批准";
+                    if (pal.Sign1 == "-1") category = "退回";
                     String[] row = new String[] {
                         pal.Ordersid,
                         pal.WorkPersonName,
                         pal.Workdatetime.ToString(),
                         pal.RoleName,
                         pal.Pinming,
-                        obj
+                        category
 
                     };
                     this._datasource.Rows.Add(row);
@@ -479,11 +479,11 @@ namespace Workflow
         {
             if (this._ViewType == "PurchasePayBillLog")
             {
-                bool bo = false;
-                // Rights are checked before anything else; the callback sets bo through ref, and
+                bool canDelete = false;
+                // Rights are checked before anything else; the callback sets canDelete through ref, and
                 // without the right nothing happens.
-                this._validatedRights("PayBill.Delete", ref bo, true);
-                if (!bo) return;
+                this._validatedRights("PayBill.Delete", ref canDelete, true);
+                if (!canDelete) return;
                 // Exactly one row must be selected, since its hidden column 0 gives the Guid to
                 // delete.
                 if (this.dataAccessories.SelectedRows.Count != 1)
