@@ -57,17 +57,17 @@ namespace Workflow
                 // even if the caller subscribed nothing.
                 this.GetInfo += delegate { return; };
             }
-            catch (System.Exception w)
+            catch (System.Exception ex)
             {
                 // The message is cut to its first 950 characters before it is saved. The same
                 // limit is used in every handler.
                 new WFMonitoringLog
                 {
                     Methods = "函数名:frmWarehouseList(string Companyid, string jid),类名：frmWarehouseList,登录人:" + _JID,
-                    Exceptions = w.Message.Length > 950 ? w.Message.Substring(0, 950) : w.Message,
-                    Field = w.Source,
+                    Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message,
+                    Field = ex.Source,
                 }.Save();
-                MessageBox.Show(w.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             }
         }
@@ -102,15 +102,15 @@ namespace Workflow
                     dataAccessories.MultiSelect = true;
                 }
             }
-            catch (System.Exception w)
+            catch (System.Exception ex)
             {
                 new WFMonitoringLog
                 {
                     Methods = "函数名:frmWarehouseList(string Companyid, string jid,bool isApply),类名：frmWarehouseList,登录人:" + _JID,
-                    Exceptions = w.Message.Length > 950 ? w.Message.Substring(0, 950) : w.Message,
-                    Field = w.Source,
+                    Exceptions = ex.Message.Length > 950 ? ex.Message.Substring(0, 950) : ex.Message,
+                    Field = ex.Source,
                 }.Save();
-                MessageBox.Show(w.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(ex.Message, "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
         }
 
@@ -173,11 +173,11 @@ namespace Workflow
 
                 // Items are returned in the order of the grid's selection, and an empty selection
                 // only shows a prompt.
-                int j = dataAccessories.SelectedRows.Count;
-                if (j > 0)
+                int count = dataAccessories.SelectedRows.Count;
+                if (count > 0)
                 {
                     PurchaseApplyObject.ProductsList lists = new PurchaseApplyObject.ProductsList();
-                    for (int i = 0; i < j; i++)
+                    for (int i = 0; i < count; i++)
                     {
                         int Index = dataAccessories.SelectedRows[i].Index;
                         foreach (PurchaseApplyObject.Products item in _DataSource)
@@ -436,9 +436,9 @@ namespace Workflow
                         this.dataAccessories.Rows.Add(s);
                     }
                 }
-                catch (Exception ww)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(ww.Message);
+                    MessageBox.Show(ex.Message);
                 }
                 finally
                 {
