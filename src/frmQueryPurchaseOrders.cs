@@ -52,13 +52,13 @@ namespace Workflow
         DataTable _Merchandise;
         void SetData()
         {
-            Del_NotParam p = null;
+            Del_NotParam fillTree = null;
             try
             {
                 _Merchandise = QueryMerchandise.GetQueryMerchandise().Merchandises;
-                if (p == null)
+                if (fillTree == null)
                 {
-                    p = () =>
+                    fillTree = () =>
                     {
                         comboBox1.AddTree(_Merchandise);
                     };
@@ -66,7 +66,7 @@ namespace Workflow
                 // BeginInvoke runs the tree fill on the UI thread, because comboBox1 belongs to
                 // that thread. A form closed before the query returned has no window left and
                 // no tree to fill.
-                if (this.IsHandleCreated) this.BeginInvoke(p);
+                if (this.IsHandleCreated) this.BeginInvoke(fillTree);
             }
             catch (Exception ex)
             {
