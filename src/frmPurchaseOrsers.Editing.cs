@@ -28,36 +28,36 @@ namespace Workflow
 				string[] transport = new string[Init.TransportList.Count];
 				TransportHT = Init.TransportList;
 				int i = 0;
-				foreach(DictionaryEntry emp in Init.TransportList)
+				foreach(DictionaryEntry entry in Init.TransportList)
 				{
-					transport[i] = emp.Key.ToString();
+					transport[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 				
 				i = 0;
 				string[] payment = new string[Init.PaymentList.Count];
 				PaymentHT = Init.PaymentList;
-				foreach(DictionaryEntry emp in Init.PaymentList)
+				foreach(DictionaryEntry entry in Init.PaymentList)
 				{
-					payment[i] = emp.Key.ToString();
+					payment[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] payway = new string[Init.PayWayList.Count];
 				PayWayHT = Init.PayWayList;
-				foreach(DictionaryEntry emp in Init.PayWayList)
+				foreach(DictionaryEntry entry in Init.PayWayList)
 				{
-					payway[i] = emp.Key.ToString();
+					payway[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] motive = new string[Init.MotiveList.Count];
 				MotiveHT = Init.MotiveList;
-				foreach(DictionaryEntry emp in Init.MotiveList)
+				foreach(DictionaryEntry entry in Init.MotiveList)
 				{
-					motive[i] = emp.Key.ToString();
+					motive[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
@@ -138,36 +138,36 @@ namespace Workflow
 				string[] transport = new string[this._PurchaseApply.TransportList.Count];
 				TransportHT = this._PurchaseApply.TransportList;
 				int i = 0;
-				foreach(DictionaryEntry emp in this._PurchaseApply.TransportList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.TransportList)
 				{
-					transport[i] = emp.Key.ToString();
+					transport[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 				
 				i = 0;
 				string[] payment = new string[this._PurchaseApply.PaymentList.Count];
 				PaymentHT = this._PurchaseApply.PaymentList;
-				foreach(DictionaryEntry emp in this._PurchaseApply.PaymentList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.PaymentList)
 				{
-					payment[i] = emp.Key.ToString();
+					payment[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] payway = new string[this._PurchaseApply.PayWayList.Count];
 				PayWayHT = this._PurchaseApply.PayWayList;
-				foreach(DictionaryEntry emp in this._PurchaseApply.PayWayList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.PayWayList)
 				{
-					payway[i] = emp.Key.ToString();
+					payway[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] motive = new string[this._PurchaseApply.MotiveList.Count];
 				MotiveHT = this._PurchaseApply.MotiveList;
-				foreach(DictionaryEntry emp in this._PurchaseApply.MotiveList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.MotiveList)
 				{
-					motive[i] = emp.Key.ToString();
+					motive[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
