@@ -478,7 +478,7 @@ namespace Workflow
                 bool tmpHandled = false;
                 // The call with true acts as the rights check. The action goes ahead only if the
                 // handler sets tmpHandled to true.
-                this.ed(tmpEvent, ref tmpHandled, true);
+                this._validatedRights(tmpEvent, ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -488,8 +488,8 @@ namespace Workflow
                 // The selected row count is read here, before the confirmation prompt, and reused
                 // for the loop below. It counts rows, not selected ranges: one range may span
                 // several rows, and several cells of one row are several ranges.
-                int acc = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
-                if (acc == 0)
+                int rowCount = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex().Length;
+                if (rowCount == 0)
                 {
                     MessageBox.Show("请至少选择一行!", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -497,9 +497,9 @@ namespace Workflow
                 if (MessageBox.Show("是否确认关闭选中行?", "系统提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     string tempCloseRowID = "";
-                    for (int ord = 0; ord < acc; ord++)
+                    for (int i = 0; i < rowCount; i++)
                     {
-                        int index = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex()[ord];
+                        int index = gridMercantileBill.Selection.GetSelectionRegion().GetRowsIndex()[i];
                         // Column 27 holds each row's identifier. The identifiers are joined with a
                         // trailing "$" each, so rows 5 and 7 give "5$7$". A row with a null value
                         // in that column throws here and is caught by the outer handler.
@@ -522,7 +522,7 @@ namespace Workflow
                                 tmpHandled = false;
                                 // The call with false comes after the action and passes it on.
                                 // Here it is not a rights check.
-                                this.ed(tmpEvent, ref tmpHandled, false);
+                                this._validatedRights(tmpEvent, ref tmpHandled, false);
                             }
                             else
                             {
@@ -562,7 +562,7 @@ namespace Workflow
             {
                 bool tmpHandled = false;
                 // The reject right must be granted before the confirmation prompt appears.
-                this.ed("cgsqd.Reject", ref tmpHandled, true);
+                this._validatedRights("cgsqd.Reject", ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -601,7 +601,7 @@ namespace Workflow
             {
                 bool tmpHandled = false;
                 // The approve right must be granted before the confirmation prompt appears.
-                this.ed("cgsqd.Audit", ref tmpHandled, true);
+                this._validatedRights("cgsqd.Audit", ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -634,7 +634,7 @@ namespace Workflow
                     PurchaseApplyObject.PurchaseApply.ApplyFlow(signConfirm);
 
                     bool handled = false;
-                    ed("<@Apply>$" + signConfirm, ref handled, false);
+                    _validatedRights("<@Apply>$" + signConfirm, ref handled, false);
                     this.Close();
                     MessageBox.Show("批准成功!", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
@@ -657,7 +657,7 @@ namespace Workflow
             {
                 bool tmpHandled = false;
                 // The un-approve right must be granted before the confirmation prompt appears.
-                this.ed("cgsqd.OppositionApply", ref tmpHandled, true);
+                this._validatedRights("cgsqd.OppositionApply", ref tmpHandled, true);
                 if (tmpHandled == false)
                 {
                     return;
@@ -708,7 +708,7 @@ namespace Workflow
             bool tmpHandled = false;
             // The force-edit right is checked first. Declining the prompt turns off both edit
             // flags and hides Submit.
-            this.ed("cgsqd.ForceModify", ref tmpHandled, true);
+            this._validatedRights("cgsqd.ForceModify", ref tmpHandled, true);
             if (tmpHandled == false)
             {
                 return;
@@ -797,8 +797,8 @@ namespace Workflow
             Workflow.frmCommonLog flog = new frmCommonLog("支据列表", _LoginJID, _CompanyID, "PurchasePayBillLog", textPurchaseNo.Text);
             // The payment list is wired to this form's rights handlers, so actions taken from it
             // go through the same rights checks.
-            flog.GetProductRighsts += ee;
-            flog.ValidatedRights += ed;
+            flog.GetProductRighsts += _getProductRighsts;
+            flog.ValidatedRights += _validatedRights;
             flog.Show();
             OnlyInstantiated._OnlyList["frmCommonLog"] = "true";
         }

@@ -28,36 +28,36 @@ namespace Workflow
 				string[] transport = new string[Init.TransportList.Count];
 				TransportHT = Init.TransportList;
 				int i = 0;
-				foreach(DictionaryEntry emp in Init.TransportList)
+				foreach(DictionaryEntry entry in Init.TransportList)
 				{
-					transport[i] = emp.Key.ToString();
+					transport[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 				
 				i = 0;
 				string[] payment = new string[Init.PaymentList.Count];
 				PaymentHT = Init.PaymentList;
-				foreach(DictionaryEntry emp in Init.PaymentList)
+				foreach(DictionaryEntry entry in Init.PaymentList)
 				{
-					payment[i] = emp.Key.ToString();
+					payment[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] payway = new string[Init.PayWayList.Count];
 				PayWayHT = Init.PayWayList;
-				foreach(DictionaryEntry emp in Init.PayWayList)
+				foreach(DictionaryEntry entry in Init.PayWayList)
 				{
-					payway[i] = emp.Key.ToString();
+					payway[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] motive = new string[Init.MotiveList.Count];
 				MotiveHT = Init.MotiveList;
-				foreach(DictionaryEntry emp in Init.MotiveList)
+				foreach(DictionaryEntry entry in Init.MotiveList)
 				{
-					motive[i] = emp.Key.ToString();
+					motive[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
@@ -76,18 +76,18 @@ namespace Workflow
 				this.Combobox_Motive = new SourceGrid.Cells.Editors.ComboBox(typeof(string), motive, false);
 				this.Combobox_Motive.EditableMode  = SourceGrid.EditableMode.Focus | SourceGrid.EditableMode.SingleClick | SourceGrid.EditableMode.AnyKey;
 
-				System.Data.DataTable dt_Breed = (System.Data.DataTable) ee(_LoginJID+"$");
+				System.Data.DataTable dt_Breed = (System.Data.DataTable) _getProductRighsts(_LoginJID+"$");
 				foreach(System.Data.DataRow dr in 	dt_Breed.Rows)
 				{
 					// Repeated keys overwrite, so _BreedList keeps the last name for each code.
 					this._BreedList[dr[0].ToString()] = dr[1].ToString();
 				}
-				ed("cgsqd.Apply",ref this._IsApplyRight,false);
-				ed("cgsqd.Audit",ref this._IsAuditingRight,false);
-				ed("cgsqd.CwApply",ref this._IsCwApply,false);
+				_validatedRights("cgsqd.Apply",ref this._IsApplyRight,false);
+				_validatedRights("cgsqd.Audit",ref this._IsAuditingRight,false);
+				_validatedRights("cgsqd.CwApply",ref this._IsCwApply,false);
 
-				// Set last, so an exception above leaves _b false and row adding stays blocked.
-				this._b = true;
+				// Set last, so an exception above leaves _IsInitialized false and row adding stays blocked.
+				this._IsInitialized = true;
 			}
 			catch(Exception Err)
 			{
@@ -109,14 +109,14 @@ namespace Workflow
 				// the editors from its lists, not from Init.
 				this._PurchaseApply = PurchaseApplyObject.PurchaseApply.GetPurchaseApply(this._Ordersid,this._LoginJID);
 
-				System.Data.DataTable dt_Breed = (System.Data.DataTable) ee(_LoginJID+"$");
+				System.Data.DataTable dt_Breed = (System.Data.DataTable) _getProductRighsts(_LoginJID+"$");
 				foreach(System.Data.DataRow dr in 	dt_Breed.Rows)
 				{
 					this._BreedList[dr[0].ToString()] = dr[1].ToString();
 				}
-				ed("cgsqd.Apply",ref this._IsApplyRight,false);
-				ed("cgsqd.Audit",ref this._IsAuditingRight,false);
-				ed("cgsqd.CwApply",ref this._IsCwApply,false);
+				_validatedRights("cgsqd.Apply",ref this._IsApplyRight,false);
+				_validatedRights("cgsqd.Audit",ref this._IsAuditingRight,false);
+				_validatedRights("cgsqd.CwApply",ref this._IsCwApply,false);
 
 				SetAttribute();
 			}
@@ -138,41 +138,41 @@ namespace Workflow
 				string[] transport = new string[this._PurchaseApply.TransportList.Count];
 				TransportHT = this._PurchaseApply.TransportList;
 				int i = 0;
-				foreach(DictionaryEntry emp in this._PurchaseApply.TransportList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.TransportList)
 				{
-					transport[i] = emp.Key.ToString();
+					transport[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 				
 				i = 0;
 				string[] payment = new string[this._PurchaseApply.PaymentList.Count];
 				PaymentHT = this._PurchaseApply.PaymentList;
-				foreach(DictionaryEntry emp in this._PurchaseApply.PaymentList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.PaymentList)
 				{
-					payment[i] = emp.Key.ToString();
+					payment[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] payway = new string[this._PurchaseApply.PayWayList.Count];
 				PayWayHT = this._PurchaseApply.PayWayList;
-				foreach(DictionaryEntry emp in this._PurchaseApply.PayWayList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.PayWayList)
 				{
-					payway[i] = emp.Key.ToString();
+					payway[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				i = 0;
 				string[] motive = new string[this._PurchaseApply.MotiveList.Count];
 				MotiveHT = this._PurchaseApply.MotiveList;
-				foreach(DictionaryEntry emp in this._PurchaseApply.MotiveList)
+				foreach(DictionaryEntry entry in this._PurchaseApply.MotiveList)
 				{
-					motive[i] = emp.Key.ToString();
+					motive[i] = entry.Key.ToString();
 					i = i + 1;
 				}
 
 				this._MerchandiseDataSource = this._PurchaseApply.MerchandiseDataSource;
-				foreach(Products product in (System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails)
+				foreach(Products product in this._PurchaseApply.ProductsDetails)
 				{
 					// These maps let saved rows resolve product and supplier ids the same way
 					// newly picked rows do.
@@ -188,9 +188,9 @@ namespace Workflow
 				this.Combobox_PayWay.EditableMode  = SourceGrid.EditableMode.Focus | SourceGrid.EditableMode.SingleClick | SourceGrid.EditableMode.AnyKey;
 				this.Combobox_Motive = new SourceGrid.Cells.Editors.ComboBox(typeof(string), motive, false);
 				this.Combobox_Motive.EditableMode  = SourceGrid.EditableMode.Focus | SourceGrid.EditableMode.SingleClick | SourceGrid.EditableMode.AnyKey;
-				// _b turns true only once every choice list and editor has been built.
+				// _IsInitialized turns true only once every choice list and editor has been built.
 				// Column_DoubleClick refuses to add rows until then.
-				this._b = true;
+				this._IsInitialized = true;
 				// SetData is queued with BeginInvoke, so it runs on the UI thread after the
 				// current message finishes, not inside this call. It needs the form's handle to
 				// exist already.
@@ -212,7 +212,7 @@ namespace Workflow
 		{
 			try
 			{
-				if(!this._b)
+				if(!this._IsInitialized)
 				{
 					System.Windows.Forms.MessageBox.Show("页面数据正在初始化，请稍候……","系统提示",System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);
 					return;
@@ -223,8 +223,7 @@ namespace Workflow
 				// Otherwise the last row must pass validateRow before a new one is added.
 				if(row != 2)
 				{
-					bool b = this.validateRow(row - 1);
-					if(!b)
+					if(!this.validateRow(row - 1))
 					{
 						return;
 					}
@@ -275,7 +274,7 @@ namespace Workflow
 				this.gridMercantileBill[row, 27] = new MyCell(Guid.NewGuid().ToString());
 				// Every cell in the row shares one CustomEvents instance, so the same
 				// ValueChanged, DoubleClick and Click handlers fire for any column.
-				foreach(SourceGrid.Grid.GridColumn c in (SourceGrid.ColumnInfoCollection) this.gridMercantileBill.Columns)
+				foreach(SourceGrid.Grid.GridColumn c in this.gridMercantileBill.Columns)
 				{
 					this.gridMercantileBill[row, c.Index].AddController(SourceGrid.Cells.Controllers.ToolTipText.Default);
 					this.gridMercantileBill[row, c.Index].AddController(customEvents);
@@ -303,12 +302,12 @@ namespace Workflow
 				{
 					bool isCloseRow = false;
 					//权限判断
-					ed("cgsqd.CloseRow",ref isCloseRow,true);
+					_validatedRights("cgsqd.CloseRow",ref isCloseRow,true);
 					if(!isCloseRow)
 					{
 						// Without the right, the click is undone by flipping the checkbox back to
 						// its previous value.
-						this.gridMercantileBill[cellContext.Position.Row , 26].Value = (bool)(!(bool)this.gridMercantileBill[cellContext.Position.Row , 26].Value);
+						this.gridMercantileBill[cellContext.Position.Row , 26].Value = !(bool)this.gridMercantileBill[cellContext.Position.Row , 26].Value;
 					}
 				}
 			}
@@ -352,8 +351,7 @@ namespace Workflow
 					{
 						// Null or blank cells count as zero. Text that does not parse throws,
 						// which ends the whole total and shows the error.
-						double Amount = (this.gridMercantileBill[i,13].Value == null) ? 0 : (this.gridMercantileBill[i,13].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,13].Value.ToString()) : 0;
-						_Amount +=Amount;
+						_Amount +=(this.gridMercantileBill[i,13].Value == null) ? 0 : (this.gridMercantileBill[i,13].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,13].Value.ToString()) : 0;
 					}
 					this.textAmount.Text = _Amount.ToString();
 				}
@@ -471,8 +469,7 @@ namespace Workflow
 					double _PayCount = 0;
 					for(int i=2;i<this.gridMercantileBill.Rows.Count;i++)
 					{
-						double PayCount = (this.gridMercantileBill[i,19].Value == null) ? 0 : (this.gridMercantileBill[i,19].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,19].Value.ToString()) : 0;
-						_PayCount +=PayCount;
+						_PayCount +=(this.gridMercantileBill[i,19].Value == null) ? 0 : (this.gridMercantileBill[i,19].Value.ToString().Length > 0) ? double.Parse(this.gridMercantileBill[i,19].Value.ToString()) : 0;
 					}
 					this.textPayCount.Text = _PayCount.ToString();
 				}
@@ -564,7 +561,7 @@ namespace Workflow
 			{
 				bool isSave = false;
 				//权限判断
-				ed("cgsqd.btnSubmit",ref isSave,true);
+				_validatedRights("cgsqd.btnSubmit",ref isSave,true);
 				if(!isSave)
 				{
 					return;
@@ -579,7 +576,7 @@ namespace Workflow
 
 						if(!_IsForceUpdate)
 						{
-							foreach(PurchaseOrdersApplyList applyItem in (System.Collections.ObjectModel.Collection<PurchaseOrdersApplyList>)this._PurchaseApply.PurchaseOrdersApplyList)
+							foreach(PurchaseOrdersApplyList applyItem in this._PurchaseApply.PurchaseOrdersApplyList)
 							{
 								// An approved record blocks editing only for users with none of
 								// the three rights. Forced updates skip this check.
@@ -591,40 +588,40 @@ namespace Workflow
 						}
 						PurchaseApplyObject.PurchaseApply pa = this.GetData();
 						//是否修改借款金额
-						for(int i=0; i <((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails).Count; i++)
+						for(int i=0; i <pa.ProductsDetails.Count; i++)
 						{
-							if(i < ((System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails).Count)
+							if(i < this._PurchaseApply.ProductsDetails.Count)
 							{
-								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].Amount != ((System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails)[i].Amount)
+								if(pa.ProductsDetails[i].Amount != this._PurchaseApply.ProductsDetails[i].Amount)
 								{
 									// The question is asked only when a line's amount changed. The
 									// answer goes onto that line as IsUpdatePayBill.
 									System.Windows.Forms.DialogResult result = System.Windows.Forms.MessageBox.Show("你修改了第"+ (i + 1) +"行的借款金额，是否同时修改借款单?","系统提示",System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question);
 									if(result == System.Windows.Forms.DialogResult.Yes)
 									{
-										((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].IsUpdatePayBill = true;
+										pa.ProductsDetails[i].IsUpdatePayBill = true;
 									}
 									else
 									{
-										((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].IsUpdatePayBill = false;
+										pa.ProductsDetails[i].IsUpdatePayBill = false;
 									}
 								}
 								// Only a change into state 2, not a line that was already 2,
 								// triggers this call.
-								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].State == 2 && ((System.Collections.ObjectModel.Collection<Products>)this._PurchaseApply.ProductsDetails)[i].State != 2)
+								if(pa.ProductsDetails[i].State == 2 && this._PurchaseApply.ProductsDetails[i].State != 2)
 								{
 									bool isClose = false;
-									ed("<@Close>$" + pa.Companyid,ref isClose,false);
+									_validatedRights("<@Close>$" + pa.Companyid,ref isClose,false);
 								}
 							}
 							else
 							{
-								((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].IsUpdatePayBill = true;
+								pa.ProductsDetails[i].IsUpdatePayBill = true;
 
-								if(((System.Collections.ObjectModel.Collection<Products>)pa.ProductsDetails)[i].State == 0 && this._State == 1)
+								if(pa.ProductsDetails[i].State == 0 && this._State == 1)
 								{
 									bool isClose = false;
-									ed("<@Close>$" + pa.Companyid,ref isClose,false);
+									_validatedRights("<@Close>$" + pa.Companyid,ref isClose,false);
 								}
 							}
 						
