@@ -66,7 +66,7 @@ namespace Workflow
         /// Group code that AddData sets from marker rows: -1 means no group, 1 the thirty-minute
         /// group, 2 the ten-minute group, 3 the expired group.
         /// </summary>
-        private int aj = -1;
+        private int _group = -1;
         /// <summary>
         /// Name of the last query, which Refurbish replays. "init" stands for the initial
         /// background load.
@@ -284,7 +284,7 @@ namespace Workflow
             try
             {
                 // Starts uncolored even when an earlier rebuild threw before its reset at the end.
-                aj = -1;
+                _group = -1;
                 // Always removing index 1 keeps the header row and avoids indexes shifting under a
                 // forward loop.
                 while (this.gridStockBillList.Rows.Count > 1)
@@ -316,10 +316,10 @@ namespace Workflow
                         this.gridStockBillList[u, 0] = cell;
                         this.gridStockBillList[u, 0].ColumnSpan = 7;
                         this.gridStockBillList.Rows[u].Height = 20;
-                        // aj holds the last marker seen. Every later data row takes that marker's
+                        // _group holds the last marker seen. Every later data row takes that marker's
                         // text color until the next marker appears: 1 for the thirty-minute group,
                         // 2 for the ten-minute group, 3 for the expired group.
-                        aj = 1;
+                        _group = 1;
                     }
                     else if (item.ID == "10sign")
                     {
@@ -333,7 +333,7 @@ namespace Workflow
                         this.gridStockBillList[u, 0] = cell;
                         gridStockBillList[u, 0].ColumnSpan = 7;
                         this.gridStockBillList.Rows[u].Height = 20;
-                        aj = 2;
+                        _group = 2;
                     }
                     else if (item.ID == "gqsign")
                     {
@@ -347,7 +347,7 @@ namespace Workflow
                         this.gridStockBillList[u, 0] = cell;
                         gridStockBillList[u, 0].ColumnSpan = 7;
                         this.gridStockBillList.Rows[u].Height = 20;
-                        aj = 3;
+                        _group = 3;
                     }
                     else
                     {
@@ -429,7 +429,7 @@ namespace Workflow
                         // Row colors are applied in layers: group color, then the unpaid-purchase
                         // color, then a saved mark for this case. Each later layer replaces the
                         // views set before it.
-                        if (aj == 1)
+                        if (_group == 1)
                         {
                             Cell c = new Cell();
                             c.ForeColor = System.Drawing.Color.FromArgb(102, 102, 0);
@@ -441,7 +441,7 @@ namespace Workflow
                             this.gridStockBillList[u, 5].View = c;
                             this.gridStockBillList[u, 6].View = c;
                         }
-                        if (aj == 2)
+                        if (_group == 2)
                         {
                             Cell c = new Cell();
                             c.ForeColor = System.Drawing.Color.FromArgb(255, 0, 255);
@@ -453,7 +453,7 @@ namespace Workflow
                             this.gridStockBillList[u, 5].View = c;
                             this.gridStockBillList[u, 6].View = c;
                         }
-                        if (aj == 3)
+                        if (_group == 3)
                         {
                             Cell c = new Cell();
                             c.ForeColor = System.Drawing.Color.FromArgb(103, 103, 103);
@@ -546,7 +546,7 @@ namespace Workflow
                     }
                 }
                 // Reset so the next rebuild starts uncolored until it meets a marker.
-                aj = -1;
+                _group = -1;
             }
             catch (Exception cS)
             {
