@@ -1624,11 +1624,11 @@ namespace Workflow
 
                 for (int i = 0; i < this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length; i++)
                 {
-                    int wi = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
+                    int rowsIndex = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
 
                     foreach (WorkflowObject item in this.cfrmAdmin_WFList)
                     {
-                        if (item.WorkflowID.ToString() == this.gridStockBillList[wi, 6].Value + "")
+                        if (item.WorkflowID.ToString() == this.gridStockBillList[rowsIndex, 6].Value + "")
                         {
                             SendPhoneMessage(item.CurrentlyPerson);
                             break;
@@ -1685,10 +1685,10 @@ namespace Workflow
 
                 for (int i = 0; i < this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length; i++)
                 {
-                    int wi = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
+                    int rowsIndex = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
                     foreach (WorkflowObject item in this.cfrmAdmin_WFList)
                     {
-                        if (item.WorkflowID.ToString() == this.gridStockBillList[wi, 6].Value + "")
+                        if (item.WorkflowID.ToString() == this.gridStockBillList[rowsIndex, 6].Value + "")
                         {
                             string currPerson = item.CurrentlyPerson;
 
@@ -1768,11 +1768,11 @@ namespace Workflow
 
                 for (int i = 0; i < this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length; i++)
                 {
-                    int wi = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
+                    int rowsIndex = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
 
                     foreach (WorkflowObject item in this.cfrmAdmin_WFList)
                     {
-                        if (item.WorkflowID.ToString() == this.gridStockBillList[wi, 6].Value + "")
+                        if (item.WorkflowID.ToString() == this.gridStockBillList[rowsIndex, 6].Value + "")
                         {
                             SendMessageBox(item.CurrentlyPerson);
                             break;
