@@ -1848,7 +1848,7 @@ namespace Workflow
 
                         // The case is read now: a refresh or query while the picker is open
                         // rebuilds the grid, and the row index then names another row.
-                        System.Guid idsss = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
+                        System.Guid workflowId = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
                         frmQueryPersion frm = new frmQueryPersion("admin");
                         frm.GetInfo += new Del_OneParam(delegate(object o)
                         {
@@ -1873,19 +1873,19 @@ namespace Workflow
                                         currPerson += dr[0] + "_" + dr[4] + "$";
                                     }
                                 }
-                                string xxs;
+                                string xs;
                                 // The command is a gb2312 XML document whose type element names
                                 // the action, the same name passed as the first argument to
                                 // FlowAdmin.
-                                xxs = "<?xml version=\"1.0\" encoding=\"gb2312\" ?>"
+                                xs = "<?xml version=\"1.0\" encoding=\"gb2312\" ?>"
                                 + "<data>"
                                 + "    <type type=\"luyou\" />"
-                                + "    <param wfid=\"" + idsss.ToString() + "\" jid=\"" + this.cfrmAdmin_LoginID + "\" remark=\"\" sourceType=\"计算机ERP程序\" curr=\"" + currPerson + "\" />"
+                                + "    <param wfid=\"" + workflowId.ToString() + "\" jid=\"" + this.cfrmAdmin_LoginID + "\" remark=\"\" sourceType=\"计算机ERP程序\" curr=\"" + currPerson + "\" />"
                                 + "</data>";
-                                WorkflowObject.FlowAdmin("luyou", xxs);
+                                WorkflowObject.FlowAdmin("luyou", xs);
                                 // Keeps the monitoring record's handler in step with the new
                                 // route.
-                                WorkflowMonitoringStatic.SetFlowPerson(idsss.ToString(), currPerson);//设置监控流程的当前操作人
+                                WorkflowMonitoringStatic.SetFlowPerson(workflowId.ToString(), currPerson);//设置监控流程的当前操作人
 
                                 // A successful route closes the whole admin window.
                                 this.Close();
