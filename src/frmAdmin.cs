@@ -1177,7 +1177,7 @@ namespace Workflow
                 }
                 // The category window shares the "frmQueryMerchandise" key with the company
                 // search, so only one of the two can be open.
-                DataTable dt = (DataTable)WorkflowObject.InitData(this.cfrmAdmin_LoginID).InitDataList;
+                DataTable dt = WorkflowObject.InitData(this.cfrmAdmin_LoginID).InitDataList;
                 //按类别搜索
                 frmQueryMerchandise fqm = new frmQueryMerchandise(dt, "流程类别");
                 // Runs each time the window reports a choice. o1 becomes the condition for mode
@@ -2563,11 +2563,11 @@ namespace Workflow
                 {
                     if (cnt.GetType().ToString() == "System.Windows.Forms.Button")
                     {
-                        ((System.Windows.Forms.Button)cnt).Enabled = isEnabled;
+                        cnt.Enabled = isEnabled;
                     }
                     if (cnt.GetType().ToString() == "System.Windows.Forms.LinkLabel")
                     {
-                        ((System.Windows.Forms.LinkLabel)cnt).Enabled = isEnabled;
+                        cnt.Enabled = isEnabled;
                     }
                 }
                 this.dateApply.Enabled = isEnabled;
