@@ -1388,71 +1388,71 @@ namespace Workflow
             // cases, and the far group never gets one. Within a group, cases keep their input
             // order. Example: cases with 45, 20, 5 and -3 minutes left come out as 45, "30sign",
             // 20, "10sign", 5, "gqsign", -3.
-            WorkflowObjectList wflist = new WorkflowObjectList();//存储时间大于30分钟的
-            WorkflowObjectList wflist1 = new WorkflowObjectList();//存储时间小于10分钟的
-            WorkflowObjectList wflist2 = new WorkflowObjectList();//存储时间大于10小于30分钟的
+            WorkflowObjectList farList = new WorkflowObjectList();//存储时间大于30分钟的
+            WorkflowObjectList tenMinuteList = new WorkflowObjectList();//存储时间小于10分钟的
+            WorkflowObjectList thirtyMinuteList = new WorkflowObjectList();//存储时间大于10小于30分钟的
             // Besides expired cases, this group also takes finished cases (ResidualTime gives -1)
             // and any type/state pair ResidualTime does not list (it gives 0).
-            WorkflowObjectList wflist3 = new WorkflowObjectList();//存储时间小于0分钟的
-            WorkflowObjectList twf = new WorkflowObjectList();
+            WorkflowObjectList expiredList = new WorkflowObjectList();//存储时间小于0分钟的
+            WorkflowObjectList sortedList = new WorkflowObjectList();
             try
             {
                 for (int i = 0; i < paramwf.Count; i++)
                 {
-                    double a = this.ResidualTime(paramwf[i]);
-                    if (a <= 0)
+                    double minutesLeft = this.ResidualTime(paramwf[i]);
+                    if (minutesLeft <= 0)
                     {
-                        wflist3.Add(paramwf[i]);
+                        expiredList.Add(paramwf[i]);
                     }
-                    else if ((a > 0) && (a <= 11))
+                    else if ((minutesLeft > 0) && (minutesLeft <= 11))
                     {
-                        wflist1.Add(paramwf[i]);
+                        tenMinuteList.Add(paramwf[i]);
                     }
-                    else if ((a > 11) && (a <= 31))
+                    else if ((minutesLeft > 11) && (minutesLeft <= 31))
                     {
-                        wflist2.Add(paramwf[i]);
+                        thirtyMinuteList.Add(paramwf[i]);
                     }
-                    else if (a > 31)
+                    else if (minutesLeft > 31)
                     {
-                        wflist.Add(paramwf[i]);
+                        farList.Add(paramwf[i]);
                     }
                 }
-                for (int i = 0; i < wflist.Count; i++)
+                for (int i = 0; i < farList.Count; i++)
                 {
-                    twf.Add(wflist[i]);
+                    sortedList.Add(farList[i]);
                 }
                 // Marker rows are bare WorkflowObjects told apart only by ID. AddData turns each
                 // into a full-width caption row and uses it to pick the text color of the rows
                 // after it, so this order decides the coloring.
-                if (wflist2.Count > 0)
+                if (thirtyMinuteList.Count > 0)
                 {
                     WorkflowObject wf30 = new WorkflowObject();
                     wf30.ID = "30sign";
-                    twf.Add(wf30);
+                    sortedList.Add(wf30);
                 }
-                for (int i = 0; i < wflist2.Count; i++)
+                for (int i = 0; i < thirtyMinuteList.Count; i++)
                 {
-                    twf.Add(wflist2[i]);
+                    sortedList.Add(thirtyMinuteList[i]);
                 }
-                if (wflist1.Count > 0)
+                if (tenMinuteList.Count > 0)
                 {
                     WorkflowObject wf10 = new WorkflowObject();
                     wf10.ID = "10sign";
-                    twf.Add(wf10);
+                    sortedList.Add(wf10);
                 }
-                for (int i = 0; i < wflist1.Count; i++)
+                for (int i = 0; i < tenMinuteList.Count; i++)
                 {
-                    twf.Add(wflist1[i]);
+                    sortedList.Add(tenMinuteList[i]);
                 }
-                if (wflist3.Count > 0)
+                if (expiredList.Count > 0)
                 {
                     WorkflowObject wfgq = new WorkflowObject();
                     wfgq.ID = "gqsign";
-                    twf.Add(wfgq);
+                    sortedList.Add(wfgq);
                 }
-                for (int i = 0; i < wflist3.Count; i++)
+                for (int i = 0; i < expiredList.Count; i++)
                 {
-                    twf.Add(wflist3[i]);
+                    sortedList.Add(expiredList[i]);
                 }
             }
             catch (Exception eq)
@@ -1469,7 +1469,7 @@ namespace Workflow
 
             // On an exception the partly built list is still returned. The grid then shows only
             // the groups that were finished before the failure.
-            return twf;
+            return sortedList;
         }
 
         #region 计算所在流程状态剩余时间
