@@ -470,11 +470,11 @@ namespace Workflow
                         // then logs it and returns null.
                         if (_serverTime < System.DateTime.Parse(wo.ProductManagerdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            obj.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            objOld.Add(wo);
                         }
                     }
                     else if (wo.State == 1)
@@ -483,58 +483,58 @@ namespace Workflow
                         // uses the end deadline. Any other type counts as expired.
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.GeneralManagerdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            obj.Add(wo);
                         }
                         else if (wo.WorkflowType == 2 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            obj.Add(wo);
                         }
                         else if (wo.WorkflowType == 3 && _serverTime < System.DateTime.Parse(wo.GeneralManagerdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            obj.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            objOld.Add(wo);
                         }
                     }
                     else if (wo.State == 3)
                     {
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.Financingdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            obj.Add(wo);
                         }
                         else if (wo.WorkflowType == 3 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            obj.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            objOld.Add(wo);
                         }
                     }
                     else if (wo.State == 5)
                     {
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            obj.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            objOld.Add(wo);
                         }
                     }
                     else if (wo.State == 7)
                     {
-                        objOld.Add(wo as WorkflowObject);
+                        objOld.Add(wo);
                     }
                     else if (wo.State == 10)
                     {
-                        objOld.Add(wo as WorkflowObject);
+                        objOld.Add(wo);
                     }
                     else if (wo.State == 2 || wo.State == 4 || wo.State == 6 || wo.State == 8)
                     {
-                        obj.Add(wo as WorkflowObject);
+                        obj.Add(wo);
                     }
                 }
                 // The entry with ID "更多" is a marker row. Everything added before it is current,
@@ -548,7 +548,7 @@ namespace Workflow
                 //转入数据。
                 foreach (WorkflowObject wo in objOld)
                 {
-                    obj.Add(wo as WorkflowObject);
+                    obj.Add(wo);
                 }
                 //返回。
                 return obj;
