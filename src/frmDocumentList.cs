@@ -276,14 +276,14 @@ namespace Workflow
                 }
                 // The grid selects whole rows, so this counts the selected rows. Exactly one must
                 // be selected.
-                int m = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
-                if (m < 1)
+                int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
+                if (rowCount < 1)
                 {
                     MessageBox.Show("未选中任何列!", "系统提示",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
-                if (m > 1)
+                if (rowCount > 1)
                 {
                     MessageBox.Show("不能打开多列!", "系统提示",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -540,11 +540,11 @@ namespace Workflow
                 // The entry with ID "更多" is a marker row. Everything added before it is current,
                 // and everything added after it is ended or expired. AddFromToDocumentList turns
                 // it into the expand/collapse link.
-                WorkflowObject woo = new WorkflowObject();
-                woo.ID = "更多";
+                WorkflowObject marker = new WorkflowObject();
+                marker.ID = "更多";
                 // The marker is always added, even when no workflow is current or expired, so the
                 // link row always shows.
-                obj.Add(woo);
+                obj.Add(marker);
                 //转入数据。
                 foreach (WorkflowObject wo in objOld)
                 {
