@@ -25,7 +25,7 @@ namespace Workflow
         [DllImport("user32", EntryPoint = "IsWindowVisible")]
         public static extern bool IsWindowVisible(IntPtr hWnd);
         [DllImport("user32", EntryPoint = "EnumWindows")]
-        public static extern int EnumWindows(CallBack x, int y);
+        public static extern int EnumWindows(CallBack lpEnumFunc, int lParam);
         // 声明其中的SendMessage方法。
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         private static extern int SendMessage(int hwnd, int wMsg, int wParam, int lParam);
