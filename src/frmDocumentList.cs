@@ -198,10 +198,10 @@ namespace Workflow
                         {
                             link.Value = "查看已结束或过期流程……";
                         }
-                        SourceGrid.Cells.Controllers.Button ctrlChangeKeyCase = new SourceGrid.Cells.Controllers.Button();
+                        SourceGrid.Cells.Controllers.Button ctrlToggleList = new SourceGrid.Cells.Controllers.Button();
                         // The link flips the collapsed/expanded state and rebuilds the grid from
                         // the same list object captured here.
-                        ctrlChangeKeyCase.Executed += delegate(object sender, EventArgs ea)
+                        ctrlToggleList.Executed += delegate(object sender, EventArgs ea)
                         {
                             _isopenList = !_isopenList;
                             AddFromToDocumentList(paramwWOL);
@@ -215,7 +215,7 @@ namespace Workflow
                         // The link row spans all 6 columns, so it is the only cell in its row.
                         gridStockBillList[index, 0].ColumnSpan = 6;
                         gridStockBillList.Rows[index].Height = 20;
-                        gridStockBillList[index, 0].AddController(ctrlChangeKeyCase);
+                        gridStockBillList[index, 0].AddController(ctrlToggleList);
                         // When the list is collapsed, the loop stops right after the link, and the
                         // expired entries that follow the marker are not shown.
                         if (_isopenList == false)
