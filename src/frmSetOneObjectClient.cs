@@ -220,11 +220,11 @@ namespace Workflow
         {
            return;
         }
-        frmQueryPersion ffff = new frmQueryPersion(this._UserID);
+        frmQueryPersion picker = new frmQueryPersion(this._UserID);
 
-        ffff.GetInfo += SetClient1;
+        picker.GetInfo += SetClient1;
 
-        ffff.Show();
+        picker.Show();
         // Set after Show, so a picker that fails to open blocks nothing.
         OnlyInstantiated._OnlyList["frmQueryPersion"] = "true";
     }
@@ -235,11 +235,11 @@ namespace Workflow
         {
             return;
         }
-        frmQueryPersion ffff = new frmQueryPersion(this._UserID);
+        frmQueryPersion picker = new frmQueryPersion(this._UserID);
 
-        ffff.GetInfo += SetClient2;
+        picker.GetInfo += SetClient2;
 
-        ffff.Show();
+        picker.Show();
         OnlyInstantiated._OnlyList["frmQueryPersion"] = "true";
     }
 
@@ -249,11 +249,11 @@ namespace Workflow
         {
             return;
         }
-        frmQueryPersion ffff = new frmQueryPersion(this._UserID);
+        frmQueryPersion picker = new frmQueryPersion(this._UserID);
 
-        ffff.GetInfo += SetClient3;
+        picker.GetInfo += SetClient3;
 
-        ffff.Show();
+        picker.Show();
         OnlyInstantiated._OnlyList["frmQueryPersion"] = "true";
     }
     #endregion
