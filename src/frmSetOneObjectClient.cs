@@ -308,16 +308,16 @@ namespace Workflow
                 //返回委托人名字
                 if (_Sign)
                 {
-                    DataTable dd = new DataTable();
-                    dd.Columns.Add("jid");
-                    dd.Columns.Add("name");
-                    string[] ss ={_Client1,_Client1Name };
-                    dd.Rows.Add(ss);
-                    // Rows.Add copies the array's values, so reusing ss leaves earlier rows
+                    DataTable clients = new DataTable();
+                    clients.Columns.Add("jid");
+                    clients.Columns.Add("name");
+                    string[] row ={_Client1,_Client1Name };
+                    clients.Rows.Add(row);
+                    // Rows.Add copies the array's values, so reusing row leaves earlier rows
                     // intact. Three rows are always sent in slot order, empty ones included.
-                    ss[0] = _Client2; ss[1] = _Client2Name; dd.Rows.Add(ss);
-                    ss[0] = _Client3; ss[1] = _Client3Name; dd.Rows.Add(ss);
-                    Getinfo(dd);
+                    row[0] = _Client2; row[1] = _Client2Name; clients.Rows.Add(row);
+                    row[0] = _Client3; row[1] = _Client3Name; clients.Rows.Add(row);
+                    Getinfo(clients);
                 }
             }
             Close();
@@ -339,56 +339,56 @@ namespace Workflow
     #region
     private void SetClient1(object o)
     {
-        DataTable dd = (DataTable)o;
+        DataTable table = (DataTable)o;
         try
         {
             // The parse only tells which row layout the picker sent. If column 6 holds a boolean,
             // the id is column 0 and column 4 joined by "_" and the name is column 3; otherwise
             // column 6 is the id and column 7 the name. Only the first row is read.
-            bool bl = bool.Parse(dd.Rows[0][6].ToString());
-            _Client1 = dd.Rows[0][0] + "_" + dd.Rows[0][4];
-            textClient1.Text = dd.Rows[0][3].ToString();
-            _Client1Name = dd.Rows[0][3].ToString();
+            bool bl = bool.Parse(table.Rows[0][6].ToString());
+            _Client1 = table.Rows[0][0] + "_" + table.Rows[0][4];
+            textClient1.Text = table.Rows[0][3].ToString();
+            _Client1Name = table.Rows[0][3].ToString();
         }
         catch
         {
-            _Client1 = dd.Rows[0][6] + "";
-            textClient1.Text = dd.Rows[0][7].ToString();
-            _Client1Name = dd.Rows[0][7].ToString();
+            _Client1 = table.Rows[0][6] + "";
+            textClient1.Text = table.Rows[0][7].ToString();
+            _Client1Name = table.Rows[0][7].ToString();
         }
     }
     private void SetClient2(object o)
     {
-        DataTable dd = (DataTable)o;
+        DataTable table = (DataTable)o;
         try
         {
-            bool bl = bool.Parse(dd.Rows[0][6].ToString());
-            _Client2 = dd.Rows[0][0] + "_" + dd.Rows[0][4];
-            textClient2.Text = dd.Rows[0][3].ToString();
-            _Client2Name = dd.Rows[0][3].ToString();
+            bool bl = bool.Parse(table.Rows[0][6].ToString());
+            _Client2 = table.Rows[0][0] + "_" + table.Rows[0][4];
+            textClient2.Text = table.Rows[0][3].ToString();
+            _Client2Name = table.Rows[0][3].ToString();
         }
         catch
         {
-            _Client2 = dd.Rows[0][6] + "";
-            textClient2.Text = dd.Rows[0][7].ToString();
-            _Client2Name = dd.Rows[0][7].ToString();
+            _Client2 = table.Rows[0][6] + "";
+            textClient2.Text = table.Rows[0][7].ToString();
+            _Client2Name = table.Rows[0][7].ToString();
         }
     }
     private void SetClient3(object o)
     {
-        DataTable dd = (DataTable)o;
+        DataTable table = (DataTable)o;
         try
         {
-            bool bl = bool.Parse(dd.Rows[0][6].ToString());
-            _Client3 = dd.Rows[0][0] + "_" + dd.Rows[0][4];
-            textClient3.Text = dd.Rows[0][3].ToString();
-            _Client3Name = dd.Rows[0][3].ToString();
+            bool bl = bool.Parse(table.Rows[0][6].ToString());
+            _Client3 = table.Rows[0][0] + "_" + table.Rows[0][4];
+            textClient3.Text = table.Rows[0][3].ToString();
+            _Client3Name = table.Rows[0][3].ToString();
         }
         catch
         {
-            _Client3 = dd.Rows[0][6] + "";
-            textClient3.Text = dd.Rows[0][7].ToString();
-            _Client3Name = dd.Rows[0][7].ToString();
+            _Client3 = table.Rows[0][6] + "";
+            textClient3.Text = table.Rows[0][7].ToString();
+            _Client3Name = table.Rows[0][7].ToString();
         }
     } 
     #endregion
