@@ -345,7 +345,7 @@ namespace Workflow
             // The parse only tells which row layout the picker sent. If column 6 holds a boolean,
             // the id is column 0 and column 4 joined by "_" and the name is column 3; otherwise
             // column 6 is the id and column 7 the name. Only the first row is read.
-            bool bl = bool.Parse(table.Rows[0][6].ToString());
+            bool.Parse(table.Rows[0][6].ToString());
             _Client1 = table.Rows[0][0] + "_" + table.Rows[0][4];
             textClient1.Text = table.Rows[0][3].ToString();
             _Client1Name = table.Rows[0][3].ToString();
@@ -362,7 +362,7 @@ namespace Workflow
         DataTable table = (DataTable)o;
         try
         {
-            bool bl = bool.Parse(table.Rows[0][6].ToString());
+            bool.Parse(table.Rows[0][6].ToString());
             _Client2 = table.Rows[0][0] + "_" + table.Rows[0][4];
             textClient2.Text = table.Rows[0][3].ToString();
             _Client2Name = table.Rows[0][3].ToString();
@@ -379,7 +379,7 @@ namespace Workflow
         DataTable table = (DataTable)o;
         try
         {
-            bool bl = bool.Parse(table.Rows[0][6].ToString());
+            bool.Parse(table.Rows[0][6].ToString());
             _Client3 = table.Rows[0][0] + "_" + table.Rows[0][4];
             textClient3.Text = table.Rows[0][3].ToString();
             _Client3Name = table.Rows[0][3].ToString();
