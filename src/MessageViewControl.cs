@@ -249,22 +249,22 @@ namespace Workflow
 
                         // This overload takes no ftp argument. StopMusic is the form's way to end
                         // the looping sound and delete the temp file.
-                        frmQQMesage ftsc = new frmQQMesage(concent, jid);
-                        ftsc.StopMusic = delegate
+                        frmQQMesage qqmesage = new frmQQMesage(concent, jid);
+                        qqmesage.StopMusic = delegate
                             { pal.Stop();
                               try { File.Delete(path); } catch { }
                               return; };
-                        ftsc.DRefurbish = DRefurbish;
-                        ftsc.AdminSendInfo = AdminSendInfo;
-                        ftsc.OrdersList += OrdersList;
-                        ftsc.OpenOrders += OpenOrders;
-                        ftsc.UpdateOrders += UpdateOrders;
-                        ftsc.OnTheWay += OnTheWay;
-                        ftsc.ValidatedRights += ValidatedRights;
-                        ftsc.GetProductRighsts += GetProductRighsts;
-                        ftsc.FiveParamDelegate += FiveParamDelegate;
-                        ftsc.FourParamDelegate += FourParamDelegate;
-                        ftsc.Visible = true;
+                        qqmesage.DRefurbish = DRefurbish;
+                        qqmesage.AdminSendInfo = AdminSendInfo;
+                        qqmesage.OrdersList += OrdersList;
+                        qqmesage.OpenOrders += OpenOrders;
+                        qqmesage.UpdateOrders += UpdateOrders;
+                        qqmesage.OnTheWay += OnTheWay;
+                        qqmesage.ValidatedRights += ValidatedRights;
+                        qqmesage.GetProductRighsts += GetProductRighsts;
+                        qqmesage.FiveParamDelegate += FiveParamDelegate;
+                        qqmesage.FourParamDelegate += FourParamDelegate;
+                        qqmesage.Visible = true;
                     }
                 }
                 catch (Exception ex)
