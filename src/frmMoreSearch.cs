@@ -70,8 +70,8 @@ namespace Workflow
                                 // Business lines are fetched on a separate thread each time the
                                 // box is checked. Until the fetch finishes, the combo has no
                                 // items.
-                                Thread threadEquipment = new Thread(new ThreadStart(GetBusinessList));
-                                threadEquipment.Start();
+                                Thread threadBusiness = new Thread(new ThreadStart(GetBusinessList));
+                                threadBusiness.Start();
                             }
                         }
                         break;
