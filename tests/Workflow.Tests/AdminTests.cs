@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 26-39: the administrator console (frmAdmin, frmMoreSearch).</summary>
+    /// <summary>The administrator console (frmAdmin, frmMoreSearch).</summary>
     [Collection("ui")]
     public class AdminTests : IDisposable
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 41-44: presence and delegates (委托人).</summary>
+    /// <summary>Presence and delegates (委托人).</summary>
     [Collection("ui")]
     public class DelegatesTests : System.IDisposable
     {

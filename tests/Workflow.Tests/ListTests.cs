@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Workflow.Tests
 {
-    /// <summary>Jobs 1-9: the notices and the user's flow list (孙八's).</summary>
+    /// <summary>The notices and the user's flow list (孙八's).</summary>
     [Collection("ui")]
     public class ListTests : IDisposable
     {
