@@ -456,8 +456,8 @@ namespace Workflow
         {
             try
             {
-                WorkflowObjectList obj = new WorkflowObjectList();
-                WorkflowObjectList objOld = new WorkflowObjectList();
+                WorkflowObjectList current = new WorkflowObjectList();
+                WorkflowObjectList overdue = new WorkflowObjectList();
                 // Each workflow is sorted by State and WorkflowType against the deadline for its
                 // stage. A State not listed below lands in neither list and is dropped from the
                 // grid.
@@ -470,11 +470,11 @@ namespace Workflow
                         // then logs it and returns null.
                         if (_serverTime < System.DateTime.Parse(wo.ProductManagerdatetime))
                         {
-                            obj.Add(wo);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 1)
@@ -483,58 +483,58 @@ namespace Workflow
                         // uses the end deadline. Any other type counts as expired.
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.GeneralManagerdatetime))
                         {
-                            obj.Add(wo);
+                            current.Add(wo);
                         }
                         else if (wo.WorkflowType == 2 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo);
+                            current.Add(wo);
                         }
                         else if (wo.WorkflowType == 3 && _serverTime < System.DateTime.Parse(wo.GeneralManagerdatetime))
                         {
-                            obj.Add(wo);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 3)
                     {
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.Financingdatetime))
                         {
-                            obj.Add(wo);
+                            current.Add(wo);
                         }
                         else if (wo.WorkflowType == 3 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 5)
                     {
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 7)
                     {
-                        objOld.Add(wo);
+                        overdue.Add(wo);
                     }
                     else if (wo.State == 10)
                     {
-                        objOld.Add(wo);
+                        overdue.Add(wo);
                     }
                     else if (wo.State == 2 || wo.State == 4 || wo.State == 6 || wo.State == 8)
                     {
-                        obj.Add(wo);
+                        current.Add(wo);
                     }
                 }
                 // The entry with ID "更多" is a marker row. Everything added before it is current,
@@ -544,14 +544,14 @@ namespace Workflow
                 marker.ID = "更多";
                 // The marker is always added, even when no workflow is current or expired, so the
                 // link row always shows.
-                obj.Add(marker);
+                current.Add(marker);
                 //转入数据。
-                foreach (WorkflowObject wo in objOld)
+                foreach (WorkflowObject wo in overdue)
                 {
-                    obj.Add(wo);
+                    current.Add(wo);
                 }
                 //返回。
-                return obj;
+                return current;
             }
             catch (Exception ex)
             {
