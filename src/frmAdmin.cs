@@ -66,7 +66,7 @@ namespace Workflow
         /// Group code that AddData sets from marker rows: -1 means no group, 1 the thirty-minute
         /// group, 2 the ten-minute group, 3 the expired group.
         /// </summary>
-        private int aj = -1;
+        private int _group = -1;
         /// <summary>
         /// Name of the last query, which Refurbish replays. "init" stands for the initial
         /// background load.
@@ -284,7 +284,7 @@ namespace Workflow
             try
             {
                 // Starts uncolored even when an earlier rebuild threw before its reset at the end.
-                aj = -1;
+                _group = -1;
                 // Always removing index 1 keeps the header row and avoids indexes shifting under a
                 // forward loop.
                 while (this.gridStockBillList.Rows.Count > 1)
@@ -316,10 +316,10 @@ namespace Workflow
                         this.gridStockBillList[u, 0] = cell;
                         this.gridStockBillList[u, 0].ColumnSpan = 7;
                         this.gridStockBillList.Rows[u].Height = 20;
-                        // aj holds the last marker seen. Every later data row takes that marker's
+                        // _group holds the last marker seen. Every later data row takes that marker's
                         // text color until the next marker appears: 1 for the thirty-minute group,
                         // 2 for the ten-minute group, 3 for the expired group.
-                        aj = 1;
+                        _group = 1;
                     }
                     else if (item.ID == "10sign")
                     {
@@ -333,7 +333,7 @@ namespace Workflow
                         this.gridStockBillList[u, 0] = cell;
                         gridStockBillList[u, 0].ColumnSpan = 7;
                         this.gridStockBillList.Rows[u].Height = 20;
-                        aj = 2;
+                        _group = 2;
                     }
                     else if (item.ID == "gqsign")
                     {
@@ -347,7 +347,7 @@ namespace Workflow
                         this.gridStockBillList[u, 0] = cell;
                         gridStockBillList[u, 0].ColumnSpan = 7;
                         this.gridStockBillList.Rows[u].Height = 20;
-                        aj = 3;
+                        _group = 3;
                     }
                     else
                     {
@@ -429,7 +429,7 @@ namespace Workflow
                         // Row colors are applied in layers: group color, then the unpaid-purchase
                         // color, then a saved mark for this case. Each later layer replaces the
                         // views set before it.
-                        if (aj == 1)
+                        if (_group == 1)
                         {
                             Cell c = new Cell();
                             c.ForeColor = System.Drawing.Color.FromArgb(102, 102, 0);
@@ -441,7 +441,7 @@ namespace Workflow
                             this.gridStockBillList[u, 5].View = c;
                             this.gridStockBillList[u, 6].View = c;
                         }
-                        if (aj == 2)
+                        if (_group == 2)
                         {
                             Cell c = new Cell();
                             c.ForeColor = System.Drawing.Color.FromArgb(255, 0, 255);
@@ -453,7 +453,7 @@ namespace Workflow
                             this.gridStockBillList[u, 5].View = c;
                             this.gridStockBillList[u, 6].View = c;
                         }
-                        if (aj == 3)
+                        if (_group == 3)
                         {
                             Cell c = new Cell();
                             c.ForeColor = System.Drawing.Color.FromArgb(103, 103, 103);
@@ -546,7 +546,7 @@ namespace Workflow
                     }
                 }
                 // Reset so the next rebuild starts uncolored until it meets a marker.
-                aj = -1;
+                _group = -1;
             }
             catch (Exception cS)
             {
@@ -1177,7 +1177,7 @@ namespace Workflow
                 }
                 // The category window shares the "frmQueryMerchandise" key with the company
                 // search, so only one of the two can be open.
-                DataTable dt = (DataTable)WorkflowObject.InitData(this.cfrmAdmin_LoginID).InitDataList;
+                DataTable dt = WorkflowObject.InitData(this.cfrmAdmin_LoginID).InitDataList;
                 //按类别搜索
                 frmQueryMerchandise fqm = new frmQueryMerchandise(dt, "流程类别");
                 // Runs each time the window reports a choice. o1 becomes the condition for mode
@@ -1388,71 +1388,71 @@ namespace Workflow
             // cases, and the far group never gets one. Within a group, cases keep their input
             // order. Example: cases with 45, 20, 5 and -3 minutes left come out as 45, "30sign",
             // 20, "10sign", 5, "gqsign", -3.
-            WorkflowObjectList wflist = new WorkflowObjectList();//存储时间大于30分钟的
-            WorkflowObjectList wflist1 = new WorkflowObjectList();//存储时间小于10分钟的
-            WorkflowObjectList wflist2 = new WorkflowObjectList();//存储时间大于10小于30分钟的
+            WorkflowObjectList farList = new WorkflowObjectList();//存储时间大于30分钟的
+            WorkflowObjectList tenMinuteList = new WorkflowObjectList();//存储时间小于10分钟的
+            WorkflowObjectList thirtyMinuteList = new WorkflowObjectList();//存储时间大于10小于30分钟的
             // Besides expired cases, this group also takes finished cases (ResidualTime gives -1)
             // and any type/state pair ResidualTime does not list (it gives 0).
-            WorkflowObjectList wflist3 = new WorkflowObjectList();//存储时间小于0分钟的
-            WorkflowObjectList twf = new WorkflowObjectList();
+            WorkflowObjectList expiredList = new WorkflowObjectList();//存储时间小于0分钟的
+            WorkflowObjectList sortedList = new WorkflowObjectList();
             try
             {
                 for (int i = 0; i < paramwf.Count; i++)
                 {
-                    double a = this.ResidualTime(paramwf[i]);
-                    if (a <= 0)
+                    double minutesLeft = this.ResidualTime(paramwf[i]);
+                    if (minutesLeft <= 0)
                     {
-                        wflist3.Add(paramwf[i]);
+                        expiredList.Add(paramwf[i]);
                     }
-                    else if ((a > 0) && (a <= 11))
+                    else if ((minutesLeft > 0) && (minutesLeft <= 11))
                     {
-                        wflist1.Add(paramwf[i]);
+                        tenMinuteList.Add(paramwf[i]);
                     }
-                    else if ((a > 11) && (a <= 31))
+                    else if ((minutesLeft > 11) && (minutesLeft <= 31))
                     {
-                        wflist2.Add(paramwf[i]);
+                        thirtyMinuteList.Add(paramwf[i]);
                     }
-                    else if (a > 31)
+                    else if (minutesLeft > 31)
                     {
-                        wflist.Add(paramwf[i]);
+                        farList.Add(paramwf[i]);
                     }
                 }
-                for (int i = 0; i < wflist.Count; i++)
+                for (int i = 0; i < farList.Count; i++)
                 {
-                    twf.Add(wflist[i]);
+                    sortedList.Add(farList[i]);
                 }
                 // Marker rows are bare WorkflowObjects told apart only by ID. AddData turns each
                 // into a full-width caption row and uses it to pick the text color of the rows
                 // after it, so this order decides the coloring.
-                if (wflist2.Count > 0)
+                if (thirtyMinuteList.Count > 0)
                 {
                     WorkflowObject wf30 = new WorkflowObject();
                     wf30.ID = "30sign";
-                    twf.Add(wf30);
+                    sortedList.Add(wf30);
                 }
-                for (int i = 0; i < wflist2.Count; i++)
+                for (int i = 0; i < thirtyMinuteList.Count; i++)
                 {
-                    twf.Add(wflist2[i]);
+                    sortedList.Add(thirtyMinuteList[i]);
                 }
-                if (wflist1.Count > 0)
+                if (tenMinuteList.Count > 0)
                 {
                     WorkflowObject wf10 = new WorkflowObject();
                     wf10.ID = "10sign";
-                    twf.Add(wf10);
+                    sortedList.Add(wf10);
                 }
-                for (int i = 0; i < wflist1.Count; i++)
+                for (int i = 0; i < tenMinuteList.Count; i++)
                 {
-                    twf.Add(wflist1[i]);
+                    sortedList.Add(tenMinuteList[i]);
                 }
-                if (wflist3.Count > 0)
+                if (expiredList.Count > 0)
                 {
                     WorkflowObject wfgq = new WorkflowObject();
                     wfgq.ID = "gqsign";
-                    twf.Add(wfgq);
+                    sortedList.Add(wfgq);
                 }
-                for (int i = 0; i < wflist3.Count; i++)
+                for (int i = 0; i < expiredList.Count; i++)
                 {
-                    twf.Add(wflist3[i]);
+                    sortedList.Add(expiredList[i]);
                 }
             }
             catch (Exception eq)
@@ -1469,7 +1469,7 @@ namespace Workflow
 
             // On an exception the partly built list is still returned. The grid then shows only
             // the groups that were finished before the failure.
-            return twf;
+            return sortedList;
         }
 
         #region 计算所在流程状态剩余时间
@@ -1624,11 +1624,11 @@ namespace Workflow
 
                 for (int i = 0; i < this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length; i++)
                 {
-                    int wi = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
+                    int rowsIndex = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
 
                     foreach (WorkflowObject item in this.cfrmAdmin_WFList)
                     {
-                        if (item.WorkflowID.ToString() == this.gridStockBillList[wi, 6].Value + "")
+                        if (item.WorkflowID.ToString() == this.gridStockBillList[rowsIndex, 6].Value + "")
                         {
                             SendPhoneMessage(item.CurrentlyPerson);
                             break;
@@ -1685,10 +1685,10 @@ namespace Workflow
 
                 for (int i = 0; i < this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length; i++)
                 {
-                    int wi = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
+                    int rowsIndex = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
                     foreach (WorkflowObject item in this.cfrmAdmin_WFList)
                     {
-                        if (item.WorkflowID.ToString() == this.gridStockBillList[wi, 6].Value + "")
+                        if (item.WorkflowID.ToString() == this.gridStockBillList[rowsIndex, 6].Value + "")
                         {
                             string currPerson = item.CurrentlyPerson;
 
@@ -1768,11 +1768,11 @@ namespace Workflow
 
                 for (int i = 0; i < this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length; i++)
                 {
-                    int wi = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
+                    int rowsIndex = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex()[i];
 
                     foreach (WorkflowObject item in this.cfrmAdmin_WFList)
                     {
-                        if (item.WorkflowID.ToString() == this.gridStockBillList[wi, 6].Value + "")
+                        if (item.WorkflowID.ToString() == this.gridStockBillList[rowsIndex, 6].Value + "")
                         {
                             SendMessageBox(item.CurrentlyPerson);
                             break;
@@ -1848,7 +1848,7 @@ namespace Workflow
 
                         // The case is read now: a refresh or query while the picker is open
                         // rebuilds the grid, and the row index then names another row.
-                        System.Guid idsss = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
+                        System.Guid workflowId = new Guid(gridStockBillList[rowsIndex, 6].Value + "");
                         frmQueryPersion frm = new frmQueryPersion("admin");
                         frm.GetInfo += new Del_OneParam(delegate(object o)
                         {
@@ -1873,19 +1873,19 @@ namespace Workflow
                                         currPerson += dr[0] + "_" + dr[4] + "$";
                                     }
                                 }
-                                string xxs;
+                                string xs;
                                 // The command is a gb2312 XML document whose type element names
                                 // the action, the same name passed as the first argument to
                                 // FlowAdmin.
-                                xxs = "<?xml version=\"1.0\" encoding=\"gb2312\" ?>"
+                                xs = "<?xml version=\"1.0\" encoding=\"gb2312\" ?>"
                                 + "<data>"
                                 + "    <type type=\"luyou\" />"
-                                + "    <param wfid=\"" + idsss.ToString() + "\" jid=\"" + this.cfrmAdmin_LoginID + "\" remark=\"\" sourceType=\"计算机ERP程序\" curr=\"" + currPerson + "\" />"
+                                + "    <param wfid=\"" + workflowId.ToString() + "\" jid=\"" + this.cfrmAdmin_LoginID + "\" remark=\"\" sourceType=\"计算机ERP程序\" curr=\"" + currPerson + "\" />"
                                 + "</data>";
-                                WorkflowObject.FlowAdmin("luyou", xxs);
+                                WorkflowObject.FlowAdmin("luyou", xs);
                                 // Keeps the monitoring record's handler in step with the new
                                 // route.
-                                WorkflowMonitoringStatic.SetFlowPerson(idsss.ToString(), currPerson);//设置监控流程的当前操作人
+                                WorkflowMonitoringStatic.SetFlowPerson(workflowId.ToString(), currPerson);//设置监控流程的当前操作人
 
                                 // A successful route closes the whole admin window.
                                 this.Close();
@@ -2563,11 +2563,11 @@ namespace Workflow
                 {
                     if (cnt.GetType().ToString() == "System.Windows.Forms.Button")
                     {
-                        ((System.Windows.Forms.Button)cnt).Enabled = isEnabled;
+                        cnt.Enabled = isEnabled;
                     }
                     if (cnt.GetType().ToString() == "System.Windows.Forms.LinkLabel")
                     {
-                        ((System.Windows.Forms.LinkLabel)cnt).Enabled = isEnabled;
+                        cnt.Enabled = isEnabled;
                     }
                 }
                 this.dateApply.Enabled = isEnabled;

@@ -25,7 +25,7 @@ namespace Workflow
         [DllImport("user32", EntryPoint = "IsWindowVisible")]
         public static extern bool IsWindowVisible(IntPtr hWnd);
         [DllImport("user32", EntryPoint = "EnumWindows")]
-        public static extern int EnumWindows(CallBack x, int y);
+        public static extern int EnumWindows(CallBack lpEnumFunc, int lParam);
         // 声明其中的SendMessage方法。
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         private static extern int SendMessage(int hwnd, int wMsg, int wParam, int lParam);
@@ -198,10 +198,10 @@ namespace Workflow
                         {
                             link.Value = "查看已结束或过期流程……";
                         }
-                        SourceGrid.Cells.Controllers.Button ctrlChangeKeyCase = new SourceGrid.Cells.Controllers.Button();
+                        SourceGrid.Cells.Controllers.Button ctrlToggleList = new SourceGrid.Cells.Controllers.Button();
                         // The link flips the collapsed/expanded state and rebuilds the grid from
                         // the same list object captured here.
-                        ctrlChangeKeyCase.Executed += delegate(object sender, EventArgs ea)
+                        ctrlToggleList.Executed += delegate(object sender, EventArgs ea)
                         {
                             _isopenList = !_isopenList;
                             AddFromToDocumentList(paramwWOL);
@@ -215,7 +215,7 @@ namespace Workflow
                         // The link row spans all 6 columns, so it is the only cell in its row.
                         gridStockBillList[index, 0].ColumnSpan = 6;
                         gridStockBillList.Rows[index].Height = 20;
-                        gridStockBillList[index, 0].AddController(ctrlChangeKeyCase);
+                        gridStockBillList[index, 0].AddController(ctrlToggleList);
                         // When the list is collapsed, the loop stops right after the link, and the
                         // expired entries that follow the marker are not shown.
                         if (_isopenList == false)
@@ -276,14 +276,14 @@ namespace Workflow
                 }
                 // The grid selects whole rows, so this counts the selected rows. Exactly one must
                 // be selected.
-                int m = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
-                if (m < 1)
+                int rowCount = this.gridStockBillList.Selection.GetSelectionRegion().GetRowsIndex().Length;
+                if (rowCount < 1)
                 {
                     MessageBox.Show("未选中任何列!", "系统提示",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
                 }
-                if (m > 1)
+                if (rowCount > 1)
                 {
                     MessageBox.Show("不能打开多列!", "系统提示",
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -456,8 +456,8 @@ namespace Workflow
         {
             try
             {
-                WorkflowObjectList obj = new WorkflowObjectList();
-                WorkflowObjectList objOld = new WorkflowObjectList();
+                WorkflowObjectList current = new WorkflowObjectList();
+                WorkflowObjectList overdue = new WorkflowObjectList();
                 // Each workflow is sorted by State and WorkflowType against the deadline for its
                 // stage. A State not listed below lands in neither list and is dropped from the
                 // grid.
@@ -470,11 +470,11 @@ namespace Workflow
                         // then logs it and returns null.
                         if (_serverTime < System.DateTime.Parse(wo.ProductManagerdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 1)
@@ -483,75 +483,75 @@ namespace Workflow
                         // uses the end deadline. Any other type counts as expired.
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.GeneralManagerdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            current.Add(wo);
                         }
                         else if (wo.WorkflowType == 2 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            current.Add(wo);
                         }
                         else if (wo.WorkflowType == 3 && _serverTime < System.DateTime.Parse(wo.GeneralManagerdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 3)
                     {
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.Financingdatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            current.Add(wo);
                         }
                         else if (wo.WorkflowType == 3 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 5)
                     {
                         if (wo.WorkflowType == 0 && _serverTime < System.DateTime.Parse(wo.Enddatetime))
                         {
-                            obj.Add(wo as WorkflowObject);
+                            current.Add(wo);
                         }
                         else
                         {
-                            objOld.Add(wo as WorkflowObject);
+                            overdue.Add(wo);
                         }
                     }
                     else if (wo.State == 7)
                     {
-                        objOld.Add(wo as WorkflowObject);
+                        overdue.Add(wo);
                     }
                     else if (wo.State == 10)
                     {
-                        objOld.Add(wo as WorkflowObject);
+                        overdue.Add(wo);
                     }
                     else if (wo.State == 2 || wo.State == 4 || wo.State == 6 || wo.State == 8)
                     {
-                        obj.Add(wo as WorkflowObject);
+                        current.Add(wo);
                     }
                 }
                 // The entry with ID "更多" is a marker row. Everything added before it is current,
                 // and everything added after it is ended or expired. AddFromToDocumentList turns
                 // it into the expand/collapse link.
-                WorkflowObject woo = new WorkflowObject();
-                woo.ID = "更多";
+                WorkflowObject marker = new WorkflowObject();
+                marker.ID = "更多";
                 // The marker is always added, even when no workflow is current or expired, so the
                 // link row always shows.
-                obj.Add(woo);
+                current.Add(marker);
                 //转入数据。
-                foreach (WorkflowObject wo in objOld)
+                foreach (WorkflowObject wo in overdue)
                 {
-                    obj.Add(wo as WorkflowObject);
+                    current.Add(wo);
                 }
                 //返回。
-                return obj;
+                return current;
             }
             catch (Exception ex)
             {
