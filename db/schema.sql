@@ -33,7 +33,7 @@ CREATE TABLE rights (
     PRIMARY KEY (jid, right_name)
 );
 
--- ===== flows (issue 5) =====
+-- ===== flows =====
 -- 业务：folw_type 0 五节点采购 / 1 两节点 / 2 三节点 / 3 四节点（无表单）；type_sign 单据类别（cgsq 采购申请）
 CREATE TABLE businesses (
     id                   varchar(20) PRIMARY KEY,
@@ -284,11 +284,11 @@ CREATE TABLE pay_bill_mappings (
     fkid         varchar(50) NOT NULL
 );
 
--- ===== approve, return and close (issue 7) =====
+-- ===== approve, return and close =====
 -- 节点固定的处理人（如出纳）：到此节点时不必选送达人
 ALTER TABLE node_config ADD COLUMN person_jid varchar(50) NOT NULL DEFAULT '';
 
--- ===== admin console (issue 9) =====
+-- ===== admin console =====
 -- 废除的流程（管理员操作 reject）不再列出
 ALTER TABLE workflows ADD COLUMN abolished boolean NOT NULL DEFAULT false;
 -- 管理员的颜色标记：每个流程一条；wfguid 'NotPayBill' 为未付款采购流程的颜色
@@ -312,7 +312,7 @@ CREATE TABLE workflow_admin_log (
     logtime     timestamp NOT NULL DEFAULT now()
 );
 
--- ===== flow list and notices (issue 6) =====
+-- ===== flow list and notices =====
 -- The person(s) a flow is handed to (currently_person: a jid or "<@Many>jid$jid$") get a "MessageQQ"
 -- notice, which their running program shows.
 CREATE FUNCTION notify_handlers() RETURNS trigger LANGUAGE plpgsql AS $$

@@ -1,4 +1,4 @@
--- The plainest data that lets every job run.
+-- The plainest data that lets every screen and flow of the module run.
 INSERT INTO companies VALUES ('0001102', '示例总公司'), ('0001205', '示例分公司');
 
 INSERT INTO users (jid, userid, lib_idcode, name, deptname) VALUES
@@ -9,7 +9,7 @@ INSERT INTO users (jid, userid, lib_idcode, name, deptname) VALUES
     ('1005_0001102', '1005', '0001102', '钱七', '信息部'),
     ('2001_0001205', '2001', '0001205', '孙八', '销售部');
 
--- ===== flows (issue 5) =====
+-- ===== flows =====
 -- one business per flow type; cgsq = purchase request (used outside company 0001102)
 INSERT INTO businesses (id, business_name, folw_type, type_sign) VALUES
     ('1', '采购申请流程', '0', 'cgsq'),
@@ -49,7 +49,7 @@ INSERT INTO suppliers VALUES (1, '0001102', '甲钢铁有限公司'), (2, '00011
 INSERT INTO branches VALUES ('0001103', '示例一公司', '0001102'), ('0001104', '示例二公司', '0001102');
 INSERT INTO account_sets VALUES ('ZT01', '0001102', '总公司帐套'), ('ZT02', '0001102', '总公司旧帐套'), ('ZT05', '0001205', '分公司帐套');
 
--- ===== approve, return and close (issue 7) =====
+-- ===== approve, return and close =====
 -- 各节点的审批人：李四、王五第二节点，王五第三，赵六第四，钱七第五（出纳，五节点流程固定到他）；第三节点起可退回
 INSERT INTO rights (jid, right_name) VALUES
     ('1002_0001102', 'workflow.TwoNodeApply'), ('1003_0001102', 'workflow.TwoNodeApply'), ('1003_0001102', 'workflow.ThreeNodeApply'),
@@ -66,7 +66,7 @@ UPDATE businesses SET business_permissions = 'jk4' WHERE id = '1';
 INSERT INTO businesses (id, business_name, folw_type, type_sign, business_permissions) VALUES ('11', '会议室预订', '2', 'hysyd', 'end2');
 INSERT INTO node_config (business_id, node, role_value) VALUES ('11', 1, 'CHZ'), ('11', 2, 'CW');
 
--- ===== admin console (issue 9) =====
+-- ===== admin console =====
 -- the admin 钱七 may do everything in the console
 INSERT INTO rights (jid, right_name) SELECT '1005_0001102', 'workflow_manage.' || r
     FROM unnest(ARRAY['AllFlow', 'PhoneMessage', 'InstantMessaging', 'MessageBox', 'Routing', 'Abolish', 'Time', 'Stop', 'Clear']) r;
@@ -96,7 +96,7 @@ INSERT INTO workflow_instances (instance_id, type_name, state, completed) SELECT
 INSERT INTO workflow_monitoring (workflow_id, work_person, end_time, admin_id) SELECT workflow_id::text, currently_person,
     COALESCE(product_manager_datetime, end_datetime)::text, '1005_0001102$' FROM workflows WHERE wf_sign LIKE 'LC-SEED-%' AND wf_sign <> 'LC-SEED-5';
 
--- ===== flow list (issue 6) =====
+-- ===== flow list =====
 -- a quotation-plan business ("只看报价方案" shows the flows of type_sign bjfa)
 INSERT INTO businesses (id, business_name, folw_type, type_sign) VALUES ('6', '报价方案', '1', 'bjfa');
 INSERT INTO node_config (business_id, node, role_value) VALUES ('6', 1, 'CHZ');

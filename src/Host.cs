@@ -72,7 +72,7 @@ namespace Workflow
             return Db.Table("SELECT product_id, owner FROM product_owners WHERE @p0 LIKE '%' || owner || '$%' ORDER BY product_id", persons + "");
         }
 
-        // ===== 管理员的提醒（frmAdmin，issue 9）=====
+        // ===== 管理员的提醒（frmAdmin）=====
         const string Reminder = "流程管理员提醒：你有待处理的流程，请尽快处理。";
 
         /// <summary>手机短信提醒：本机没有短信网关，替身存一条标为短信的通知；参数为当前处理人</summary>
@@ -95,7 +95,7 @@ namespace Workflow
             SendNotice((persons + "").Replace("<@Many>", ""), Reminder, "Admins");
         }
 
-        // ===== 通知的显示与流程列表的委托 (issue 6) =====
+        // ===== 通知的显示与流程列表的委托 =====
         public static void OpenOrders(object table, object key) { OtherModule("打开", table, key); }
         public static void UpdateOrders(object table, object key) { OtherModule("修改", table, key); }
         public static void OnTheWay(object xml) { OtherModule("登记在途", xml); }
