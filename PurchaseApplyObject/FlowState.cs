@@ -19,12 +19,12 @@ namespace PurchaseApplyObject
         /// 业务的审批权限（BusinessPermissions，"$" 分隔）：“jk&lt;节点&gt;” 附有采购单而尚无借款单（isControl）时，
         /// 在此节点先录借款单；“end&lt;节点&gt;” 此节点的批准即结束流程（废除那一步，状态 10）。没有对应的一步时为 null。
         /// </summary>
-        public FlowStateEnum? GetWorkFlowApplyEvent(string permissions, string state, string workflowType, bool isControl, bool isControl1)
+        public FlowStateEnum? GetWorkFlowApplyEvent(string permissions, string state, string workflowType, bool isControl, bool hasPurchaseOrders)
         {
             // State 0/1/3 等在第二/三/四节点
             string node = (Array.IndexOf(new[] { "0", "1", "3" }, state) + 2).ToString();
             string[] rights = (permissions ?? "").Split('$');
-            bool pay = isControl && isControl1 && Array.IndexOf(rights, "jk" + node) >= 0;
+            bool pay = isControl && hasPurchaseOrders && Array.IndexOf(rights, "jk" + node) >= 0;
             bool close = Array.IndexOf(rights, "end" + node) >= 0;
             switch (workflowType + ":" + state)
             {
