@@ -112,11 +112,11 @@ namespace SourceGrid.Cells
         {
             int size = Math.Min(13, Math.Min(r.Width, r.Height));
             if (size <= 2) return;
-            bool text = !string.IsNullOrEmpty(Caption);
-            int x = text ? r.Left : r.Left + (r.Width - size) / 2;
+            bool hasCaption = !string.IsNullOrEmpty(Caption);
+            int x = hasCaption ? r.Left : r.Left + (r.Width - size) / 2;
             Rectangle box = new Rectangle(x, r.Top + (r.Height - size) / 2, size, size);
             ControlPaint.DrawCheckBox(g, box, ButtonState.Flat | (Value is bool && (bool)Value ? ButtonState.Checked : ButtonState.Normal));
-            if (text) v.DrawText(g, Rectangle.FromLTRB(box.Right + 3, r.Top, r.Right, r.Bottom), Caption, font);
+            if (hasCaption) v.DrawText(g, Rectangle.FromLTRB(box.Right + 3, r.Top, r.Right, r.Bottom), Caption, font);
         }
     }
 }
