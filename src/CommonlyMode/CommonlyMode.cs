@@ -50,7 +50,7 @@ namespace CommonlyMode
         protected override void Handle(string eventName, ExternalDataEventArgs e)
         {
             WorkflowObject o = ((CommonlyDocument)e).CommonObject;
-            o.WorkflowType = 2;
+            o.WorkflowType = (int)FlowType.Commonly;
             if (eventName == "CommSubOfficeSubmit") o.Save(); else o.Save(true);
         }
     }

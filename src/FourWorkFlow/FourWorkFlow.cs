@@ -56,7 +56,7 @@ namespace FourWorkFlow
         protected override void Handle(string eventName, ExternalDataEventArgs e)
         {
             WorkflowObject o = ((FourDocument)e).CommonObject;
-            o.WorkflowType = 3;
+            o.WorkflowType = (int)FlowType.Four;
             if (eventName == "FourSubOfficeSubmit") o.Save(); else o.Save(true);
         }
     }

@@ -66,7 +66,7 @@ namespace PurchaseApply
         protected override void Handle(string eventName, ExternalDataEventArgs e)
         {
             WorkflowObject o = ((WfPurchaseDocumentArgs)e).CommonObject;
-            o.WorkflowType = 0;
+            o.WorkflowType = (int)FlowType.采购流程;
             if (eventName == "SubOfficeSubmit") o.Save(); else o.Save(true);
         }
     }

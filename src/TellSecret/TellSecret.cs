@@ -42,7 +42,7 @@ namespace TellSecret
         protected override void Handle(string eventName, ExternalDataEventArgs e)
         {
             WorkflowObject o = ((TellScretDocument)e).CommonObject;
-            o.WorkflowType = 1;
+            o.WorkflowType = (int)FlowType.TellSecret;
             if (eventName == "TellSubOfficeSubmit") o.Save(); else o.Save(true);
         }
     }
