@@ -97,11 +97,11 @@ namespace PurchaseApplyObject
     public static partial class WorkflowMonitoringStatic
     {
         /// <summary>登记或更新一条流程的监控：当前处理人、到期时间、是否结束、要通知的人</summary>
-        public static void SetWorkflowList(string WorkflowID, string historyTransmit, string messageTypes, bool isEnd, string AdminId)
+        public static void SetWorkflowList(string WorkflowID, string currentPerson, string endDatetime, bool isEnd, string AdminId)
         {
             Db.Execute("INSERT INTO workflow_monitoring (workflow_id, work_person, end_time, is_end, admin_id) VALUES (@p0, @p1, @p2, @p3, @p4)"
                 + " ON CONFLICT (workflow_id) DO UPDATE SET work_person = @p1, end_time = @p2, is_end = @p3, admin_id = @p4, changed = now()",
-                WorkflowID, historyTransmit ?? "", messageTypes ?? "", isEnd, AdminId ?? "");
+                WorkflowID, currentPerson ?? "", endDatetime ?? "", isEnd, AdminId ?? "");
         }
     }
 

@@ -136,19 +136,19 @@ namespace Workflow
             {
                 #region 重新加载订单的模式
                 bool isControl = false;
-                bool isControl1 = false;
+                bool hasPurchaseOrders = false;
                 FlowCirculationJKMoney cMoney = new FlowCirculationJKMoney();
                 // The list of attached order types is loaded lazily, only when it is still empty.
                 if (_OrdesTypeList.Length < 1)
                 {
                     GetOrsersType();
                 }
-                // isControl1 records that purchase orders are attached. isControl carries the
+                // hasPurchaseOrders records that purchase orders are attached. isControl carries the
                 // money check result over the grid. Both feed into resolving the flow event.
                 if (_OrdesTypeList.IndexOf("BUS_PurchaseOrders") >= 0)
                 {
                     isControl = cMoney.FlowControl(dataAccessories);
-                    isControl1 = true;
+                    hasPurchaseOrders = true;
                 }
                 FlowState _flowState = new FlowState();
                 FlowStateEnum? fse = null;
@@ -157,7 +157,7 @@ namespace Workflow
                     // Resolves which transition this approval means, from the permissions, the
                     // current state and the workflow type. Each branch further down keys off this
                     // value.
-                    fse = _flowState.GetWorkFlowApplyEvent(cfrmWorkflow_WorkflowObject.BusinessObject.BusinessPermissions, cfrmWorkflow_WorkflowObject.State + "", cfrmWorkflow_WorkflowObject.WorkflowType + "", isControl, isControl1);
+                    fse = _flowState.GetWorkFlowApplyEvent(cfrmWorkflow_WorkflowObject.BusinessObject.BusinessPermissions, cfrmWorkflow_WorkflowObject.State + "", cfrmWorkflow_WorkflowObject.WorkflowType + "", isControl, hasPurchaseOrders);
                 }
                 catch (Exception ex)
                 {
@@ -422,9 +422,9 @@ namespace Workflow
                             // entry's Sign1 is not "1". On this parked path isEnd is always false.
                             if (cfrmWorkflow_WorkflowObject.NodeConfig.Count <= 0 || cfrmWorkflow_WorkflowObject.NodeConfig[0].Sign1 != @"1")
                             {
-                                string messageTypes = "";
-                                GetFlowEnd(businessObj, out messageTypes);
-                                WorkflowMonitoringStatic.SetWorkflowList(historyTransmit: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), messageTypes: messageTypes, isEnd: false, AdminId: adminPersons);
+                                string endDatetime = "";
+                                GetFlowEnd(businessObj, out endDatetime);
+                                WorkflowMonitoringStatic.SetWorkflowList(currentPerson: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), endDatetime: endDatetime, isEnd: false, AdminId: adminPersons);
                             }
                             #endregion
                             //审批订单
@@ -1976,9 +1976,9 @@ namespace Workflow
                         // always false.
                         if (cfrmWorkflow_WorkflowObject.NodeConfig.Count <= 0 || cfrmWorkflow_WorkflowObject.NodeConfig[0].Sign1 != @"1")
                         {
-                            string messageTypes = "";
-                            bool isEnd = GetFlowEnd(businessObj, out messageTypes);
-                            WorkflowMonitoringStatic.SetWorkflowList(historyTransmit: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), messageTypes: messageTypes, isEnd: isEnd, AdminId: admins);
+                            string endDatetime = "";
+                            bool isEnd = GetFlowEnd(businessObj, out endDatetime);
+                            WorkflowMonitoringStatic.SetWorkflowList(currentPerson: GetCurrperson(businessObj), WorkflowID: businessObj.WorkflowID.ToString(), endDatetime: endDatetime, isEnd: isEnd, AdminId: admins);
                         }
                     }
                     catch (Exception er)
