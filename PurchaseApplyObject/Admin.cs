@@ -119,7 +119,7 @@ namespace PurchaseApplyObject
         }
 
         /// <summary>jid 对应的姓名（没有此人时为 jid 本身）</summary>
-        public static Common getTest(string jid)
+        public static Common GetJidName(string jid)
         {
             return new Common { JidName = (Db.Scalar("SELECT name FROM users WHERE jid = @p0", jid ?? "") ?? jid) + "" };
         }

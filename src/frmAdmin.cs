@@ -2301,12 +2301,12 @@ namespace Workflow
                         string[] strs = ms.WorkPerson.Replace("<@Many>", "").Split(new string[] { "$" }, StringSplitOptions.RemoveEmptyEntries);
                         foreach (string s in strs)
                         {
-                            str += "\n" + Common.getTest(s).JidName;
+                            str += "\n" + Common.GetJidName(s).JidName;
                         }
                     }
                     else
                     {
-                        str += Common.getTest(ms.WorkPerson).JidName;
+                        str += Common.GetJidName(ms.WorkPerson).JidName;
                     }
 
                     Cell c = new SourceGrid.Cells.Views.Cell();
