@@ -93,26 +93,26 @@ namespace Workflow
                         // unsaved row can reopen it.
                         frms.Getinfo += new Del_OneParam(delegate(object o)//等待返回值
                         {
-                            PayBill pbtemp = (PayBill)o;//得到返回值
-                            pbtemp.StartName[pbtemp.StartPersion] = cfrmWorkflow_WorkflowObject.StartPersonList[cfrmWorkflow_WorkflowObject.StartPerson].ToString();//当前申请人
-                            pbtemp.CompanyName[pbtemp.CompanyID] = cfrmWorkflow_WorkflowObject.CompanyName[cfrmWorkflow_WorkflowObject.CompanyID].ToString();//申请人公司
-                            Accessories tmpac=new Accessories();
-                            tmpac.Wfgudi=cfrmWorkflow_WorkflowObject.WorkflowID;
-                            tmpac.Type = "业务单据";
-                            tmpac.Name = "借款单";
-                            tmpac.Foreignkey = pbtemp.Signid.ToString();
-                            tmpac.Worktime = DateTime.Now;
-                            tmpac.Ftpid = 0;
-                            tmpac.MappingTable = pbtemp.TableName;
-                            tmpac.IsUpload="1";
+                            PayBill payBill = (PayBill)o;//得到返回值
+                            payBill.StartName[payBill.StartPersion] = cfrmWorkflow_WorkflowObject.StartPersonList[cfrmWorkflow_WorkflowObject.StartPerson].ToString();//当前申请人
+                            payBill.CompanyName[payBill.CompanyID] = cfrmWorkflow_WorkflowObject.CompanyName[cfrmWorkflow_WorkflowObject.CompanyID].ToString();//申请人公司
+                            Accessories accessory=new Accessories();
+                            accessory.Wfgudi=cfrmWorkflow_WorkflowObject.WorkflowID;
+                            accessory.Type = "业务单据";
+                            accessory.Name = "借款单";
+                            accessory.Foreignkey = payBill.Signid.ToString();
+                            accessory.Worktime = DateTime.Now;
+                            accessory.Ftpid = 0;
+                            accessory.MappingTable = payBill.TableName;
+                            accessory.IsUpload="1";
                             // The ten values follow the grid column order: ID, WFID, type, name,
                             // business ID, time, ftp ID, mapping table, IsUpload, info. IsUpload
                             // "0" marks a voucher held only in memory.
-                            string[] IsP = { "0", tmpac.Wfgudi.ToString(), "业务单据", "借款单", pbtemp.Signid.ToString(), DateTime.Now.ToString(), "0", pbtemp.TableName,"0","无"};
+                            string[] IsP = { "0", accessory.Wfgudi.ToString(), "业务单据", "借款单", payBill.Signid.ToString(), DateTime.Now.ToString(), "0", payBill.TableName,"0","无"};
                             dataAccessories.Rows.Add(IsP);
                             Load_Ling = false;
-                            ac.Add(tmpac);
-                            _PayBillList.Add(pbtemp);
+                            ac.Add(accessory);
+                            _PayBillList.Add(payBill);
                         });                        
                         DialogResult d = frms.ShowDialog();//显示支据录入窗口
                         // Any result other than Yes cancels the whole pass and returns null, even

@@ -499,25 +499,25 @@ namespace Workflow
                 }
                 try
                 {
-                    SubscriberList sl = SubscriberList.GetSubscriberList(wfObject.BusinessID, wfObject.StartPerson, _CompanyID, wfObject.WFSign);
-                    string toAdmin = "";
+                    SubscriberList subscribers = SubscriberList.GetSubscriberList(wfObject.BusinessID, wfObject.StartPerson, _CompanyID, wfObject.WFSign);
+                    string notifyPersons = "";
                     // 发送短信通知所有管理自己
-                    foreach (Subscriber so in sl)
+                    foreach (Subscriber subscriber in subscribers)
                     {
-                        toAdmin = toAdmin + so.Jid + "$";
+                        notifyPersons = notifyPersons + subscriber.Jid + "$";
                     }
-                    foreach (Admins kc in _admins)
+                    foreach (Admins admin in _admins)
                     {
-                        toAdmin = toAdmin + kc.JID + "$";
+                        notifyPersons = notifyPersons + admin.JID + "$";
                     }
 
-                    SendAdminInfo(toAdmin, _startWorkName + "于" + wfObject.ApplyDatetime + "启动了一条编号为：" + wfObject.WFSign + "，名为：" + this.Text + "的流程");
+                    SendAdminInfo(notifyPersons, _startWorkName + "于" + wfObject.ApplyDatetime + "启动了一条编号为：" + wfObject.WFSign + "，名为：" + this.Text + "的流程");
 
-                    string NotTime = wfObject.WorkflowType == 1 ? wfObject.Enddatetime : wfObject.ProductManagerdatetime;
+                    string endDatetime = wfObject.WorkflowType == 1 ? wfObject.Enddatetime : wfObject.ProductManagerdatetime;
 
                     if (IsMonitoring)
                     {
-                        WorkflowMonitoringStatic.SetWorkflowList(wfObject.WorkflowID.ToString(), wfObject.CurrentlyPerson, NotTime, false, toAdmin);
+                        WorkflowMonitoringStatic.SetWorkflowList(wfObject.WorkflowID.ToString(), wfObject.CurrentlyPerson, endDatetime, false, notifyPersons);
                     }
                     Close();
                 }
